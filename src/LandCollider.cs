@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Ground handler: a layer 8 object hitting it counts as a drone crash, and layer 9 triggers are
+/// absorbed with an explosion effect.
+/// </summary>
+public class LandCollider : MonoBehaviour {
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        if (!WorldManager.IsReady()) return;
+
+        if (collision.gameObject.layer == 8)
+        {
+            // contact is read but never used; the crash is reported at the colliding object's
+            // position, not at the contact point.
+            ContactPoint contact = collision.contacts[0];
+            WorldManager.instance.DroneCrashed(collision.gameObject.transform.position);
+        }
+    }
+
+    private void OnTriggerEnter(Collider collision)
+    {
+        if (!WorldManager.IsReady()) return;
+
+        if (collision.gameObject.layer == 9)
+        {
+            BulletController bc = collision.GetComponent<BulletController>();
+            if (bc != null)
+            {
+                if (bc.isExplosive)
+                {
+                    // Explosive bullets get the small explosion and ordinary ones the shot effect;
+                    // a layer 9 object with no BulletController also counts as small.
+                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, collision.gameObject.transform.position, Vector3.one);
+                } else
+                {
+                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Shot, collision.gameObject.transform.position, Vector3.one);
+                }
+            } else
+            {
+                WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, collision.gameObject.transform.position, Vector3.one);
+            }
+            // Deactivated rather than destroyed so the pooled object can be launched again.
+            collision.gameObject.SetActive(false);
+        }
+        
+    }
+}
