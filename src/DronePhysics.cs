@@ -7,7 +7,7 @@ using CnControls;
     /// </summary>
     public class DronePhysics : MonoBehaviour
     {
-        public SimpleJoystick joystick;
+        public VirtualJoystick joystick;
         private float BankedTurnAmount;
         private Rigidbody rigidBody;
         private bool isKinematic;

@@ -16,7 +16,7 @@ using Dordevel;
 /// </summary>
 public class FightUIController : IFightUI {
     [Tooltip("Джойстик управления")]
-    public SimpleJoystick joystick;
+    public VirtualJoystick joystick;
     [Tooltip("Управление акселерометром")]
     public AccelerometerControl accel;
     [Tooltip("Кнопка выстрела из пулемета")]
@@ -208,11 +208,11 @@ public class FightUIController : IFightUI {
         string s = string.Empty;
         // Destroy missions without allies show destroyed targets (destroyed entries are null) as
         // done/total; missions with allies show surviving allies out of the total.
-        if (WorldManager.instance.mission == Constants.MissionType.Destroy && WorldManager.instance.friends.Count == 0) {
+        if (WorldManager.instance.mission == Mission.Destroy && WorldManager.instance.friends.Count == 0) {
             s += Localizator.s("TARGETDESTROYED") + " : ";
             s += WorldManager.instance.targets.Count(x => x == null) + "/" + WorldManager.instance.targets.Count;
         }
-        if (WorldManager.instance.mission == Constants.MissionType.Destroy && WorldManager.instance.friends.Count != 0) {
+        if (WorldManager.instance.mission == Mission.Destroy && WorldManager.instance.friends.Count != 0) {
             if (s != string.Empty)
                 s += '\n';
             s += Localizator.s("allies_remain") + " : ";
@@ -388,7 +388,7 @@ public class FightUIController : IFightUI {
         }
     }
 
-    public override SimpleJoystick GetJoystick() {
+    public override VirtualJoystick GetJoystick() {
         return joystick;
     }
 
@@ -510,7 +510,7 @@ public class FightUIController : IFightUI {
         SwitchWeaponReal(back);
     }
     private Vector2 CENTER_SCREEN;
-    private Constants.Weapons oldW;
+    private Constants.Weapons oldW = Constants.Weapons.None;
     /// <summary>
     /// Refreshes mission texts each physics step. Unlike SetDrone, an empty string leaves the old
     /// text as is.
@@ -518,11 +518,11 @@ public class FightUIController : IFightUI {
     public void FixedUpdate() {
         if (MissionTargetsText != null) {
             string s = string.Empty;
-            if (WorldManager.instance.mission == Constants.MissionType.Destroy && WorldManager.instance.friends.Count == 0) {
+            if (WorldManager.instance.mission == Mission.Destroy && WorldManager.instance.friends.Count == 0) {
                 s += Localizator.s("TARGETDESTROYED") + " : ";
                 s += WorldManager.instance.targets.Count(x => x == null) + "/" + WorldManager.instance.targets.Count;
             }
-            else if (WorldManager.instance.mission == Constants.MissionType.Destroy && WorldManager.instance.friends.Count != 0) {
+            else if (WorldManager.instance.mission == Mission.Destroy && WorldManager.instance.friends.Count != 0) {
                 s += Localizator.s("allies_remain") + " : ";
                 s += WorldManager.instance.friends.Count(x => x != null) + "/" + WorldManager.instance.friends.Count;
             }

@@ -41,6 +41,7 @@ public class GameController : MonoBehaviour
 
         evvovioAds = evvovioPrefab.GetComponent<DordevelAds>();
 
+        AdData.Init();
         Analytics.Init();
 
         gifts = GetComponent<GiftManager>();

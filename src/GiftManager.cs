@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dordevel;
 
 /// <summary>
 /// Shows the daily gift popup and grants it. GetGift must set giftId before GetGiftButton is used.

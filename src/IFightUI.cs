@@ -8,7 +8,7 @@ using CnControls;
 public abstract class IFightUI : MonoBehaviour {
 	public abstract void SetDrone(IDrone drone);
 	public abstract void SetControlEnabled(bool isEnabled);
-	public abstract SimpleJoystick GetJoystick();
+	public abstract VirtualJoystick GetJoystick();
 	public abstract AccelerometerControl GetAccel();
 	public abstract GameObject GetFire();
 	public abstract void UpdateUI();

@@ -44,6 +44,7 @@ public class KillTextObject : MonoBehaviour
 	{
 		_animation.Stop();
 		gameObject.SetActive(false);
+		_active = false;
 	}
 
 	public void Show(string text, PlayerInfo.Param paramType, Vector3 target)

@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The popups of both scenes: settings/pause and no-money. Each controller sits on an active
+/// "...Root" object and shows its "...Window"/"...Popup" panel child. Buttons are objects named
+/// "...Button" with their label on themselves.
+/// </summary>
+public static class SharedPopups
+{
+    public static void Build(Transform canvas)
+    {
+        var pauseRoot = Node(canvas, "PauseRoot");
+        var pause = pauseRoot.AddComponent<WindowPauseController>();
+        pause.panel = Node(pauseRoot.transform, "PauseWindow");
+        var p = pause.panel.transform;
+        pause.title = Label(p, "PauseTitle", "");
+        pause.inverseText = Label(p, "InverseButton", "");
+        pause.inverseButton = pause.inverseText.gameObject;
+        pause.hangarButton = Label(p, "PauseHangarButton", Localizator.s("return_hangar")).gameObject;
+        Label(p, "PauseCloseButton", Localizator.s("button_ok"));
+        pause.panel.SetActive(false);
+
+        var noMoneyRoot = Node(canvas, "NoMoneyRoot");
+        var noMoney = noMoneyRoot.AddComponent<NoMoneyPopup>();
+        noMoney.panel = Node(noMoneyRoot.transform, "NoMoneyPopup");
+        var n = noMoney.panel.transform;
+        Label(n, "NoMoneyTitle", Localizator.s("no_money_title"));
+        noMoney.value = Label(n, "NoMoneyValue", "");
+        noMoney.icon = Picture(n, "NoMoneyIcon");
+        noMoney.money = Resources.Load<Sprite>("UI/Icons/money");
+        noMoney.premium = Resources.Load<Sprite>("UI/Icons/medal");
+        noMoney.fuel = Resources.Load<Sprite>("UI/Icons/fuel");
+        noMoney.shopButton = Label(n, "NoMoneyShopButton", Localizator.s("to_shop")).gameObject;
+        Label(n, "NoMoneyCloseButton", "X");
+        noMoney.panel.SetActive(false);
+    }
+
+    internal static GameObject Node(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    internal static Text Label(Transform parent, string name, string text)
+    {
+        var label = Node(parent, name).AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    internal static Image Picture(Transform parent, string name)
+    {
+        return Node(parent, name).AddComponent<Image>();
+    }
+}

@@ -1,0 +1,412 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Dordevel;
+
+/// <summary>
+/// Starts a mission scene: hands the player's vehicle its stats, camera and HUD, builds the mission
+/// rules from the scene data, routes shots to the pools and ends the mission in victory or defeat.
+/// </summary>
+public class WorldManager : BaseManager
+{
+    public static WorldManager instance;
+    public static bool isTutorial;
+    public static bool restartHealthBonus;
+    public static bool pauseGameAtPopups = true;
+
+    /// <summary>
+    /// Bullets hit everything but other bullets (layers 9 and 10).
+    /// </summary>
+    public static int HitLayerMask = ~((1 << 9) | (1 << 10));
+    /// <summary>
+    /// Aiming and line of sight: ground and buildings (0), drone (8), vehicles (11), trees (16).
+    /// </summary>
+    public static int TargetLayerMask = (1 << 0) | (1 << 8) | (1 << 11) | (1 << 16);
+
+    [Tooltip("Тип миссии")]
+    public Mission mission = Mission.Destroy;
+    [Tooltip("Цели миссии")]
+    public List<GameObject> targets;
+    [Tooltip("Союзники, которых нельзя потерять")]
+    public List<GameObject> friends;
+    [Tooltip("Зона, до которой цель нельзя допустить")]
+    public MissionAreaCollider missionZone;
+    [Tooltip("Объекты задач миссии, по одному списку на задачу")]
+    public List<ObjectiveTargets> objectiveTargets;
+    [Tooltip("Медали за полное здоровье")]
+    public float healthBonus = 100f;
+
+    public IDrone drone;
+    public GameObject droneObject;
+    public IDroneCamera droneCamera;
+    public FightUIController fightUI;
+    public ITutorialContoller tutorial;
+    public GameAreaColliderController gameArea;
+
+    public List<string> objectives { get; private set; }
+    public int[] objectivesCount { get; private set; }
+    public int[] objectivesCompletedCount { get; private set; }
+    public bool isMissionComplete { get; private set; }
+    public BonusesManager bonuses { get; private set; }
+
+    [System.Serializable]
+    public class ObjectiveTargets
+    {
+        public List<GameObject> objects = new List<GameObject>();
+    }
+
+    private bool isReady;
+    private IMissionController missionController;
+    private List<EnemyController> enemies = new List<EnemyController>();
+    private List<GameObject> enemiesGO = new List<GameObject>();
+    private VechicleController[] vechicles = new VechicleController[0];
+    private BuildingController[] buildings = new BuildingController[0];
+    private float nextCheck;
+
+    private BulletsManager bulletsManager;
+    private BombManager bombManager;
+    private EMPManager empManager;
+    private MarkerManager markerManager;
+    private ExplosionManager explosionManager;
+
+    public static bool IsReady()
+    {
+        return instance != null && instance.isReady;
+    }
+
+    void Awake()
+    {
+        instance = this;
+        isReady = false;
+        isMissionComplete = false;
+        Time.timeScale = 1f;
+        isTutorial = PlayerPrefs.GetInt("tutor", 0) < 5;
+        bonuses = new BonusesManager();
+
+        bulletsManager = GetComponentInChildren<BulletsManager>();
+        bombManager = GetComponentInChildren<BombManager>();
+        empManager = GetComponentInChildren<EMPManager>();
+        markerManager = GetComponentInChildren<MarkerManager>();
+        explosionManager = GetComponentInChildren<ExplosionManager>();
+
+        if (drone == null) drone = FindObjectsOfType<IDrone>().FirstOrDefault();
+        if (drone != null) droneObject = drone.gameObject;
+        if (droneCamera == null) droneCamera = FindObjectsOfType<IDroneCamera>().FirstOrDefault();
+        if (fightUI == null) fightUI = FindObjectsOfType<FightUIController>().FirstOrDefault();
+        if (tutorial == null) tutorial = GetComponent<ITutorialContoller>();
+        if (gameArea == null) gameArea = FindObjectsOfType<GameAreaColliderController>().FirstOrDefault();
+
+        foreach (var enemy in FindObjectsOfType<EnemyController>())
+        {
+            enemies.Add(enemy);
+            enemiesGO.Add(enemy.gameObject);
+        }
+        vechicles = FindObjectsOfType<VechicleController>();
+        buildings = FindObjectsOfType<BuildingController>();
+
+        var missionItem = MissionList.items[Constants.currentScene];
+        objectives = new List<string>(missionItem.objectives);
+        objectivesCount = new int[objectives.Count];
+        objectivesCompletedCount = new int[objectives.Count];
+        for (int i = 0; i < objectives.Count; i++)
+        {
+            objectivesCount[i] = i < objectiveTargets.Count ? objectiveTargets[i].objects.Count : 1;
+            if (MissionList.GetObjectiveComplete(Constants.currentScene, i) == 1f)
+            {
+                objectivesCompletedCount[i] = objectivesCount[i];
+            }
+        }
+
+        // The camera starts with its target set, before its own Start reads it.
+        if (droneCamera != null && drone != null)
+        {
+            droneCamera.SetDrone(drone);
+        }
+    }
+
+    void Start()
+    {
+        var bodyMove = fightUI != null ? fightUI.BodyMove : null;
+        var rotateMove = fightUI != null ? fightUI.RotateMove : null;
+        drone.InitDrone(PlayerInfo.GetDroneInfo(isTutorial), bodyMove, rotateMove);
+        restartHealthBonus = false;
+
+        fightUI.SetDrone(drone);
+        fightUI.UpdateUI();
+
+        foreach (var enemy in enemiesGO)
+        {
+            fightUI.AddLabel(enemy, true);
+        }
+        foreach (var friend in friends)
+        {
+            if (friend != null)
+            {
+                fightUI.AddLabel(friend, false);
+            }
+        }
+
+        missionController = IMissionController.createInstance(MissionInfo.Create(mission, targets, friends, objectives, missionZone));
+        if (missionController != null)
+        {
+            missionController.LevelStarted();
+        }
+
+        if (gameArea != null)
+        {
+            gameArea.SetOnMissionAreaLeaved(() => MissionComplete(false));
+        }
+
+        if (tutorial != null)
+        {
+            if (isTutorial)
+                tutorial.Init();
+            else
+                tutorial.enabled = false;
+        }
+
+        SoundManager.Play("fight_music", true, true);
+        SoundManager.Play("drone", true, true);
+        Analytics.LogEvent("mission_start", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
+        isReady = true;
+    }
+
+    void Update()
+    {
+        if (!isReady || isMissionComplete || missionController == null) return;
+        if (Time.time < nextCheck) return;
+        nextCheck = Time.time + 0.5f;
+
+        var result = missionController.CheckMission();
+        if (result == MissionResult.Complete)
+        {
+            MissionComplete(true);
+        }
+        else if (result == MissionResult.Fail)
+        {
+            MissionComplete(false);
+        }
+    }
+
+    void OnDestroy()
+    {
+        isReady = false;
+    }
+
+    public IDrone GetDrone()
+    {
+        return drone;
+    }
+
+    public VechicleController[] GetVechicles()
+    {
+        return vechicles;
+    }
+
+    public BuildingController[] GetBuildings()
+    {
+        return buildings;
+    }
+
+    public List<EnemyController> GetEnemies()
+    {
+        return enemies;
+    }
+
+    public List<GameObject> GetEnemiesGO()
+    {
+        return enemiesGO;
+    }
+
+    public int GetLiveEnemiesCount()
+    {
+        return enemiesGO.Count(x => x != null && x.activeSelf);
+    }
+
+    public bool IsTarget(GameObject go)
+    {
+        return go != null && targets.Contains(go);
+    }
+
+    public bool IsEnemy(GameObject go)
+    {
+        return go != null && enemiesGO.Contains(go);
+    }
+
+    public void MakeExplosion(ExplosionManager.Explosion explosion, Vector3 pos, Vector3 scale)
+    {
+        if (explosionManager != null) explosionManager.Explode(explosion, pos, scale);
+    }
+
+    /// <summary>
+    /// Plain and explosive bullets go through the point form of BulletsManager.Shot, which flies at
+    /// the bullets' own speed; fromEnemy, shotGun and speed are kept for the callers' sake.
+    /// </summary>
+    public void ShotBullet(Vector3 from, Vector3 direction, float damage, int layer, bool small = true, bool isExplosive = false, bool fromEnemy = false, bool shotGun = false, float speed = 300f)
+    {
+        if (bulletsManager != null) bulletsManager.Shot(from, direction, damage, layer, small, isExplosive);
+    }
+
+    /// <summary>
+    /// A rocket is a big explosive bullet.
+    /// </summary>
+    public void ShotRocket(Vector3 from, Vector3 direction, float damage, int layer)
+    {
+        if (bulletsManager != null) bulletsManager.Shot(from, direction, damage, layer, false, true);
+    }
+
+    /// <summary>
+    /// With a locked target the rocket homes on it, otherwise it flies straight on.
+    /// </summary>
+    public void ShotRocket(Vector3 from, Transform target, Vector3 direction, float damage, int layer)
+    {
+        if (bulletsManager == null) return;
+        if (target != null)
+            bulletsManager.Shot(from, target, damage, layer, false, true, false, 300f);
+        else
+            bulletsManager.Shot(from, direction, damage, layer, false, true);
+    }
+
+    public void ShotMarker(Vector3 from, Vector3 direction)
+    {
+        if (markerManager != null) markerManager.Shot(from, direction);
+    }
+
+    public void MakeBomb(Transform from)
+    {
+        if (bombManager != null) bombManager.Shot(from);
+    }
+
+    public void MakeEMP(Vector3 from)
+    {
+        if (empManager != null) empManager.Shot(from);
+    }
+
+    public void DroneHit(float damage)
+    {
+        if (isMissionComplete || drone == null) return;
+        float health = drone.MakeDamage(damage);
+        fightUI.UpdateUI();
+        if (health <= 0)
+        {
+            DroneDestroyed(drone.GetPosition());
+        }
+    }
+
+    public void DroneCrashed(Vector3 point)
+    {
+        if (isMissionComplete || drone == null) return;
+        drone.MakeDamage(drone.GetParam(DroneParam.MaxHealth));
+        fightUI.UpdateUI();
+        DroneDestroyed(point);
+    }
+
+    /// <summary>
+    /// A hit bursts on the drone, a miss a little beside it.
+    /// </summary>
+    public void DroneCloudExplosion(bool isHit)
+    {
+        if (drone == null || !droneObject.activeSelf) return;
+        Vector3 pos = drone.GetPosition();
+        if (!isHit)
+        {
+            pos += new Vector3(Random.Range(-5f, 5f), Random.Range(-5f, 5f), Random.Range(-5f, 5f));
+        }
+        MakeExplosion(ExplosionManager.Explosion.Cloud, pos, Vector3.one);
+    }
+
+    private void DroneDestroyed(Vector3 point)
+    {
+        MakeExplosion(ExplosionManager.Explosion.Big, point, Vector3.one * 2f);
+        droneObject.SetActive(false);
+        MissionComplete(false);
+    }
+
+    /// <summary>
+    /// Pays an enemy's price with a kill text over it and counts it for the objectives.
+    /// </summary>
+    public void ObjectDied(IDestroyableEnemy obj)
+    {
+        GameObject go = obj.GetGameObject();
+        if (obj.IsEnemy() && !isMissionComplete)
+        {
+            long price = obj.GetPrice();
+            var kind = IsTarget(go) ? BonusesManager.MissionBonus.TARGETDESTROYED : BonusesManager.MissionBonus.ENEMY;
+            bonuses.AddBonus(kind, PlayerInfo.Param.Money, price);
+            PlayerInfo.Add(PlayerInfo.Param.DestroyedTotal, 1);
+            fightUI.SetKill("+" + price, PlayerInfo.Param.Money, go.transform.position);
+        }
+
+        for (int i = 0; i < objectivesCount.Length && i < objectiveTargets.Count; i++)
+        {
+            if (objectiveTargets[i].objects.Contains(go) && objectivesCompletedCount[i] < objectivesCount[i])
+            {
+                objectivesCompletedCount[i]++;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Ends the mission once: true is the victory (bonuses paid, mission and objectives saved),
+    /// false the defeat.
+    /// </summary>
+    public void MissionComplete(bool isComplete)
+    {
+        if (isMissionComplete) return;
+        isMissionComplete = true;
+
+        if (isComplete)
+        {
+            if (missionController != null) missionController.LevelComplete();
+            bonuses.Calculate();
+            bonuses.AddBonuses();
+            MissionList.SetComplete(Constants.currentScene);
+            for (int i = 0; i < objectivesCount.Length; i++)
+            {
+                if (objectivesCompletedCount[i] >= objectivesCount[i])
+                {
+                    MissionList.SetObjectiveComplete(Constants.currentScene, i);
+                }
+            }
+            MissionList.SetDefaults();
+            Analytics.LogEvent("mission_complete", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
+            fightUI.ShowMissionComplete();
+            ShowBonuses();
+        }
+        else
+        {
+            if (missionController != null) missionController.LevelFail();
+            Analytics.LogEvent("mission_fail", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
+            fightUI.ShowMissionFail();
+        }
+    }
+
+    private void ShowBonuses()
+    {
+        var money = SFun.getChildGameObject(fightUI.missionCompletePopup, "BonusMoney");
+        if (money != null) money.GetComponent<UnityEngine.UI.Text>().text = bonuses.result.ToString();
+        var premium = SFun.getChildGameObject(fightUI.missionCompletePopup, "BonusPremium");
+        if (premium != null) premium.GetComponent<UnityEngine.UI.Text>().text = bonuses.resultPremium.ToString();
+    }
+
+    public void GoHangar()
+    {
+        Time.timeScale = 1f;
+        SoundManager.Play("click");
+        GoToScene(Constants.Window.Main, Constants.Stage.Mission);
+    }
+
+    /// <summary>
+    /// After the video the mission restarts with half again as much health.
+    /// </summary>
+    public void RestoreRestart()
+    {
+        SoundManager.Play("click");
+        AdData.ShowVideoAd("restart", item =>
+        {
+            restartHealthBonus = true;
+            Time.timeScale = 1f;
+            RestartScene();
+        });
+    }
+}

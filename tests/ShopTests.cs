@@ -1,0 +1,156 @@
+using System.Linq;
+using CnControls;
+using Dordevel.Purchasing;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using P = PlayerInfo.Param;
+
+public class ShopTests
+{
+    static float Balance(P param) => PlayerInfo.Get(param);
+
+    [Fact]
+    public void J8_ShopPagesVideoPaysPaidRowCreditsNothing()
+    {
+        TestHost.Start();
+        var screen = TestHost.Run("call GameController.ShowShopMoney");
+        Assert.Contains("windows:", screen);
+        Assert.True(TestHost.IsShown("ShopWindow"));
+        Assert.Equal(Localizator.s("shop_money"), TestHost.Text("ShopTitle"));
+        Assert.Equal("600", TestHost.Text("ShopRow0Count"));
+        Assert.Equal(Localizator.s("video_getfree"), TestHost.Text("ShopRow0Cell"));
+        Assert.Equal(Purchases.list[4].priceStr, TestHost.Text("ShopRow1Price"));
+        Assert.Equal(Localizator.s("buy"), TestHost.Text("ShopRow1BuyButton"));
+
+        screen = TestHost.Run("call ShopWindow.Buy 0");
+        Assert.Contains("[ad] video", screen);
+        Assert.Equal(1600, Balance(P.Money));
+        Assert.Equal("1 600", TestHost.Text("BalanceMoney"));
+
+        screen = TestHost.Run("call ShopWindow.Buy 1");
+        Assert.Contains("[billing]", screen);
+        Assert.Equal(1600, Balance(P.Money));
+
+        TestHost.Run("call ShopWindow.ShowPage 1");
+        Assert.Equal(Localizator.s("no_ads"), TestHost.Text("ShopRow0Count"));
+        Assert.Equal(Purchases.list[10].priceStr, TestHost.Text("ShopRow1Price"));
+        TestHost.Run("call ShopWindow.Buy 1");
+        Assert.Equal(0, Balance(P.PremiumMoney));
+
+        TestHost.Run("call GameController.ShowShopFuel");
+        Assert.Equal(Localizator.s("shop_fuel"), TestHost.Text("ShopTitle"));
+        Assert.False(TestHost.IsShown("ShopRow5"));
+        TestHost.Run("call ShopWindow.Buy 0");
+        Assert.Equal(130, Balance(P.CurrentFuel));
+
+        TestHost.Run("call ShopWindow.Close");
+        Assert.False(TestHost.IsShown("ShopWindow"));
+    }
+
+    [Fact]
+    public void PaidAnswerCreditsTheRowAndNoAdsTurnsAdsOff()
+    {
+        TestHost.Start();
+        Purchases.TestAnswerPaid = true;
+        try
+        {
+            TestHost.Run("call GameController.ShowShopPremium");
+            var screen = TestHost.Run("call ShopWindow.Buy 2");
+            Assert.Contains("[billing] buy medals_750", screen);
+            Assert.Contains("[analytics]", screen);
+            Assert.Equal(750, Balance(P.PremiumMoney));
+            Assert.Equal(8, ShopWindow.lastBuyedItem);
+            Assert.Equal("750", TestHost.Text("BalanceMedals"));
+
+            Assert.True(AdData.IsEnabled);
+            TestHost.Run("call ShopWindow.Buy 0");
+            Assert.False(AdData.IsEnabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("AdOff"));
+            Assert.Equal(6, ShopWindow.lastBuyedItem);
+
+            TestHost.Run("call ShopWindow.ShowPage 0");
+            TestHost.Run("call ShopWindow.Buy 5");
+            Assert.Equal(5001000, Balance(P.Money));
+        }
+        finally
+        {
+            Purchases.TestAnswerPaid = false;
+        }
+    }
+
+    [Fact]
+    public void J10_CardsWindowAndAnOpenedCardRaisesSpeed()
+    {
+        TestHost.Start();
+        float speed = PlayerInfo.GetDroneInfo().speed;
+        TestHost.Run("call GameController.ShowCards");
+        Assert.Equal(Localizator.s("cards_found") + " 0/24", TestHost.Text("CardsFound"));
+        Assert.Equal(CardsList.GetCardName(7), TestHost.Text("Card8Name"));
+        TestHost.Run("call CardsWindow.Close");
+
+        for (int part = 1; part <= 3; part++)
+            TestHost.Run("call CardsList.SetCard 2 " + part);
+        TestHost.Run("call CardsList.SetCard 3 1");
+        TestHost.Run("call GameController.ShowCards");
+        Assert.Equal(Localizator.s("cards_found") + " 4/24", TestHost.Text("CardsFound"));
+        Assert.Equal(Localizator.s("card_opened"), TestHost.Text("Card2State"));
+        Assert.Equal("1/3", TestHost.Text("Card3State"));
+        Assert.Equal(CardsList.GetCardName(2, 1), TestHost.Text("Card3Part1Name"));
+        Assert.Equal("?", TestHost.Text("Card3Part2Name"));
+
+        Assert.Equal(speed * 1.5f, PlayerInfo.GetDroneInfo().speed, 2);
+        Assert.Equal(HangarPrefs.GetValue(P.Health), PlayerInfo.GetDroneInfo().health, 2);
+    }
+
+    [Fact]
+    public void J11_InverseIsStoredAndReadByTheTiltControl()
+    {
+        TestHost.Start();
+        TestHost.Run("call GameController.ShowSettings");
+        Assert.Equal(Localizator.s("settings_title"), TestHost.Text("PauseTitle"));
+        Assert.Equal(Localizator.s("inverse_off"), TestHost.Text("InverseButton"));
+        TestHost.Run("call WindowPauseController.ToggleInverse");
+        Assert.Equal(Localizator.s("inverse_on"), TestHost.Text("InverseButton"));
+        Assert.Equal(0, PlayerPrefs.GetInt("inverse", 1));
+        TestHost.Run("call WindowPauseController.Close");
+        Assert.False(TestHost.IsShown("PauseWindow"));
+
+        SceneManager.LoadScene(Constants.missionScenes[0]);
+        Engine.Step();
+        var tilt = Object.FindObjectsOfType<AccelerometerControl>();
+        Assert.NotEmpty(tilt);
+        Assert.All(tilt, t => Assert.Equal(-1, t.inverse));
+
+        TestHost.Run("call FightUIController.ShowPause");
+        Assert.Equal(Localizator.s("pause_title"), TestHost.Text("PauseTitle"));
+        Assert.Equal(0f, Time.timeScale);
+        TestHost.Run("call WindowPauseController.Close");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void NoMoneyAndEndFuelLeadToTheirShopPages()
+    {
+        TestHost.Start();
+        bool closed = false;
+        NoMoneyPopup.Show(P.PremiumMoney, 40, () => closed = true);
+        TestHost.Run("wait 0.02");
+        Assert.Equal("40", TestHost.Text("NoMoneyValue"));
+        TestHost.Run("call NoMoneyPopup.OpenShop");
+        Assert.True(closed);
+        Assert.False(TestHost.IsShown("NoMoneyPopup"));
+        Assert.Equal(Localizator.s("shop_premium"), TestHost.Text("ShopTitle"));
+        TestHost.Run("call ShopWindow.Close");
+
+        PlayerInfo.Set(P.CurrentFuel, 118);
+        EndFuelWindow.Show();
+        TestHost.Run("wait 0.02");
+        int t = FuelTimer.TimeToFull();
+        Assert.InRange(t, 61, 120);
+        Assert.Equal(Localizator.s("fuel_full_in") + " " + string.Format("0:{0:00}:{1:00}", t / 60, t % 60), TestHost.Text("EndFuelTime"));
+        TestHost.Run("call EndFuelWindow.OpenShop");
+        Assert.False(TestHost.IsShown("EndFuelWindow"));
+        Assert.Equal(Localizator.s("shop_fuel"), TestHost.Text("ShopTitle"));
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as a fresh install: its own empty PlayerPrefs file, the game's static fields
+/// back at their first values, the engine reset.
+/// </summary>
+public static class TestHost
+{
+    static readonly string folder = Path.Combine(Path.GetTempPath(), "dronegame-tests-" + Environment.ProcessId);
+    static int count;
+    static readonly List<(FieldInfo field, object value)> statics = new List<(FieldInfo, object)>();
+
+    public static string PrefsFile { get; private set; }
+
+    [ModuleInitializer]
+    internal static void Init()
+    {
+        NewPrefsFile();
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(folder, true); } catch (IOException) { } };
+        foreach (var type in typeof(GameController).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (field.IsInitOnly || field.IsLiteral)
+                    continue;
+                try { statics.Add((field, field.GetValue(null))); }
+                catch (TypeInitializationException) { }
+            }
+        }
+    }
+
+    static void NewPrefsFile()
+    {
+        Directory.CreateDirectory(folder);
+        PrefsFile = Path.Combine(folder, "playerprefs" + (++count) + ".txt");
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
+    }
+
+    /// <summary>
+    /// A fresh install without a scene: for the rules that need none.
+    /// </summary>
+    public static void Fresh()
+    {
+        NewPrefsFile();
+        Engine.Reset();
+        foreach (var (field, value) in statics)
+            field.SetValue(null, value);
+        Relaunch();
+    }
+
+    /// <summary>
+    /// The mission table as a new launch builds it from the saved prefs (before SetDefaults).
+    /// </summary>
+    public static void Relaunch()
+    {
+        foreach (var mission in MissionList.items)
+        {
+            mission.state = mission.id <= 3 ? MissionList.MissionState.Open : MissionList.MissionState.Locked;
+            for (int i = 0; i < mission.objectivesCompleted.Count; i++)
+                mission.objectivesCompleted[i] = (int)PlayerInfo.Get(Constants.missionScenes[mission.id - 1] + "_" + i);
+        }
+    }
+
+    /// <summary>
+    /// A fresh install started as the program starts it: the menu scene "UI" after its first frame.
+    /// </summary>
+    public static void Start()
+    {
+        Fresh();
+        Boot.Start();
+        Engine.Step();
+    }
+
+    public static string Run(string command) => Commands.Run(command);
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>
+    /// The first active object of that name; throws if there is none.
+    /// </summary>
+    public static GameObject Find(string name) => Commands.Find(name);
+
+    public static bool IsShown(string name) => Engine.Objects.Any(go => go != null && go.name == name && go.activeInHierarchy);
+
+    /// <summary>
+    /// The active components of type T in the scene, in creation order.
+    /// </summary>
+    public static IEnumerable<T> All<T>() where T : class =>
+        Engine.Objects.Where(go => go != null && go.activeInHierarchy).SelectMany(Commands.Own).Where(Commands.IsActive).OfType<T>();
+
+    public static T Get<T>() where T : class => All<T>().FirstOrDefault();
+
+    /// <summary>
+    /// The text of the Text on the named active object.
+    /// </summary>
+    public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
+}
