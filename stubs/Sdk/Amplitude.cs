@@ -7,37 +7,37 @@ using UnityEngine;
 
 public class Amplitude
 {
-    static Amplitude instance;
+	static Amplitude instance;
 
-    public static Amplitude Instance
-    {
-        get
-        {
-            if (instance == null) instance = new Amplitude();
-            return instance;
-        }
-    }
+	public static Amplitude Instance
+	{
+		get
+		{
+			if (instance == null) instance = new Amplitude();
+			return instance;
+		}
+	}
 
-    public bool logging;
-    public string apiKey { get; private set; }
+	public bool logging;
+	public string apiKey { get; private set; }
 
-    public void init(string apiKey) { this.apiKey = apiKey; }
+	public void init(string apiKey) { this.apiKey = apiKey; }
 
-    public void logEvent(string evt) { logEvent(evt, null); }
+	public void logEvent(string evt) { logEvent(evt, null); }
 
-    public void logEvent(string evt, IDictionary<string, object> properties)
-    {
-        Debug.Log(("[analytics] Amplitude: " + evt + " " + FormatProperties(properties)).TrimEnd());
-    }
+	public void logEvent(string evt, IDictionary<string, object> properties)
+	{
+		Debug.Log(("[analytics] Amplitude: " + evt + " " + FormatProperties(properties)).TrimEnd());
+	}
 
-    public void logRevenue(double amount)
-    {
-        Debug.Log("[analytics] Amplitude: revenue " + amount.ToString(CultureInfo.InvariantCulture));
-    }
+	public void logRevenue(double amount)
+	{
+		Debug.Log("[analytics] Amplitude: revenue " + amount.ToString(CultureInfo.InvariantCulture));
+	}
 
-    internal static string FormatProperties(IDictionary<string, object> properties)
-    {
-        if (properties == null || properties.Count == 0) return "";
-        return string.Join(", ", properties.Select(kv => kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
-    }
+	internal static string FormatProperties(IDictionary<string, object> properties)
+	{
+		if (properties == null || properties.Count == 0) return "";
+		return string.Join(", ", properties.Select(kv => kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
+	}
 }

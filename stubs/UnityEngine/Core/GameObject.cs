@@ -3,355 +3,353 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
-namespace UnityEngine
+namespace UnityEngine;
+public enum SendMessageOptions
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
+	RequireReceiver = 0,
+	DontRequireReceiver = 1
+}
 
-    public sealed class GameObject : Object
-    {
-        internal readonly List<Component> _components = new List<Component>();
-        internal Transform _transform;
-        internal bool _activeSelf = true;
-        internal bool _isPrefab;
-        internal bool _dormant;
-        internal bool _dontDestroyOnLoad;
-        private int _layer;
-        private string _tag = "Untagged";
+public sealed class GameObject : Object
+{
+	internal readonly List<Component> _components = new List<Component>();
+	internal Transform _transform;
+	internal bool _activeSelf = true;
+	internal bool _isPrefab;
+	internal bool _dormant;
+	internal bool _dontDestroyOnLoad;
+	private int _layer;
+	private string _tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
+	public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, false) { }
+	public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            if (components == null) return;
-            foreach (Type t in components) AddComponent(t);
-        }
+	public GameObject(string name, params Type[] components) : this(name, false)
+	{
+		if (components == null) return;
+		foreach (Type t in components) AddComponent(t);
+	}
 
-        internal GameObject(string name, bool rect)
-        {
-            _name = name ?? "";
-            _transform = rect ? new RectTransform() : new Transform();
-            _transform._gameObject = this;
-            _components.Add(_transform);
-            Engine.Register(this);
-        }
+	internal GameObject(string name, bool rect)
+	{
+		_name = name ?? "";
+		_transform = rect ? new RectTransform() : new Transform();
+		_transform._gameObject = this;
+		_components.Add(_transform);
+		Engine.Register(this);
+	}
 
-        public GameObject gameObject { get { return this; } }
-        public Transform transform { get { return _transform; } }
+	public GameObject gameObject { get { return this; } }
+	public Transform transform { get { return _transform; } }
 
-        public int layer { get { return _layer; } set { _layer = value; } }
-        public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
-        public bool CompareTag(string tag) { return _tag == tag; }
-        public bool isStatic { get; set; }
+	public int layer { get { return _layer; } set { _layer = value; } }
+	public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
+	public bool CompareTag(string tag) { return _tag == tag; }
+	public bool isStatic { get; set; }
 
-        public bool activeSelf { get { return _activeSelf; } }
+	public bool activeSelf { get { return _activeSelf; } }
 
-        public bool activeInHierarchy
-        {
-            get
-            {
-                if (_destroyed || !_activeSelf) return false;
-                Transform p = _transform._parent;
-                return ReferenceEquals(p, null) || p.gameObject.activeInHierarchy;
-            }
-        }
+	public bool activeInHierarchy
+	{
+		get
+		{
+			if (_destroyed || !_activeSelf) return false;
+			Transform p = _transform._parent;
+			return ReferenceEquals(p, null) || p.gameObject.activeInHierarchy;
+		}
+	}
 
-        [Obsolete("use activeSelf / activeInHierarchy")]
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+	[Obsolete("use activeSelf / activeInHierarchy")]
+	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
-        public void SetActive(bool value)
-        {
-            if (_activeSelf == value) return;
-            bool before = activeInHierarchy;
-            _activeSelf = value;
-            bool after = activeInHierarchy;
-            if (before != after && !_dormant)
-            {
-                if (after) Engine.ActivateHierarchy(this);
-                else Engine.DeactivateHierarchy(this);
-            }
-        }
+	public void SetActive(bool value)
+	{
+		if (_activeSelf == value) return;
+		bool before = activeInHierarchy;
+		_activeSelf = value;
+		bool after = activeInHierarchy;
+		if (before != after && !_dormant)
+		{
+			if (after) Engine.ActivateHierarchy(this);
+			else Engine.DeactivateHierarchy(this);
+		}
+	}
 
-        public Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
+	public Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
-        // ---- components ----
+	// ---- components ----
 
-        internal IEnumerable<Component> LiveComponents()
-        {
-            foreach (Component c in _components.ToArray())
-                if (!c._destroyed) yield return c;
-        }
+	internal IEnumerable<Component> LiveComponents()
+	{
+		foreach (Component c in _components.ToArray())
+			if (!c._destroyed) yield return c;
+	}
 
-        public T GetComponent<T>()
-        {
-            foreach (Component c in _components)
-                if (!c._destroyed && c is T t) return t;
-            return default(T);
-        }
+	public T GetComponent<T>()
+	{
+		foreach (Component c in _components)
+			if (!c._destroyed && c is T t) return t;
+		return default(T);
+	}
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in _components)
-                if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
+	public Component GetComponent(Type type)
+	{
+		foreach (Component c in _components)
+			if (!c._destroyed && type.IsInstanceOfType(c)) return c;
+		return null;
+	}
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-                if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
+	public Component GetComponent(string type)
+	{
+		foreach (Component c in _components)
+			if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+		return null;
+	}
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
+	public bool TryGetComponent<T>(out T component)
+	{
+		component = GetComponent<T>();
+		return component != null;
+	}
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in _components)
-                if (!c._destroyed && c is T t) list.Add(t);
-            return list.ToArray();
-        }
+	public T[] GetComponents<T>()
+	{
+		List<T> list = new List<T>();
+		foreach (Component c in _components)
+			if (!c._destroyed && c is T t) list.Add(t);
+		return list.ToArray();
+	}
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
+	public void GetComponents<T>(List<T> results)
+	{
+		results.Clear();
+		results.AddRange(GetComponents<T>());
+	}
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in _components)
-                if (!c._destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
+	public Component[] GetComponents(Type type)
+	{
+		List<Component> list = new List<Component>();
+		foreach (Component c in _components)
+			if (!c._destroyed && type.IsInstanceOfType(c)) list.Add(c);
+		return list.ToArray();
+	}
 
-        private void CollectInChildren(Type type, bool includeInactive, List<Component> into, bool firstOnly)
-        {
-            if (_destroyed) return;
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && type.IsInstanceOfType(c))
-                {
-                    into.Add(c);
-                    if (firstOnly) return;
-                }
-            }
-            foreach (Transform child in _transform._children.ToArray())
-            {
-                child.gameObject.CollectInChildren(type, includeInactive, into, firstOnly);
-                if (firstOnly && into.Count > 0) return;
-            }
-        }
+	private void CollectInChildren(Type type, bool includeInactive, List<Component> into, bool firstOnly)
+	{
+		if (_destroyed) return;
+		if (!includeInactive && !activeInHierarchy) return;
+		foreach (Component c in _components)
+		{
+			if (!c._destroyed && type.IsInstanceOfType(c))
+			{
+				into.Add(c);
+				if (firstOnly) return;
+			}
+		}
+		foreach (Transform child in _transform._children.ToArray())
+		{
+			child.gameObject.CollectInChildren(type, includeInactive, into, firstOnly);
+			if (firstOnly && into.Count > 0) return;
+		}
+	}
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+	public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(typeof(T), includeInactive, list, true);
-            return list.Count > 0 ? (T)(object)list[0] : default(T);
-        }
+	public T GetComponentInChildren<T>(bool includeInactive)
+	{
+		List<Component> list = new List<Component>();
+		CollectInChildren(typeof(T), includeInactive, list, true);
+		return list.Count > 0 ? (T)(object)list[0] : default(T);
+	}
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+	public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(type, includeInactive, list, true);
-            return list.Count > 0 ? list[0] : null;
-        }
+	public Component GetComponentInChildren(Type type, bool includeInactive)
+	{
+		List<Component> list = new List<Component>();
+		CollectInChildren(type, includeInactive, list, true);
+		return list.Count > 0 ? list[0] : null;
+	}
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+	public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(typeof(T), includeInactive, list, false);
-            T[] result = new T[list.Count];
-            for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
-            return result;
-        }
+	public T[] GetComponentsInChildren<T>(bool includeInactive)
+	{
+		List<Component> list = new List<Component>();
+		CollectInChildren(typeof(T), includeInactive, list, false);
+		T[] result = new T[list.Count];
+		for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
+		return result;
+	}
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
+	public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+	{
+		results.Clear();
+		results.AddRange(GetComponentsInChildren<T>(includeInactive));
+	}
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(type, includeInactive, list, false);
-            return list.ToArray();
-        }
+	public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+	{
+		List<Component> list = new List<Component>();
+		CollectInChildren(type, includeInactive, list, false);
+		return list.ToArray();
+	}
 
-        private List<Component> CollectInParent(Type type, bool includeInactive, bool firstOnly)
-        {
-            List<Component> list = new List<Component>();
-            for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
-            {
-                GameObject go = t.gameObject;
-                if (!includeInactive && !go.activeInHierarchy) continue;
-                foreach (Component c in go._components)
-                {
-                    if (!c._destroyed && type.IsInstanceOfType(c))
-                    {
-                        list.Add(c);
-                        if (firstOnly) return list;
-                    }
-                }
-            }
-            return list;
-        }
+	private List<Component> CollectInParent(Type type, bool includeInactive, bool firstOnly)
+	{
+		List<Component> list = new List<Component>();
+		for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
+		{
+			GameObject go = t.gameObject;
+			if (!includeInactive && !go.activeInHierarchy) continue;
+			foreach (Component c in go._components)
+			{
+				if (!c._destroyed && type.IsInstanceOfType(c))
+				{
+					list.Add(c);
+					if (firstOnly) return list;
+				}
+			}
+		}
+		return list;
+	}
 
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
+	public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
 
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            List<Component> list = CollectInParent(typeof(T), includeInactive, true);
-            return list.Count > 0 ? (T)(object)list[0] : default(T);
-        }
+	public T GetComponentInParent<T>(bool includeInactive)
+	{
+		List<Component> list = CollectInParent(typeof(T), includeInactive, true);
+		return list.Count > 0 ? (T)(object)list[0] : default(T);
+	}
 
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
+	public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
 
-        public Component GetComponentInParent(Type type, bool includeInactive)
-        {
-            List<Component> list = CollectInParent(type, includeInactive, true);
-            return list.Count > 0 ? list[0] : null;
-        }
+	public Component GetComponentInParent(Type type, bool includeInactive)
+	{
+		List<Component> list = CollectInParent(type, includeInactive, true);
+		return list.Count > 0 ? list[0] : null;
+	}
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+	public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<Component> list = CollectInParent(typeof(T), includeInactive, false);
-            T[] result = new T[list.Count];
-            for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
-            return result;
-        }
+	public T[] GetComponentsInParent<T>(bool includeInactive)
+	{
+		List<Component> list = CollectInParent(typeof(T), includeInactive, false);
+		T[] result = new T[list.Count];
+		for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
+		return result;
+	}
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type componentType)
-        {
-            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
-            {
-                Debug.LogError("AddComponent: invalid component type " + componentType);
-                return null;
-            }
-            if (componentType == typeof(Transform)) return _transform;
-            if (componentType == typeof(RectTransform))
-            {
-                if (_transform is RectTransform existing) return existing;
-                return Engine.ReplaceWithRectTransform(this);
-            }
-            foreach (Type required in Engine.RequiredComponents(componentType))
-            {
-                if (required == typeof(RectTransform)) { AddComponent(typeof(RectTransform)); continue; }
-                if (required == typeof(Transform) || required.IsAbstract || required.IsInterface) continue;
-                if (GetComponent(required) == null) AddComponent(required);
-            }
-            Component c = (Component)Activator.CreateInstance(componentType, true);
-            Engine.FillSerializedDefaults(c);
-            Engine.Attach(this, c);
-            return c;
-        }
+	public Component AddComponent(Type componentType)
+	{
+		if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+		{
+			Debug.LogError("AddComponent: invalid component type " + componentType);
+			return null;
+		}
+		if (componentType == typeof(Transform)) return _transform;
+		if (componentType == typeof(RectTransform))
+		{
+			if (_transform is RectTransform existing) return existing;
+			return Engine.ReplaceWithRectTransform(this);
+		}
+		foreach (Type required in Engine.RequiredComponents(componentType))
+		{
+			if (required == typeof(RectTransform)) { AddComponent(typeof(RectTransform)); continue; }
+			if (required == typeof(Transform) || required.IsAbstract || required.IsInterface) continue;
+			if (GetComponent(required) == null) AddComponent(required);
+		}
+		Component c = (Component)Activator.CreateInstance(componentType, true);
+		Engine.FillSerializedDefaults(c);
+		Engine.Attach(this, c);
+		return c;
+	}
 
-        // ---- messages ----
+	// ---- messages ----
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+	public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+	public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = Engine.SendMessageTo(this, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
+	public void SendMessage(string methodName, object value, SendMessageOptions options)
+	{
+		bool received = Engine.SendMessageTo(this, methodName, value);
+		if (!received && options == SendMessageOptions.RequireReceiver)
+			Debug.LogError("SendMessage " + methodName + " has no receiver!");
+	}
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
-                received |= Engine.SendMessageTo(t.gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
+	public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+	{
+		bool received = false;
+		for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
+			received |= Engine.SendMessageTo(t.gameObject, methodName, value);
+		if (!received && options == SendMessageOptions.RequireReceiver)
+			Debug.LogError("SendMessage " + methodName + " has no receiver!");
+	}
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = Broadcast(methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
+	public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+	{
+		bool received = Broadcast(methodName, parameter);
+		if (!received && options == SendMessageOptions.RequireReceiver)
+			Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+	}
 
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+	public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
-        private bool Broadcast(string methodName, object parameter)
-        {
-            bool received = Engine.SendMessageTo(this, methodName, parameter);
-            foreach (Transform child in _transform._children.ToArray())
-                received |= child.gameObject.Broadcast(methodName, parameter);
-            return received;
-        }
+	private bool Broadcast(string methodName, object parameter)
+	{
+		bool received = Engine.SendMessageTo(this, methodName, parameter);
+		foreach (Transform child in _transform._children.ToArray())
+			received |= child.gameObject.Broadcast(methodName, parameter);
+		return received;
+	}
 
-        // ---- static lookup ----
+	// ---- static lookup ----
 
-        public static GameObject Find(string name)
-        {
-            if (name == null) return null;
-            if (name.Contains("/"))
-            {
-                bool absolute = name.StartsWith("/");
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject go in Engine.SceneObjects())
-                {
-                    if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
-                    Transform t = go._transform;
-                    bool ok = true;
-                    for (int i = parts.Length - 2; i >= 0; i--)
-                    {
-                        t = t._parent;
-                        if (ReferenceEquals(t, null) || t.name != parts[i]) { ok = false; break; }
-                    }
-                    if (ok && absolute && !ReferenceEquals(t._parent, null)) ok = false;
-                    if (ok) return go;
-                }
-                return null;
-            }
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go.name == name) return go;
-            return null;
-        }
+	public static GameObject Find(string name)
+	{
+		if (name == null) return null;
+		if (name.Contains("/"))
+		{
+			bool absolute = name.StartsWith("/");
+			string[] parts = name.Trim('/').Split('/');
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+				Transform t = go._transform;
+				bool ok = true;
+				for (int i = parts.Length - 2; i >= 0; i--)
+				{
+					t = t._parent;
+					if (ReferenceEquals(t, null) || t.name != parts[i]) { ok = false; break; }
+				}
+				if (ok && absolute && !ReferenceEquals(t._parent, null)) ok = false;
+				if (ok) return go;
+			}
+			return null;
+		}
+		foreach (GameObject go in Engine.SceneObjects())
+			if (go.activeInHierarchy && go.name == name) return go;
+		return null;
+	}
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+	public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go._tag == tag) return go;
-            return null;
-        }
+	public static GameObject FindGameObjectWithTag(string tag)
+	{
+		foreach (GameObject go in Engine.SceneObjects())
+			if (go.activeInHierarchy && go._tag == tag) return go;
+		return null;
+	}
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go._tag == tag) list.Add(go);
-            return list.ToArray();
-        }
-    }
+	public static GameObject[] FindGameObjectsWithTag(string tag)
+	{
+		List<GameObject> list = new List<GameObject>();
+		foreach (GameObject go in Engine.SceneObjects())
+			if (go.activeInHierarchy && go._tag == tag) list.Add(go);
+		return list.ToArray();
+	}
 }

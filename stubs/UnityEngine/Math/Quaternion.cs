@@ -2,316 +2,314 @@
 using System;
 using System.Globalization;
 
-namespace UnityEngine
+namespace UnityEngine;
+[Serializable]
+public struct Quaternion : IEquatable<Quaternion>, IFormattable
 {
-    [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>, IFormattable
-    {
-        public const float kEpsilon = 0.000001F;
+	public const float kEpsilon = 0.000001F;
 
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+	public float x;
+	public float y;
+	public float z;
+	public float w;
 
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
+	public float this[int index]
+	{
+		get
+		{
+			switch (index)
+			{
+				case 0: return x;
+				case 1: return y;
+				case 2: return z;
+				case 3: return w;
+				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
+			}
+		}
+		set
+		{
+			switch (index)
+			{
+				case 0: x = value; break;
+				case 1: y = value; break;
+				case 2: z = value; break;
+				case 3: w = value; break;
+				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
+			}
+		}
+	}
 
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
+	public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
-        public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
+	public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
 
-        public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
-        {
-            return new Quaternion(
-                lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
-                lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
-                lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
-                lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
-        }
+	public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
+	{
+		return new Quaternion(
+			lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
+			lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
+			lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
+			lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
+	}
 
-        public static Vector3 operator *(Quaternion rotation, Vector3 point)
-        {
-            float x = rotation.x * 2F;
-            float y = rotation.y * 2F;
-            float z = rotation.z * 2F;
-            float xx = rotation.x * x;
-            float yy = rotation.y * y;
-            float zz = rotation.z * z;
-            float xy = rotation.x * y;
-            float xz = rotation.x * z;
-            float yz = rotation.y * z;
-            float wx = rotation.w * x;
-            float wy = rotation.w * y;
-            float wz = rotation.w * z;
+	public static Vector3 operator *(Quaternion rotation, Vector3 point)
+	{
+		float x = rotation.x * 2F;
+		float y = rotation.y * 2F;
+		float z = rotation.z * 2F;
+		float xx = rotation.x * x;
+		float yy = rotation.y * y;
+		float zz = rotation.z * z;
+		float xy = rotation.x * y;
+		float xz = rotation.x * z;
+		float yz = rotation.y * z;
+		float wx = rotation.w * x;
+		float wy = rotation.w * y;
+		float wz = rotation.w * z;
 
-            Vector3 res;
-            res.x = (1F - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z;
-            res.y = (xy + wz) * point.x + (1F - (xx + zz)) * point.y + (yz - wx) * point.z;
-            res.z = (xz - wy) * point.x + (yz + wx) * point.y + (1F - (xx + yy)) * point.z;
-            return res;
-        }
+		Vector3 res;
+		res.x = (1F - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z;
+		res.y = (xy + wz) * point.x + (1F - (xx + zz)) * point.y + (yz - wx) * point.z;
+		res.z = (xz - wy) * point.x + (yz + wx) * point.y + (1F - (xx + yy)) * point.z;
+		return res;
+	}
 
-        static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
+	static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
+	public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
+	public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
 
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+	public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1.0F);
-            return IsEqualUsingDot(dot) ? 0.0f : (float)Math.Acos(dot) * 2.0F * Mathf.Rad2Deg;
-        }
+	public static float Angle(Quaternion a, Quaternion b)
+	{
+		float dot = Math.Min(Math.Abs(Dot(a, b)), 1.0F);
+		return IsEqualUsingDot(dot) ? 0.0f : (float)Math.Acos(dot) * 2.0F * Mathf.Rad2Deg;
+	}
 
-        public static Quaternion Normalize(Quaternion q)
-        {
-            float mag = (float)Math.Sqrt(Dot(q, q));
-            if (mag < Mathf.Epsilon) return identity;
-            return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
-        }
-        public void Normalize() { this = Normalize(this); }
-        public Quaternion normalized { get { return Normalize(this); } }
+	public static Quaternion Normalize(Quaternion q)
+	{
+		float mag = (float)Math.Sqrt(Dot(q, q));
+		if (mag < Mathf.Epsilon) return identity;
+		return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
+	}
+	public void Normalize() { this = Normalize(this); }
+	public Quaternion normalized { get { return Normalize(this); } }
 
-        public static Quaternion Inverse(Quaternion rotation)
-        {
-            float n = Dot(rotation, rotation);
-            if (n < Mathf.Epsilon) return rotation;
-            float inv = 1f / n;
-            return new Quaternion(-rotation.x * inv, -rotation.y * inv, -rotation.z * inv, rotation.w * inv);
-        }
+	public static Quaternion Inverse(Quaternion rotation)
+	{
+		float n = Dot(rotation, rotation);
+		if (n < Mathf.Epsilon) return rotation;
+		float inv = 1f / n;
+		return new Quaternion(-rotation.x * inv, -rotation.y * inv, -rotation.z * inv, rotation.w * inv);
+	}
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            float mag = axis.magnitude;
-            if (mag < Vector3.kEpsilon) return identity;
-            axis = axis / mag;
-            double half = angle * Mathf.Deg2Rad * 0.5;
-            float s = (float)Math.Sin(half);
-            return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-        }
+	public static Quaternion AngleAxis(float angle, Vector3 axis)
+	{
+		float mag = axis.magnitude;
+		if (mag < Vector3.kEpsilon) return identity;
+		axis = axis / mag;
+		double half = angle * Mathf.Deg2Rad * 0.5;
+		float s = (float)Math.Sin(half);
+		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
+	}
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            angle = 2.0f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(Math.Max(0.0, 1.0 - q.w * q.w));
-            if (s < 0.0001f) axis = Vector3.right;
-            else axis = new Vector3(q.x / s, q.y / s, q.z / s);
-        }
+	public void ToAngleAxis(out float angle, out Vector3 axis)
+	{
+		Quaternion q = Normalize(this);
+		if (q.w < 0) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+		angle = 2.0f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
+		float s = (float)Math.Sqrt(Math.Max(0.0, 1.0 - q.w * q.w));
+		if (s < 0.0001f) axis = Vector3.right;
+		else axis = new Vector3(q.x / s, q.y / s, q.z / s);
+	}
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            double hx = x * Mathf.Deg2Rad * 0.5, hy = y * Mathf.Deg2Rad * 0.5, hz = z * Mathf.Deg2Rad * 0.5;
-            double sx = Math.Sin(hx), cx = Math.Cos(hx);
-            double sy = Math.Sin(hy), cy = Math.Cos(hy);
-            double sz = Math.Sin(hz), cz = Math.Cos(hz);
-            // q = qY * qX * qZ
-            double qx = cy * sx * cz + sy * cx * sz;
-            double qy = sy * cx * cz - cy * sx * sz;
-            double qz = cy * cx * sz - sy * sx * cz;
-            double qw = cy * cx * cz + sy * sx * sz;
-            return new Quaternion((float)qx, (float)qy, (float)qz, (float)qw);
-        }
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+	public static Quaternion Euler(float x, float y, float z)
+	{
+		double hx = x * Mathf.Deg2Rad * 0.5, hy = y * Mathf.Deg2Rad * 0.5, hz = z * Mathf.Deg2Rad * 0.5;
+		double sx = Math.Sin(hx), cx = Math.Cos(hx);
+		double sy = Math.Sin(hy), cy = Math.Cos(hy);
+		double sz = Math.Sin(hz), cz = Math.Cos(hz);
+		// q = qY * qX * qZ
+		double qx = cy * sx * cz + sy * cx * sz;
+		double qy = sy * cx * cz - cy * sx * sz;
+		double qz = cy * cx * sz - sy * sx * cz;
+		double qw = cy * cx * cz + sy * sx * sz;
+		return new Quaternion((float)qx, (float)qy, (float)qz, (float)qw);
+	}
+	public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        static float NormalizeAngle(double deg)
-        {
-            deg %= 360.0;
-            if (deg < 0) deg += 360.0;
-            float f = (float)deg;
-            if (f >= 360f) f = 0f;
-            return f;
-        }
+	static float NormalizeAngle(double deg)
+	{
+		deg %= 360.0;
+		if (deg < 0) deg += 360.0;
+		float f = (float)deg;
+		if (f >= 360f) f = 0f;
+		return f;
+	}
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double n = (double)x * x + (double)y * y + (double)z * z + (double)w * w;
-                if (n < 1e-20) return Vector3.zero;
-                double s = 2.0 / n;
-                double qx = x, qy = y, qz = z, qw = w;
-                double m00 = 1 - s * (qy * qy + qz * qz);
-                double m02 = s * (qx * qz + qw * qy);
-                double m10 = s * (qx * qy + qw * qz);
-                double m11 = 1 - s * (qx * qx + qz * qz);
-                double m12 = s * (qy * qz - qw * qx);
-                double m20 = s * (qx * qz - qw * qy);
-                double m22 = 1 - s * (qx * qx + qy * qy);
+	public Vector3 eulerAngles
+	{
+		get
+		{
+			double n = (double)x * x + (double)y * y + (double)z * z + (double)w * w;
+			if (n < 1e-20) return Vector3.zero;
+			double s = 2.0 / n;
+			double qx = x, qy = y, qz = z, qw = w;
+			double m00 = 1 - s * (qy * qy + qz * qz);
+			double m02 = s * (qx * qz + qw * qy);
+			double m10 = s * (qx * qy + qw * qz);
+			double m11 = 1 - s * (qx * qx + qz * qz);
+			double m12 = s * (qy * qz - qw * qx);
+			double m20 = s * (qx * qz - qw * qy);
+			double m22 = 1 - s * (qx * qx + qy * qy);
 
-                double sinX = -m12;
-                if (sinX > 1) sinX = 1;
-                if (sinX < -1) sinX = -1;
-                double ex, ey, ez;
-                if (Math.Abs(sinX) < 0.9999995)
-                {
-                    ex = Math.Asin(sinX);
-                    ey = Math.Atan2(m02, m22);
-                    ez = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ex = sinX > 0 ? Math.PI / 2 : -Math.PI / 2;
-                    ey = Math.Atan2(-m20, m00);
-                    ez = 0;
-                }
-                const double r2d = 180.0 / Math.PI;
-                return new Vector3(NormalizeAngle(ex * r2d), NormalizeAngle(ey * r2d), NormalizeAngle(ez * r2d));
-            }
-            set { this = Euler(value); }
-        }
+			double sinX = -m12;
+			if (sinX > 1) sinX = 1;
+			if (sinX < -1) sinX = -1;
+			double ex, ey, ez;
+			if (Math.Abs(sinX) < 0.9999995)
+			{
+				ex = Math.Asin(sinX);
+				ey = Math.Atan2(m02, m22);
+				ez = Math.Atan2(m10, m11);
+			}
+			else
+			{
+				ex = sinX > 0 ? Math.PI / 2 : -Math.PI / 2;
+				ey = Math.Atan2(-m20, m00);
+				ez = 0;
+			}
+			const double r2d = 180.0 / Math.PI;
+			return new Vector3(NormalizeAngle(ex * r2d), NormalizeAngle(ey * r2d), NormalizeAngle(ez * r2d));
+		}
+		set { this = Euler(value); }
+	}
 
-        static Quaternion FromBasis(Vector3 xAxis, Vector3 yAxis, Vector3 zAxis)
-        {
-            double m00 = xAxis.x, m10 = xAxis.y, m20 = xAxis.z;
-            double m01 = yAxis.x, m11 = yAxis.y, m21 = yAxis.z;
-            double m02 = zAxis.x, m12 = zAxis.y, m22 = zAxis.z;
-            double trace = m00 + m11 + m22;
-            double qx, qy, qz, qw;
-            if (trace > 0)
-            {
-                double s = Math.Sqrt(trace + 1.0) * 2;
-                qw = 0.25 * s;
-                qx = (m21 - m12) / s;
-                qy = (m02 - m20) / s;
-                qz = (m10 - m01) / s;
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                double s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2;
-                qw = (m21 - m12) / s;
-                qx = 0.25 * s;
-                qy = (m01 + m10) / s;
-                qz = (m02 + m20) / s;
-            }
-            else if (m11 > m22)
-            {
-                double s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2;
-                qw = (m02 - m20) / s;
-                qx = (m01 + m10) / s;
-                qy = 0.25 * s;
-                qz = (m12 + m21) / s;
-            }
-            else
-            {
-                double s = Math.Sqrt(1.0 + m22 - m00 - m11) * 2;
-                qw = (m10 - m01) / s;
-                qx = (m02 + m20) / s;
-                qy = (m12 + m21) / s;
-                qz = 0.25 * s;
-            }
-            return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
-        }
+	static Quaternion FromBasis(Vector3 xAxis, Vector3 yAxis, Vector3 zAxis)
+	{
+		double m00 = xAxis.x, m10 = xAxis.y, m20 = xAxis.z;
+		double m01 = yAxis.x, m11 = yAxis.y, m21 = yAxis.z;
+		double m02 = zAxis.x, m12 = zAxis.y, m22 = zAxis.z;
+		double trace = m00 + m11 + m22;
+		double qx, qy, qz, qw;
+		if (trace > 0)
+		{
+			double s = Math.Sqrt(trace + 1.0) * 2;
+			qw = 0.25 * s;
+			qx = (m21 - m12) / s;
+			qy = (m02 - m20) / s;
+			qz = (m10 - m01) / s;
+		}
+		else if (m00 > m11 && m00 > m22)
+		{
+			double s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2;
+			qw = (m21 - m12) / s;
+			qx = 0.25 * s;
+			qy = (m01 + m10) / s;
+			qz = (m02 + m20) / s;
+		}
+		else if (m11 > m22)
+		{
+			double s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2;
+			qw = (m02 - m20) / s;
+			qx = (m01 + m10) / s;
+			qy = 0.25 * s;
+			qz = (m12 + m21) / s;
+		}
+		else
+		{
+			double s = Math.Sqrt(1.0 + m22 - m00 - m11) * 2;
+			qw = (m10 - m01) / s;
+			qx = (m02 + m20) / s;
+			qy = (m12 + m21) / s;
+			qz = 0.25 * s;
+		}
+		return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
+	}
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            if (forward.sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon) return identity;
-            Vector3 zAxis = forward.normalized;
-            Vector3 xAxis = Vector3.Cross(upwards, zAxis);
-            if (xAxis.sqrMagnitude < 1e-12f)
-                return FromToRotation(Vector3.forward, zAxis);
-            xAxis = xAxis.normalized;
-            Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
-            return FromBasis(xAxis, yAxis, zAxis);
-        }
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
+	public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+	public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+	{
+		if (forward.sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon) return identity;
+		Vector3 zAxis = forward.normalized;
+		Vector3 xAxis = Vector3.Cross(upwards, zAxis);
+		if (xAxis.sqrMagnitude < 1e-12f)
+			return FromToRotation(Vector3.forward, zAxis);
+		xAxis = xAxis.normalized;
+		Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
+		return FromBasis(xAxis, yAxis, zAxis);
+	}
+	public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
+	public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            float magF = fromDirection.magnitude, magT = toDirection.magnitude;
-            if (magF < Vector3.kEpsilon || magT < Vector3.kEpsilon) return identity;
-            Vector3 f = fromDirection / magF, t = toDirection / magT;
-            float dot = Vector3.Dot(f, t);
-            if (dot < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, f);
-                if (axis.sqrMagnitude < 1e-6f) axis = Vector3.Cross(Vector3.up, f);
-                return AngleAxis(180f, axis);
-            }
-            Vector3 c = Vector3.Cross(f, t);
-            return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
-        }
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
+	public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+	{
+		float magF = fromDirection.magnitude, magT = toDirection.magnitude;
+		if (magF < Vector3.kEpsilon || magT < Vector3.kEpsilon) return identity;
+		Vector3 f = fromDirection / magF, t = toDirection / magT;
+		float dot = Vector3.Dot(f, t);
+		if (dot < -0.999999f)
+		{
+			Vector3 axis = Vector3.Cross(Vector3.right, f);
+			if (axis.sqrMagnitude < 1e-6f) axis = Vector3.Cross(Vector3.up, f);
+			return AngleAxis(180f, axis);
+		}
+		Vector3 c = Vector3.Cross(f, t);
+		return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
+	}
+	public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            Quaternion r = new Quaternion(
-                a.x + (b.x - a.x) * t,
-                a.y + (b.y - a.y) * t,
-                a.z + (b.z - a.z) * t,
-                a.w + (b.w - a.w) * t);
-            return Normalize(r);
-        }
+	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
+	public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+	{
+		if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+		Quaternion r = new Quaternion(
+			a.x + (b.x - a.x) * t,
+			a.y + (b.y - a.y) * t,
+			a.z + (b.z - a.z) * t,
+			a.w + (b.w - a.w) * t);
+		return Normalize(r);
+	}
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            a = Normalize(a);
-            b = Normalize(b);
-            double dot = Dot(a, b);
-            if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-            if (dot > 0.9995) return LerpUnclamped(a, b, t);
-            double theta = Math.Acos(Math.Min(dot, 1.0));
-            double sinTheta = Math.Sin(theta);
-            double wa = Math.Sin((1 - t) * theta) / sinTheta;
-            double wb = Math.Sin(t * theta) / sinTheta;
-            return Normalize(new Quaternion(
-                (float)(a.x * wa + b.x * wb),
-                (float)(a.y * wa + b.y * wb),
-                (float)(a.z * wa + b.z * wb),
-                (float)(a.w * wa + b.w * wb)));
-        }
+	public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
+	public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+	{
+		a = Normalize(a);
+		b = Normalize(b);
+		double dot = Dot(a, b);
+		if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
+		if (dot > 0.9995) return LerpUnclamped(a, b, t);
+		double theta = Math.Acos(Math.Min(dot, 1.0));
+		double sinTheta = Math.Sin(theta);
+		double wa = Math.Sin((1 - t) * theta) / sinTheta;
+		double wb = Math.Sin(t * theta) / sinTheta;
+		return Normalize(new Quaternion(
+			(float)(a.x * wa + b.x * wb),
+			(float)(a.y * wa + b.y * wb),
+			(float)(a.z * wa + b.z * wb),
+			(float)(a.w * wa + b.w * wb)));
+	}
 
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0.0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1.0f, maxDegreesDelta / angle));
-        }
+	public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+	{
+		float angle = Angle(from, to);
+		if (angle == 0.0f) return to;
+		return SlerpUnclamped(from, to, Math.Min(1.0f, maxDegreesDelta / angle));
+	}
 
-        public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
-        public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+	public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
+	public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
+	public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 
-        public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format)) format = "F1";
-            if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", " + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
-        }
-    }
+	public override string ToString() { return ToString(null, null); }
+	public string ToString(string format) { return ToString(format, null); }
+	public string ToString(string format, IFormatProvider formatProvider)
+	{
+		if (string.IsNullOrEmpty(format)) format = "F1";
+		if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
+		return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", " + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
+	}
 }
