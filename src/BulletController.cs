@@ -125,7 +125,7 @@ public class BulletController : MonoBehaviour {
                     ide.Hit(damage);
                 }
             } else if (gameObject.layer == 10) {
-                DroneController drone = target.GetComponent<DroneController>();
+                IDrone drone = target.GetComponent<IDrone>();
                 if (drone != null)
                 {
                     WorldManager.instance.DroneHit(damage);

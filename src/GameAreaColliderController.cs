@@ -55,6 +55,7 @@ public class GameAreaColliderController : MonoBehaviour
 				{
 					onMissionAreaLeaved();
 				}
+				return;
 			}
 			if (WorldManager.instance != null)
 			{

@@ -4,9 +4,8 @@ using UnityEngine.UI;
 using Dordevel;
 
 /// <summary>
-/// The message popup. Show fills it from a PopupBuilder; Press(0) and Press(1) are its first and
-/// second buttons, Close the cross, BackgroundClick a tap beside it. Each hides the popup before
-/// running its action, so an action may show the next popup.
+/// The message popup filled from a PopupBuilder. Press(0) and Press(1) are its buttons, Close the
+/// cross, BackgroundClick a tap beside it; each hides the popup, then runs its action.
 /// </summary>
 public class Popup : MonoBehaviour {
     private static Popup _instance;
@@ -28,33 +27,20 @@ public class Popup : MonoBehaviour {
         Window.SetActive(false);
     }
 
-    void OnDestroy() {
-        if (_instance == this)
-            _instance = null;
+    public static void Show(PopupBuilder b) {
+        var p = _instance;
+        p._current = b;
+        p.Title.text = b.title ?? string.Empty;
+        p.Text.text = b.text ?? string.Empty;
+        p.FirstButton.SetActive(b.firstButton != null);
+        p.FirstButtonText.text = b.firstButton ?? string.Empty;
+        p.SecondButton.SetActive(b.secondButton != null);
+        p.SecondButtonText.text = b.secondButton ?? string.Empty;
+        p.CloseButton.SetActive(b.closeButton);
+        p.AdsIcon.SetActive(b.adsIcon);
+        p.Window.SetActive(true);
     }
 
-    public static void Show(PopupBuilder builder) {
-        if (_instance == null || builder == null)
-            return;
-        _instance.Fill(builder);
-    }
-
-    void Fill(PopupBuilder builder) {
-        _current = builder;
-        Title.text = builder.title;
-        Text.text = builder.text;
-        FirstButton.SetActive(builder.firstButton != null);
-        FirstButtonText.text = builder.firstButton ?? string.Empty;
-        SecondButton.SetActive(builder.secondButton != null);
-        SecondButtonText.text = builder.secondButton ?? string.Empty;
-        CloseButton.SetActive(builder.closeButton);
-        AdsIcon.SetActive(builder.adsIcon && builder.firstButton != null);
-        Window.SetActive(true);
-    }
-
-    /// <summary>
-    /// 0 is the first button, 1 the second; a button that is not shown does nothing.
-    /// </summary>
     public void Press(int index) {
         if (_current == null)
             return;

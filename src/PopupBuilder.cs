@@ -1,20 +1,13 @@
 using System;
 
 /// <summary>
-/// What a Popup shows: title, text, up to two buttons with their actions, the close cross, whether
-/// a tap on the background closes it, and the video-ad icon on the first button.
+/// What a Popup shows: title, text, up to two buttons with their actions, the close cross, closing
+/// by a tap beside it, and the video icon on the first button.
 /// </summary>
 public class PopupBuilder {
-    internal string title = string.Empty;
-    internal string text = string.Empty;
-    internal string firstButton;
-    internal Action onFirst;
-    internal string secondButton;
-    internal Action onSecond;
-    internal bool closeButton;
-    internal Action onClose;
-    internal bool canBackgroundClose;
-    internal bool adsIcon;
+    internal string title, text, firstButton, secondButton;
+    internal Action onFirst, onSecond, onClose;
+    internal bool closeButton, canBackgroundClose, adsIcon;
 
     public static PopupBuilder Create() {
         return new PopupBuilder();
@@ -42,7 +35,7 @@ public class PopupBuilder {
         return this;
     }
 
-    public PopupBuilder SetCloseButton(bool show, Action onClose = null) {
+    public PopupBuilder SetCloseButton(bool show, Action onClose) {
         closeButton = show;
         this.onClose = onClose;
         return this;

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Label carried by a target in the world; its fill follows the health of the vehicle or
-/// building it belongs to.
+/// Label a target carries in the world; its fill follows the health of its vehicle or building.
 /// </summary>
 public class TargetLabel : MonoBehaviour {
     public Image Fill;
@@ -14,21 +13,12 @@ public class TargetLabel : MonoBehaviour {
     public void Init() {
         _vechicle = GetComponentInParent<VechicleController>();
         _building = GetComponentInParent<BuildingController>();
-        Refresh();
     }
 
     void Update() {
-        Refresh();
-    }
-
-    void Refresh() {
-        if (Fill == null)
-            return;
-        // A target whose Start has not run yet has startHealth 0 and keeps the full fill.
-        if (_vechicle != null && _vechicle.startHealth > 0) {
+        if (_vechicle != null && _vechicle.startHealth > 0)
             Fill.fillAmount = _vechicle.health / _vechicle.startHealth;
-        } else if (_building != null && _building.startHealth > 0) {
+        else if (_building != null && _building.startHealth > 0)
             Fill.fillAmount = _building.health / _building.startHealth;
-        }
     }
 }

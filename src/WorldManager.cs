@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,26 +15,14 @@ public class WorldManager : BaseManager
     public static bool restartHealthBonus;
     public static bool pauseGameAtPopups = true;
 
-    /// <summary>
-    /// Bullets hit everything but other bullets (layers 9 and 10).
-    /// </summary>
-    public static int HitLayerMask = ~((1 << 9) | (1 << 10));
-    /// <summary>
-    /// Aiming and line of sight: ground and buildings (0), drone (8), vehicles (11), trees (16).
-    /// </summary>
+    public static int HitLayerMask = ~((1 << 2) | (1 << 9) | (1 << 10));
     public static int TargetLayerMask = (1 << 0) | (1 << 8) | (1 << 11) | (1 << 16);
 
-    [Tooltip("Тип миссии")]
     public Mission mission = Mission.Destroy;
-    [Tooltip("Цели миссии")]
     public List<GameObject> targets;
-    [Tooltip("Союзники, которых нельзя потерять")]
     public List<GameObject> friends;
-    [Tooltip("Зона, до которой цель нельзя допустить")]
     public MissionAreaCollider missionZone;
-    [Tooltip("Объекты задач миссии, по одному списку на задачу")]
     public List<ObjectiveTargets> objectiveTargets;
-    [Tooltip("Медали за полное здоровье")]
     public float healthBonus = 100f;
 
     public IDrone drone;
@@ -62,6 +51,7 @@ public class WorldManager : BaseManager
     private VechicleController[] vechicles = new VechicleController[0];
     private BuildingController[] buildings = new BuildingController[0];
     private float nextCheck;
+    private HashSet<GameObject> died = new HashSet<GameObject>();
 
     private BulletsManager bulletsManager;
     private BombManager bombManager;
@@ -80,7 +70,7 @@ public class WorldManager : BaseManager
         isReady = false;
         isMissionComplete = false;
         Time.timeScale = 1f;
-        isTutorial = PlayerPrefs.GetInt("tutor", 0) < 5;
+        isTutorial = PlayerPrefs.GetInt("tutor", 0) < 6;
         bonuses = new BonusesManager();
 
         bulletsManager = GetComponentInChildren<BulletsManager>();
@@ -89,12 +79,8 @@ public class WorldManager : BaseManager
         markerManager = GetComponentInChildren<MarkerManager>();
         explosionManager = GetComponentInChildren<ExplosionManager>();
 
-        if (drone == null) drone = FindObjectsOfType<IDrone>().FirstOrDefault();
-        if (drone != null) droneObject = drone.gameObject;
-        if (droneCamera == null) droneCamera = FindObjectsOfType<IDroneCamera>().FirstOrDefault();
-        if (fightUI == null) fightUI = FindObjectsOfType<FightUIController>().FirstOrDefault();
+        droneObject = drone.gameObject;
         if (tutorial == null) tutorial = GetComponent<ITutorialContoller>();
-        if (gameArea == null) gameArea = FindObjectsOfType<GameAreaColliderController>().FirstOrDefault();
 
         foreach (var enemy in FindObjectsOfType<EnemyController>())
         {
@@ -117,18 +103,12 @@ public class WorldManager : BaseManager
             }
         }
 
-        // The camera starts with its target set, before its own Start reads it.
-        if (droneCamera != null && drone != null)
-        {
-            droneCamera.SetDrone(drone);
-        }
+        droneCamera.SetDrone(drone);
     }
 
     void Start()
     {
-        var bodyMove = fightUI != null ? fightUI.BodyMove : null;
-        var rotateMove = fightUI != null ? fightUI.RotateMove : null;
-        drone.InitDrone(PlayerInfo.GetDroneInfo(isTutorial), bodyMove, rotateMove);
+        drone.InitDrone(PlayerInfo.GetDroneInfo(isTutorial), fightUI.BodyMove, fightUI.RotateMove);
         restartHealthBonus = false;
 
         fightUI.SetDrone(drone);
@@ -167,14 +147,15 @@ public class WorldManager : BaseManager
 
         SoundManager.Play("fight_music", true, true);
         SoundManager.Play("drone", true, true);
-        Analytics.LogEvent("mission_start", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
         isReady = true;
     }
 
     void Update()
     {
-        if (!isReady || isMissionComplete || missionController == null) return;
-        if (Time.time < nextCheck) return;
+        if (!isReady || isMissionComplete) return;
+        var cam = droneCamera as DroneCameraController;
+        if (cam != null) cam.CheckArrow();
+        if (missionController == null || Time.time < nextCheck) return;
         nextCheck = Time.time + 0.5f;
 
         var result = missionController.CheckMission();
@@ -186,6 +167,12 @@ public class WorldManager : BaseManager
         {
             MissionComplete(false);
         }
+    }
+
+    IEnumerator HideHint(float seconds)
+    {
+        yield return new WaitForSeconds(seconds);
+        fightUI.GetTutorial().Hide();
     }
 
     void OnDestroy()
@@ -238,26 +225,16 @@ public class WorldManager : BaseManager
         if (explosionManager != null) explosionManager.Explode(explosion, pos, scale);
     }
 
-    /// <summary>
-    /// Plain and explosive bullets go through the point form of BulletsManager.Shot, which flies at
-    /// the bullets' own speed; fromEnemy, shotGun and speed are kept for the callers' sake.
-    /// </summary>
     public void ShotBullet(Vector3 from, Vector3 direction, float damage, int layer, bool small = true, bool isExplosive = false, bool fromEnemy = false, bool shotGun = false, float speed = 300f)
     {
         if (bulletsManager != null) bulletsManager.Shot(from, direction, damage, layer, small, isExplosive);
     }
 
-    /// <summary>
-    /// A rocket is a big explosive bullet.
-    /// </summary>
     public void ShotRocket(Vector3 from, Vector3 direction, float damage, int layer)
     {
         if (bulletsManager != null) bulletsManager.Shot(from, direction, damage, layer, false, true);
     }
 
-    /// <summary>
-    /// With a locked target the rocket homes on it, otherwise it flies straight on.
-    /// </summary>
     public void ShotRocket(Vector3 from, Transform target, Vector3 direction, float damage, int layer)
     {
         if (bulletsManager == null) return;
@@ -301,9 +278,6 @@ public class WorldManager : BaseManager
         DroneDestroyed(point);
     }
 
-    /// <summary>
-    /// A hit bursts on the drone, a miss a little beside it.
-    /// </summary>
     public void DroneCloudExplosion(bool isHit)
     {
         if (drone == null || !droneObject.activeSelf) return;
@@ -322,12 +296,10 @@ public class WorldManager : BaseManager
         MissionComplete(false);
     }
 
-    /// <summary>
-    /// Pays an enemy's price with a kill text over it and counts it for the objectives.
-    /// </summary>
     public void ObjectDied(IDestroyableEnemy obj)
     {
         GameObject go = obj.GetGameObject();
+        if (!died.Add(go)) return;
         if (obj.IsEnemy() && !isMissionComplete)
         {
             long price = obj.GetPrice();
@@ -369,14 +341,12 @@ public class WorldManager : BaseManager
                 }
             }
             MissionList.SetDefaults();
-            Analytics.LogEvent("mission_complete", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
             fightUI.ShowMissionComplete();
             ShowBonuses();
         }
         else
         {
             if (missionController != null) missionController.LevelFail();
-            Analytics.LogEvent("mission_fail", new Dictionary<string, object>() { { "Id", Constants.currentScene } });
             fightUI.ShowMissionFail();
         }
     }
@@ -396,9 +366,6 @@ public class WorldManager : BaseManager
         GoToScene(Constants.Window.Main, Constants.Stage.Mission);
     }
 
-    /// <summary>
-    /// After the video the mission restarts with half again as much health.
-    /// </summary>
     public void RestoreRestart()
     {
         SoundManager.Play("click");

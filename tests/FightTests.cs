@@ -12,13 +12,10 @@ public class FightTests
     static FightUIController Ui => WorldManager.instance.fightUI;
     static DroneController Drone => (DroneController)WorldManager.instance.GetDrone();
 
-    /// <summary>
-    /// A fresh install past the menu tutorial, with some ammo, straight into a mission scene.
-    /// </summary>
     static void Fight(int mission, params (W weapon, int count)[] ammo)
     {
         TestHost.Start();
-        PlayerPrefs.SetInt("tutor", 5);
+        PlayerPrefs.SetInt("tutor", 6);
         PlayerPrefs.SetInt("SpecialShotTutorial", 1);
         foreach (var (weapon, count) in ammo)
             PlayerInfo.SetWeaponAmmo(weapon, count);
@@ -46,17 +43,20 @@ public class FightTests
         TestHost.Run("up " + Ui.otherWeaponButton.name);
     }
 
+    static List<string> Texts() => TestHost.All<Text>().Select(t => t.text).ToList();
+
     static int Active(string prefix) => Engine.Objects.Count(go => go != null && go.activeInHierarchy && go.name.StartsWith(prefix));
 
     [Fact]
     public void J17_MissionStartsWithTheDroneCameraHudAndLabels()
     {
         TestHost.Start();
-        PlayerPrefs.SetInt("tutor", 5);
+        PlayerPrefs.SetInt("tutor", 6);
         PlayerInfo.SetWeaponAmmo(W.RocketSimple, 4);
         PlayerPrefs.SetInt("ComicMissionShowed1", 1);
-        Constants.currentScene = 1;
-        TestHost.Run("call GameController.ShowStage 3");
+        TestHost.Run("call GameController.StartGame");
+        TestHost.Run("call StageMissionController.Choose 1");
+        TestHost.Run("call GameController.Next");
         TestHost.Run("wait 1");
         Assert.Equal("Mission2", TestHost.Scene);
 
@@ -68,9 +68,8 @@ public class FightTests
         Assert.True(Drone.transform.position.z > 20f);
 
         Assert.Equal(Localizator.s("mission_descr2").ToUpper(), Ui.missionText.text);
-        var texts = Engine.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<Text>()).Where(t => t != null).Select(t => t.text).ToList();
-        Assert.Contains(Localizator.s("TARGETDESTROYED") + " : 0/2", texts);
-        Assert.Contains(MissionList.GetObjective(1, 0) + " 0/2", texts);
+        Assert.Contains(Localizator.s("TARGETDESTROYED") + " : 0/2", Texts());
+        Assert.Contains(MissionList.GetObjective(1, 0) + " 0/2", Texts());
         Assert.Equal("4", Ui.ammoCountText.text);
         Assert.Equal(2, World.targets.Count);
         Assert.Equal(3, World.GetEnemies().Count);
@@ -120,7 +119,7 @@ public class FightTests
     [Fact]
     public void J21_SpecialWeaponsSpendAmmoAndShareTheCooldown()
     {
-        Fight(5, (W.RocketSimple, 3), (W.RocketAuto, 2), (W.Shotgun, 2), (W.Bomb, 2), (W.Electromagnet, 1), (W.AirSupport, 1));
+        Fight(4, (W.RocketSimple, 3), (W.RocketAuto, 2), (W.Shotgun, 2), (W.Bomb, 2), (W.Electromagnet, 1), (W.AirSupport, 1));
         var ammo = Ui.GetAmmo();
         var truck = Obj("Truck").GetComponent<VechicleController>();
         Hover(new Vector3(40, 30, 150));
@@ -223,8 +222,7 @@ public class FightTests
         jeep.Hit(1000f);
         TestHost.Run("wait 0.1");
         Assert.Equal(money + jeep.price, PlayerInfo.Get(PlayerInfo.Param.Money));
-        Assert.Contains(Engine.Objects, go => go.activeInHierarchy && go.GetComponent<KillTextObject>() != null
-            && go.GetComponent<Text>().text == "+" + jeep.price);
+        Assert.Contains("+" + jeep.price, Texts());
         Assert.Equal(jeep.price, World.bonuses.GetBonus(BonusesManager.MissionBonus.ENEMY).money);
 
         World.DroneHit(30f);
@@ -246,8 +244,7 @@ public class FightTests
         foreach (var t in World.targets.ToList())
             t.GetComponent<BuildingController>().Hit(1000f);
         TestHost.Run("wait 0.1");
-        Assert.Contains(Localizator.s("mission_objective1_0") + " " + Localizator.s("mission_completed"), Engine.Objects.Where(go => go.activeInHierarchy)
-            .Select(go => go.GetComponent<Text>()).Where(t => t != null).Select(t => t.text));
+        Assert.Contains(Localizator.s("mission_objective1_0") + " " + Localizator.s("mission_completed"), Texts());
         TestHost.Run("wait 0.6");
 
         Assert.True(World.isMissionComplete);
@@ -275,8 +272,7 @@ public class FightTests
         TestHost.Run("wait 0.1");
         Assert.True(World.isMissionComplete);
         Assert.False(Drone.gameObject.activeSelf);
-        Assert.Contains(Engine.Objects, go => go.activeInHierarchy && go.GetComponent<Text>() != null
-            && go.GetComponent<Text>().text == Localizator.s("mission_failed"));
+        Assert.Contains(Localizator.s("mission_failed"), Texts());
         Assert.Equal(0f, PlayerInfo.Get("Mission1"));
 
         World.RestoreRestart();
@@ -314,6 +310,7 @@ public class FightTests
         Assert.False(World.isMissionComplete);
         TestHost.Run("wait 8.5");
         Assert.True(World.isMissionComplete);
+        Assert.False(Ui.msg.gameObject.activeSelf);
     }
 
     static IMissionController Controller(Mission type, List<GameObject> targets, List<GameObject> friends, MissionAreaCollider zone = null)

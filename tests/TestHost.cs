@@ -25,8 +25,10 @@ public static class TestHost
     [ModuleInitializer]
     internal static void Init()
     {
+        foreach (var old in Directory.GetDirectories(Path.GetTempPath(), "dronegame-tests-*"))
+            if (int.TryParse(old.Substring(old.LastIndexOf('-') + 1), out int pid) && !Running(pid))
+                try { Directory.Delete(old, true); } catch (Exception) { }
         NewPrefsFile();
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(folder, true); } catch (IOException) { } };
         foreach (var type in typeof(GameController).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
         {
             foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -39,8 +41,16 @@ public static class TestHost
         }
     }
 
+    static bool Running(int pid)
+    {
+        try { return !System.Diagnostics.Process.GetProcessById(pid).HasExited; }
+        catch (ArgumentException) { return false; }
+    }
+
     static void NewPrefsFile()
     {
+        if (PrefsFile != null)
+            File.Delete(PrefsFile);
         Directory.CreateDirectory(folder);
         PrefsFile = Path.Combine(folder, "playerprefs" + (++count) + ".txt");
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
@@ -53,6 +63,9 @@ public static class TestHost
     {
         NewPrefsFile();
         Engine.Reset();
+        UnityEngine.Random.InitState(0);
+        (typeof(CnControls.CnInputManager).GetField("axes", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
+        Dordevel.Purchasing.Purchases.TestAnswerPaid = false;
         foreach (var (field, value) in statics)
             field.SetValue(null, value);
         Relaunch();

@@ -23,7 +23,7 @@ public static class MissionScene
         area.GetComponent<BoxCollider>().isTrigger = true;
         area.AddComponent<GameAreaColliderController>();
 
-        var drone = BuildDrone();
+        var drone = index == 5 ? MechBuild.Build(Vector3.zero) : BuildDrone();
 
         var rig = new GameObject("DroneCamera");
         rig.transform.position = drone.transform.position;
@@ -39,7 +39,6 @@ public static class MissionScene
         canvas.AddComponent<Canvas>();
         var ui = FightHud.Build(canvas.transform);
 
-        // Level
         var tower = Building("Tower", new Vector3(-40, 0, 300), new Vector3(4, 14, 4), 40f, 300);
         var towerGun = Child("TowerGun", tower.transform, new Vector3(0, 12, 0));
         var mg = tower.AddComponent<MachineGunTower>();
@@ -130,11 +129,12 @@ public static class MissionScene
         var objective = new WorldManager.ObjectiveTargets();
         objective.objects.AddRange(targets);
         wm.objectiveTargets = new List<WorldManager.ObjectiveTargets> { objective };
-        wm.drone = drone.GetComponent<DroneController>();
-        wm.droneObject = drone;
+        wm.drone = drone.GetComponent<IDrone>();
         wm.droneCamera = rig.GetComponent<DroneCameraController>();
         wm.fightUI = ui;
         wm.gameArea = area.GetComponent<GameAreaColliderController>();
+        if (index == 0) TutorialBuild.Build(world, ui);
+        AmbientBuild.Build();
     }
 
     static GameObject BuildDrone()

@@ -42,12 +42,7 @@ public static class Prefabs
         Resources.Register("Explosions/BigExplosion", () => Effect("BigExplosion", 2f));
         Resources.Register("Explosions/SmallExplosion", () => Effect("SmallExplosion", 1f));
         Resources.Register("Explosions/CloudExplosion", () => Effect("CloudExplosion", 0.5f));
-        Resources.Register("UI/TargetLabel", () =>
-        {
-            var go = new GameObject("TargetLabel");
-            go.AddComponent<TargetLabel>();
-            return go;
-        });
+        Resources.Register("UI/TargetLabel", FightHud.BuildTargetLabel);
         Resources.Register("DordevelSDK/UnityDordevelSDKPlugin", () =>
         {
             var go = new GameObject("UnityDordevelSDKPlugin");

@@ -57,8 +57,6 @@ internal static class Cloner
 		return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 	}
 
-	// ---- serializer defaults ----
-
 	internal static void FillDefaults(object target, Type type, int depth)
 	{
 		if (depth > 7) return;
@@ -80,22 +78,11 @@ internal static class Cloner
 		}
 	}
 
-	// ---- instantiate ----
-
-	internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
+	internal static Object Instantiate(Object original, Transform parent)
 	{
 		if (ReferenceEquals(original, null) || original._destroyed)
 			throw new ArgumentException("The Object you want to instantiate is null.");
-		GameObject src = original as GameObject;
-		if (ReferenceEquals(src, null) && original is Component comp) src = comp.gameObject;
-		if (ReferenceEquals(src, null))
-		{
-			Object copy = (Object)_memberwiseClone.Invoke(original, null);
-			copy._instanceId = Object.NewInstanceId();
-			copy._destroyed = false;
-			copy._name = original._name + "(Clone)";
-			return copy;
-		}
+		GameObject src = original as GameObject ?? ((Component)original).gameObject;
 
 		Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 		List<GameObject> created = new List<GameObject>();
@@ -109,27 +96,7 @@ internal static class Cloner
 
 		Transform rt = root._transform;
 		Transform st = src._transform;
-		if (setPose)
-		{
-			if (!ReferenceEquals(parent, null)) rt.SetParentRaw(parent);
-			rt.position = pos;
-			rt.rotation = rot;
-		}
-		else if (!ReferenceEquals(parent, null))
-		{
-			if (worldStays)
-			{
-				Vector3 p = st.position;
-				Quaternion r = st.rotation;
-				Vector3 s = st.lossyScale;
-				rt.SetParentRaw(parent);
-				rt.position = p;
-				rt.rotation = r;
-				Vector3 ps = parent.lossyScale;
-				rt._localScale = new Vector3(ps.x != 0f ? s.x / ps.x : 0f, ps.y != 0f ? s.y / ps.y : 0f, ps.z != 0f ? s.z / ps.z : 0f);
-			}
-			else rt.SetParentRaw(parent);
-		}
+		if (!ReferenceEquals(parent, null)) rt.SetParentRaw(parent);
 		else if (!ReferenceEquals(st._parent, null))
 		{
 			rt._localPosition = st.position;
@@ -156,7 +123,6 @@ internal static class Cloner
 		g._activeSelf = src._activeSelf;
 		g.layer = src.layer;
 		g.tag = src.tag;
-		g.isStatic = src.isStatic;
 		map[src] = g;
 		Transform st = src._transform, gt = g._transform;
 		map[st] = gt;

@@ -14,41 +14,9 @@ public sealed class WaitForSeconds : YieldInstruction
 
 public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-public abstract class CustomYieldInstruction : IEnumerator
-{
-	public abstract bool keepWaiting { get; }
-	public object Current { get { return null; } }
-	public bool MoveNext() { return keepWaiting; }
-	public virtual void Reset() { }
-}
-
-public class WaitForSecondsRealtime : CustomYieldInstruction
-{
-	private readonly float _until;
-	public float waitTime { get; set; }
-	public WaitForSecondsRealtime(float time) { waitTime = time; _until = Time.realtimeSinceStartup + time; }
-	public override bool keepWaiting { get { return Time.realtimeSinceStartup < _until - 1e-5f; } }
-}
-
-public sealed class WaitUntil : CustomYieldInstruction
-{
-	private readonly Func<bool> _predicate;
-	public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-	public override bool keepWaiting { get { return !_predicate(); } }
-}
-
-public sealed class WaitWhile : CustomYieldInstruction
-{
-	private readonly Func<bool> _predicate;
-	public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-	public override bool keepWaiting { get { return _predicate(); } }
-}
-
 public sealed class Coroutine : YieldInstruction
 {
-	internal enum Wait { None, NextFrame, Seconds, Fixed, EndOfFrame, Custom, Child }
+	internal enum Wait { None, NextFrame, Seconds, Fixed }
 
 	internal MonoBehaviour owner;
 	internal IEnumerator routine;
@@ -56,11 +24,7 @@ public sealed class Coroutine : YieldInstruction
 	internal Wait wait;
 	internal int waitFrame;
 	internal double until;
-	internal CustomYieldInstruction custom;
-	internal Coroutine child;
-	internal readonly List<Coroutine> waiters = new List<Coroutine>();
 	internal bool done;
-	internal bool running;
 
 	internal Coroutine() { }
 }
@@ -104,81 +68,29 @@ internal static class Scheduler
 
 	private static void Advance(Coroutine co)
 	{
-		while (true)
-		{
-			if (co.done) return;
-			bool more;
-			co.running = true;
-			try { more = co.routine.MoveNext(); }
-			catch (Exception e) { co.running = false; Finish(co); Engine.Report(e); return; }
-			co.running = false;
-			if (co.done) return;
-			if (!more) { Finish(co); return; }
-			object y = co.routine.Current;
-			co.waitFrame = Time.frameCount;
-			if (y == null) { co.wait = Coroutine.Wait.NextFrame; return; }
-			if (y is WaitForSeconds ws) { co.wait = Coroutine.Wait.Seconds; co.until = Time.timeDouble + ws.m_Seconds; return; }
-			if (y is WaitForFixedUpdate) { co.wait = Coroutine.Wait.Fixed; return; }
-			if (y is WaitForEndOfFrame) { co.wait = Coroutine.Wait.EndOfFrame; return; }
-			if (y is CustomYieldInstruction cy)
-			{
-				if (!cy.keepWaiting) { co.wait = Coroutine.Wait.NextFrame; return; }
-				co.wait = Coroutine.Wait.Custom; co.custom = cy; return;
-			}
-			if (y is Coroutine other)
-			{
-				if (other.done) continue;
-				co.wait = Coroutine.Wait.Child;
-				other.waiters.Add(co);
-				return;
-			}
-			if (y is IEnumerator nested)
-			{
-				Coroutine child = new Coroutine { owner = co.owner, routine = nested };
-				co.child = child;
-				co.wait = Coroutine.Wait.Child;
-				child.waiters.Add(co);
-				_coroutines.Add(child);
-				Advance(child);
-				return;
-			}
-			co.wait = Coroutine.Wait.NextFrame;
-			return;
-		}
-	}
-
-	private static void Finish(Coroutine co)
-	{
-		co.done = true;
-		_coroutines.Remove(co);
-		List<Coroutine> waiters = new List<Coroutine>(co.waiters);
-		co.waiters.Clear();
-		foreach (Coroutine w in waiters)
-		{
-			if (w.done || w.wait != Coroutine.Wait.Child) continue;
-			if (ReferenceEquals(w.child, co)) w.child = null;
-			w.wait = Coroutine.Wait.None;
-			Advance(w);
-		}
+		if (co.done) return;
+		bool more;
+		try { more = co.routine.MoveNext(); }
+		catch (Exception e) { Kill(co); Engine.Report(e); return; }
+		if (co.done) return;
+		if (!more) { Kill(co); return; }
+		object y = co.routine.Current;
+		co.waitFrame = Time.frameCount;
+		if (y is WaitForSeconds ws) { co.wait = Coroutine.Wait.Seconds; co.until = Time.timeDouble + ws.m_Seconds; return; }
+		if (y is WaitForFixedUpdate) { co.wait = Coroutine.Wait.Fixed; return; }
+		co.wait = Coroutine.Wait.NextFrame;
 	}
 
 	private static void Kill(Coroutine co)
 	{
-		if (co.done) return;
 		co.done = true;
 		_coroutines.Remove(co);
-		if (co.child != null) Kill(co.child);
 	}
 
 	internal static void Stop(MonoBehaviour owner, IEnumerator routine)
 	{
 		foreach (Coroutine co in _coroutines.ToArray())
 			if (ReferenceEquals(co.owner, owner) && ReferenceEquals(co.routine, routine)) Kill(co);
-	}
-
-	internal static void Stop(MonoBehaviour owner, Coroutine routine)
-	{
-		if (routine != null && ReferenceEquals(routine.owner, owner)) Kill(routine);
 	}
 
 	internal static void Stop(MonoBehaviour owner, string methodName)
@@ -227,27 +139,13 @@ internal static class Scheduler
 			{
 				case Coroutine.Wait.NextFrame: go = true; break;
 				case Coroutine.Wait.Seconds: go = now >= co.until - Eps; break;
-				case Coroutine.Wait.Custom: go = !co.custom.keepWaiting; break;
 				default: go = false; break;
 			}
 			if (!go || !OwnerOk(co)) continue;
 			co.wait = Coroutine.Wait.None;
-			co.custom = null;
 			Advance(co);
 		}
 	}
-
-	internal static void ResumeEndOfFrame()
-	{
-		foreach (Coroutine co in _coroutines.ToArray())
-		{
-			if (co.done || co.wait != Coroutine.Wait.EndOfFrame || !OwnerOk(co)) continue;
-			co.wait = Coroutine.Wait.None;
-			Advance(co);
-		}
-	}
-
-	// ---- invokes ----
 
 	internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
 	{
@@ -256,18 +154,11 @@ internal static class Scheduler
 		_invokes.Add(new InvokeEntry { owner = owner, name = name, due = Time.timeDouble + Math.Max(0f, delay), repeat = repeat });
 	}
 
-	internal static void CancelInvoke(MonoBehaviour owner, string name)
+	internal static void CancelInvoke(MonoBehaviour owner)
 	{
 		foreach (InvokeEntry e in _invokes)
-			if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) e.cancelled = true;
+			if (ReferenceEquals(e.owner, owner)) e.cancelled = true;
 		_invokes.RemoveAll(e => e.cancelled);
-	}
-
-	internal static bool IsInvoking(MonoBehaviour owner, string name)
-	{
-		foreach (InvokeEntry e in _invokes)
-			if (!e.cancelled && ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) return true;
-		return false;
 	}
 
 	internal static void RunInvokes()
@@ -283,7 +174,7 @@ internal static class Scheduler
 			if (e.owner._destroyed) { e.cancelled = true; continue; }
 			if (e.repeat > 0f) e.due += e.repeat;
 			else e.cancelled = true;
-			Engine.CallByName(e.owner, e.name, null, false);
+			Engine.CallByName(e.owner, e.name, null);
 		}
 		_invokes.RemoveAll(e => e.cancelled);
 	}
@@ -291,6 +182,6 @@ internal static class Scheduler
 	internal static void OwnerDestroyed(MonoBehaviour owner)
 	{
 		StopAll(owner);
-		CancelInvoke(owner, null);
+		CancelInvoke(owner);
 	}
 }

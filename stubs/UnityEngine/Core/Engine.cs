@@ -2,15 +2,12 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
 public static class Engine
 {
 	public static List<string> Logged = new List<string>();
-	public static List<Exception> Exceptions = new List<Exception>();
-	public static bool RethrowExceptions;
 	public static bool QuitRequested;
 
 	internal static List<GameObject> _scene = new List<GameObject>();
@@ -28,10 +25,6 @@ public static class Engine
 	private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 	public static IEnumerable<GameObject> Objects { get { return SceneObjects(); } }
-
-	public static bool InFrame { get { return _inFrame; } }
-
-	// ---- registry ----
 
 	internal static void Register(GameObject go)
 	{
@@ -70,26 +63,9 @@ public static class Engine
 		return 0;
 	}
 
-	internal static List<Object> FindActive(Type type, bool includeInactive)
-	{
-		List<Object> list = new List<Object>();
-		bool wantsGo = type == typeof(GameObject);
-		foreach (GameObject go in SceneObjects())
-		{
-			if (!includeInactive && !go.activeInHierarchy) continue;
-			if (wantsGo) { list.Add(go); continue; }
-			foreach (Component c in go._components)
-				if (!c._destroyed && type.IsInstanceOfType(c)) list.Add(c);
-		}
-		return list;
-	}
-
-	// ---- exceptions ----
-
 	internal static void Report(Exception e)
 	{
 		while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-		Exceptions.Add(e);
 		string where = "";
 		if (e.StackTrace != null)
 		{
@@ -102,10 +78,7 @@ public static class Engine
 			}
 		}
 		Logged.Add("[exception] " + e.GetType().Name + ": " + e.Message + where);
-		if (RethrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
 	}
-
-	// ---- messages by name ----
 
 	internal static MethodInfo FindMethod(Type t, string name, int paramCount)
 	{
@@ -166,7 +139,7 @@ public static class Engine
 		return false;
 	}
 
-	internal static object CallByName(MonoBehaviour mb, string name, object value, bool hasArg)
+	internal static object CallByName(MonoBehaviour mb, string name, object value)
 	{
 		object result;
 		if (!TryCall(mb, name, value, out result))
@@ -191,8 +164,6 @@ public static class Engine
 		}
 		return received;
 	}
-
-	// ---- lifecycle ----
 
 	internal static void WakeBehaviour(MonoBehaviour mb)
 	{
@@ -317,8 +288,6 @@ public static class Engine
 
 	internal static void FillSerializedDefaults(Component c) { Cloner.FillDefaults(c, c.GetType(), 0); }
 
-	// ---- destroy ----
-
 	internal static void QueueDestroy(Object obj, float delay)
 	{
 		double due = delay <= 0f ? double.NegativeInfinity : Time.timeDouble + delay;
@@ -418,8 +387,6 @@ public static class Engine
 		if (!ReferenceEquals(go, null)) go._components.Remove(c);
 	}
 
-	// ---- frame ----
-
 	private static void CallStarts()
 	{
 		for (int round = 0; round < 10; round++)
@@ -484,7 +451,6 @@ public static class Engine
 			CallAll("LateUpdate");
 			try { Input.EndFrame(); }
 			catch (Exception e) { Report(e); }
-			Scheduler.ResumeEndOfFrame();
 			ProcessDestroys();
 		}
 		finally { _inFrame = false; }
@@ -496,8 +462,6 @@ public static class Engine
 		int n = (int)Math.Round(seconds / 0.02);
 		for (int i = 0; i < n; i++) Step();
 	}
-
-	// ---- scenes and prefabs ----
 
 	internal static void RequestScene(string name)
 	{
@@ -527,7 +491,7 @@ public static class Engine
 		try
 		{
 			foreach (GameObject go in SceneObjects())
-				if (!go._destroyed && ReferenceEquals(go._transform._parent, null) && !go._dontDestroyOnLoad)
+				if (!go._destroyed && ReferenceEquals(go._transform._parent, null))
 					DestroyGameObject(go);
 			_destroyQueue.RemoveAll(e => e.Key._destroyed);
 			SceneManager._activeName = name;
@@ -559,8 +523,6 @@ public static class Engine
 		finally { _prefabMode--; }
 	}
 
-	// ---- reset ----
-
 	public static void Reset()
 	{
 		foreach (GameObject go in _scene) Kill(go);
@@ -581,9 +543,8 @@ public static class Engine
 		Resources.ResetState();
 		PlayerPrefs.DropCache();
 		Input.Reset();
-		CallStaticIfPresent(typeof(Physics), "Reset", "Clear");
+		Physics.Reset();
 		Logged.Clear();
-		Exceptions.Clear();
 		QuitRequested = false;
 	}
 
@@ -594,17 +555,6 @@ public static class Engine
 		{
 			c._destroyed = true;
 			if (c is MonoBehaviour mb) mb._live = false;
-		}
-	}
-
-	private static void CallStaticIfPresent(Type t, params string[] names)
-	{
-		foreach (string n in names)
-		{
-			MethodInfo m = t.GetMethod(n, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (m == null) continue;
-			m.Invoke(null, null);
-			return;
 		}
 	}
 }

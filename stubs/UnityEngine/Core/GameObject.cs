@@ -1,15 +1,8 @@
 // Stand-in for UnityEngine.GameObject: components, activation and lookup by name or tag.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
-public enum SendMessageOptions
-{
-	RequireReceiver = 0,
-	DontRequireReceiver = 1
-}
-
 public sealed class GameObject : Object
 {
 	internal readonly List<Component> _components = new List<Component>();
@@ -17,11 +10,8 @@ public sealed class GameObject : Object
 	internal bool _activeSelf = true;
 	internal bool _isPrefab;
 	internal bool _dormant;
-	internal bool _dontDestroyOnLoad;
 	private int _layer;
 	private string _tag = "Untagged";
-
-	public GameObject() : this("New Game Object") { }
 
 	public GameObject(string name) : this(name, false) { }
 
@@ -45,8 +35,6 @@ public sealed class GameObject : Object
 
 	public int layer { get { return _layer; } set { _layer = value; } }
 	public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
-	public bool CompareTag(string tag) { return _tag == tag; }
-	public bool isStatic { get; set; }
 
 	public bool activeSelf { get { return _activeSelf; } }
 
@@ -60,9 +48,6 @@ public sealed class GameObject : Object
 		}
 	}
 
-	[Obsolete("use activeSelf / activeInHierarchy")]
-	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 	public void SetActive(bool value)
 	{
 		if (_activeSelf == value) return;
@@ -74,16 +59,6 @@ public sealed class GameObject : Object
 			if (after) Engine.ActivateHierarchy(this);
 			else Engine.DeactivateHierarchy(this);
 		}
-	}
-
-	public Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
-
-	// ---- components ----
-
-	internal IEnumerable<Component> LiveComponents()
-	{
-		foreach (Component c in _components.ToArray())
-			if (!c._destroyed) yield return c;
 	}
 
 	public T GetComponent<T>()
@@ -100,38 +75,11 @@ public sealed class GameObject : Object
 		return null;
 	}
 
-	public Component GetComponent(string type)
-	{
-		foreach (Component c in _components)
-			if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-		return null;
-	}
-
-	public bool TryGetComponent<T>(out T component)
-	{
-		component = GetComponent<T>();
-		return component != null;
-	}
-
 	public T[] GetComponents<T>()
 	{
 		List<T> list = new List<T>();
 		foreach (Component c in _components)
 			if (!c._destroyed && c is T t) list.Add(t);
-		return list.ToArray();
-	}
-
-	public void GetComponents<T>(List<T> results)
-	{
-		results.Clear();
-		results.AddRange(GetComponents<T>());
-	}
-
-	public Component[] GetComponents(Type type)
-	{
-		List<Component> list = new List<Component>();
-		foreach (Component c in _components)
-			if (!c._destroyed && type.IsInstanceOfType(c)) list.Add(c);
 		return list.ToArray();
 	}
 
@@ -163,15 +111,6 @@ public sealed class GameObject : Object
 		return list.Count > 0 ? (T)(object)list[0] : default(T);
 	}
 
-	public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-	public Component GetComponentInChildren(Type type, bool includeInactive)
-	{
-		List<Component> list = new List<Component>();
-		CollectInChildren(type, includeInactive, list, true);
-		return list.Count > 0 ? list[0] : null;
-	}
-
 	public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 	public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -183,62 +122,16 @@ public sealed class GameObject : Object
 		return result;
 	}
 
-	public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+	public T GetComponentInParent<T>()
 	{
-		results.Clear();
-		results.AddRange(GetComponentsInChildren<T>(includeInactive));
-	}
-
-	public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-	{
-		List<Component> list = new List<Component>();
-		CollectInChildren(type, includeInactive, list, false);
-		return list.ToArray();
-	}
-
-	private List<Component> CollectInParent(Type type, bool includeInactive, bool firstOnly)
-	{
-		List<Component> list = new List<Component>();
 		for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
 		{
 			GameObject go = t.gameObject;
-			if (!includeInactive && !go.activeInHierarchy) continue;
+			if (!go.activeInHierarchy) continue;
 			foreach (Component c in go._components)
-			{
-				if (!c._destroyed && type.IsInstanceOfType(c))
-				{
-					list.Add(c);
-					if (firstOnly) return list;
-				}
-			}
+				if (!c._destroyed && c is T found) return found;
 		}
-		return list;
-	}
-
-	public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-	public T GetComponentInParent<T>(bool includeInactive)
-	{
-		List<Component> list = CollectInParent(typeof(T), includeInactive, true);
-		return list.Count > 0 ? (T)(object)list[0] : default(T);
-	}
-
-	public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-
-	public Component GetComponentInParent(Type type, bool includeInactive)
-	{
-		List<Component> list = CollectInParent(type, includeInactive, true);
-		return list.Count > 0 ? list[0] : null;
-	}
-
-	public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-	public T[] GetComponentsInParent<T>(bool includeInactive)
-	{
-		List<Component> list = CollectInParent(typeof(T), includeInactive, false);
-		T[] result = new T[list.Count];
-		for (int i = 0; i < list.Count; i++) result[i] = (T)(object)list[i];
-		return result;
+		return default(T);
 	}
 
 	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -268,47 +161,6 @@ public sealed class GameObject : Object
 		return c;
 	}
 
-	// ---- messages ----
-
-	public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-	public void SendMessage(string methodName, object value, SendMessageOptions options)
-	{
-		bool received = Engine.SendMessageTo(this, methodName, value);
-		if (!received && options == SendMessageOptions.RequireReceiver)
-			Debug.LogError("SendMessage " + methodName + " has no receiver!");
-	}
-
-	public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-	{
-		bool received = false;
-		for (Transform t = _transform; !ReferenceEquals(t, null); t = t._parent)
-			received |= Engine.SendMessageTo(t.gameObject, methodName, value);
-		if (!received && options == SendMessageOptions.RequireReceiver)
-			Debug.LogError("SendMessage " + methodName + " has no receiver!");
-	}
-
-	public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-	{
-		bool received = Broadcast(methodName, parameter);
-		if (!received && options == SendMessageOptions.RequireReceiver)
-			Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-	}
-
-	public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-	private bool Broadcast(string methodName, object parameter)
-	{
-		bool received = Engine.SendMessageTo(this, methodName, parameter);
-		foreach (Transform child in _transform._children.ToArray())
-			received |= child.gameObject.Broadcast(methodName, parameter);
-		return received;
-	}
-
-	// ---- static lookup ----
-
 	public static GameObject Find(string name)
 	{
 		if (name == null) return null;
@@ -334,22 +186,5 @@ public sealed class GameObject : Object
 		foreach (GameObject go in Engine.SceneObjects())
 			if (go.activeInHierarchy && go.name == name) return go;
 		return null;
-	}
-
-	public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-	public static GameObject FindGameObjectWithTag(string tag)
-	{
-		foreach (GameObject go in Engine.SceneObjects())
-			if (go.activeInHierarchy && go._tag == tag) return go;
-		return null;
-	}
-
-	public static GameObject[] FindGameObjectsWithTag(string tag)
-	{
-		List<GameObject> list = new List<GameObject>();
-		foreach (GameObject go in Engine.SceneObjects())
-			if (go.activeInHierarchy && go._tag == tag) list.Add(go);
-		return list.ToArray();
 	}
 }

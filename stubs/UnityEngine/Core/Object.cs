@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object: identity, Unity's null rule, Instantiate, Destroy and scene queries.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -18,12 +17,6 @@ public class Object
 
 	internal virtual string GetNameCore() { return _name; }
 	internal virtual void SetNameCore(string value) { _name = value ?? ""; }
-
-	public int GetInstanceID() { return _instanceId; }
-
-	internal static int NewInstanceId() { return ++_nextId; }
-
-	internal bool IsAlive { get { return !_destroyed; } }
 
 	public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
@@ -49,113 +42,33 @@ public class Object
 	public static bool operator !=(Object x, Object y) { return !Compare(x, y); }
 	public static implicit operator bool(Object exists) { return !ReferenceEquals(exists, null) && !exists._destroyed; }
 
-	// ---- Instantiate ----
-
-	public static Object Instantiate(Object original)
-	{
-		return Cloner.Instantiate(original, null, false, false, default(Vector3), default(Quaternion));
-	}
-
-	public static Object Instantiate(Object original, Transform parent)
-	{
-		return Cloner.Instantiate(original, parent, false, false, default(Vector3), default(Quaternion));
-	}
-
-	public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-	{
-		return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
-	}
-
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-	{
-		return Cloner.Instantiate(original, null, true, true, position, rotation);
-	}
-
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-	{
-		return Cloner.Instantiate(original, parent, true, true, position, rotation);
-	}
-
 	public static T Instantiate<T>(T original) where T : Object
 	{
-		return (T)Cloner.Instantiate(original, null, false, false, default(Vector3), default(Quaternion));
+		return (T)Cloner.Instantiate(original, null);
 	}
 
 	public static T Instantiate<T>(T original, Transform parent) where T : Object
 	{
-		return (T)Cloner.Instantiate(original, parent, false, false, default(Vector3), default(Quaternion));
+		return (T)Cloner.Instantiate(original, parent);
 	}
 
-	public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-	{
-		return (T)Cloner.Instantiate(original, parent, worldPositionStays, false, default(Vector3), default(Quaternion));
-	}
-
-	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-	{
-		return (T)Cloner.Instantiate(original, null, true, true, position, rotation);
-	}
-
-	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-	{
-		return (T)Cloner.Instantiate(original, parent, true, true, position, rotation);
-	}
-
-	// ---- Destroy ----
-
-	public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-	public static void Destroy(Object obj, float t)
+	public static void Destroy(Object obj)
 	{
 		if (ReferenceEquals(obj, null) || obj._destroyed) return;
-		Engine.QueueDestroy(obj, t);
+		Engine.QueueDestroy(obj, 0f);
 	}
-
-	public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-	public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-	{
-		if (ReferenceEquals(obj, null) || obj._destroyed) return;
-		Engine.DestroyNow(obj);
-	}
-
-	public static void DontDestroyOnLoad(Object target)
-	{
-		GameObject go = target as GameObject;
-		if (ReferenceEquals(go, null) && target is Component c) go = c.gameObject;
-		if (!ReferenceEquals(go, null)) go.transform.root.gameObject._dontDestroyOnLoad = true;
-	}
-
-	// ---- queries ----
 
 	public static T[] FindObjectsOfType<T>() where T : Object
 	{
+		bool wantsGo = typeof(T) == typeof(GameObject);
 		List<T> list = new List<T>();
-		foreach (Object o in Engine.FindActive(typeof(T), false)) list.Add((T)o);
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			if (wantsGo) { list.Add((T)(Object)go); continue; }
+			foreach (Component c in go._components)
+				if (!c._destroyed && c is T t) list.Add(t);
+		}
 		return list.ToArray();
-	}
-
-	public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-	{
-		List<T> list = new List<T>();
-		foreach (Object o in Engine.FindActive(typeof(T), includeInactive)) list.Add((T)o);
-		return list.ToArray();
-	}
-
-	public static Object[] FindObjectsOfType(Type type)
-	{
-		return Engine.FindActive(type, false).ToArray();
-	}
-
-	public static T FindObjectOfType<T>() where T : Object
-	{
-		foreach (Object o in Engine.FindActive(typeof(T), false)) return (T)o;
-		return null;
-	}
-
-	public static Object FindObjectOfType(Type type)
-	{
-		foreach (Object o in Engine.FindActive(type, false)) return o;
-		return null;
 	}
 }

@@ -1,16 +1,9 @@
 // Stand-in for UnityEngine.Transform and RectTransform: hierarchy with local and world position, rotation and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
-public enum Space
-{
-	World = 0,
-	Self = 1
-}
-
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
 	internal Vector3 _localPosition = Vector3.zero;
 	internal Quaternion _localRotation = Quaternion.identity;
@@ -20,16 +13,10 @@ public class Transform : Component, IEnumerable
 
 	internal Transform() { }
 
-	public bool hasChanged { get; set; }
-
-	// ---- local ----
-
-	public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; hasChanged = true; } }
-	public Quaternion localRotation { get { return _localRotation; } set { _localRotation = Quaternion.Normalize(value); hasChanged = true; } }
-	public Vector3 localScale { get { return _localScale; } set { _localScale = value; hasChanged = true; } }
+	public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
+	public Quaternion localRotation { get { return _localRotation; } set { _localRotation = Quaternion.Normalize(value); } }
+	public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 	public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-
-	// ---- world ----
 
 	public Vector3 position
 	{
@@ -50,11 +37,9 @@ public class Transform : Component, IEnumerable
 		get { return ReferenceEquals(_parent, null) ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
 	}
 
-	public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-
 	public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-	public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-	public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+	public Vector3 up { get { return rotation * Vector3.up; } }
+	public Vector3 right { get { return rotation * Vector3.right; } }
 
 	public Vector3 TransformPoint(Vector3 position)
 	{
@@ -62,75 +47,22 @@ public class Transform : Component, IEnumerable
 		return ReferenceEquals(_parent, null) ? v : _parent.TransformPoint(v);
 	}
 
-	public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
 	public Vector3 InverseTransformPoint(Vector3 position)
 	{
 		Vector3 local = ReferenceEquals(_parent, null) ? position : _parent.InverseTransformPoint(position);
 		return Unscale(Quaternion.Inverse(_localRotation) * (local - _localPosition), _localScale);
 	}
 
-	public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-
 	public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-	public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 	public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-	public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-
-	public Vector3 TransformVector(Vector3 vector)
-	{
-		Vector3 v = _localRotation * Vector3.Scale(_localScale, vector);
-		return ReferenceEquals(_parent, null) ? v : _parent.TransformVector(v);
-	}
-
-	public Vector3 InverseTransformVector(Vector3 vector)
-	{
-		Vector3 local = ReferenceEquals(_parent, null) ? vector : _parent.InverseTransformVector(vector);
-		return Unscale(Quaternion.Inverse(_localRotation) * local, _localScale);
-	}
 
 	private static Vector3 Unscale(Vector3 v, Vector3 s)
 	{
 		return new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
 	}
 
-	// ---- motion ----
-
-	public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-	public void Translate(Vector3 translation, Space relativeTo)
-	{
-		if (relativeTo == Space.World) position += translation;
-		else position += TransformDirection(translation);
-	}
-
-	public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
-	public void Translate(Vector3 translation, Transform relativeTo)
-	{
-		if (ReferenceEquals(relativeTo, null)) position += translation;
-		else position += relativeTo.TransformDirection(translation);
-	}
-
-	public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-	public void Rotate(Vector3 eulers, Space relativeTo)
-	{
-		Quaternion q = Quaternion.Euler(eulers);
-		if (relativeTo == Space.Self) localRotation = _localRotation * q;
-		else rotation = q * rotation;
-	}
-
-	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-	public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-	public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-	public void Rotate(Vector3 axis, float angle, Space relativeTo)
-	{
-		Quaternion q = Quaternion.AngleAxis(angle, axis);
-		if (relativeTo == Space.Self) localRotation = _localRotation * q;
-		else rotation = q * rotation;
-	}
+	public void Rotate(Vector3 eulers) { localRotation = _localRotation * Quaternion.Euler(eulers); }
+	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
 	public void RotateAround(Vector3 point, Vector3 axis, float angle)
 	{
@@ -139,8 +71,6 @@ public class Transform : Component, IEnumerable
 		rotation = q * rotation;
 	}
 
-	public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-	public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 	public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
 	public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -149,8 +79,6 @@ public class Transform : Component, IEnumerable
 		if (dir.sqrMagnitude < 1e-12f) return;
 		rotation = Quaternion.LookRotation(dir, worldUp);
 	}
-
-	// ---- hierarchy ----
 
 	public Transform parent
 	{
@@ -177,7 +105,6 @@ public class Transform : Component, IEnumerable
 			_localRotation = ReferenceEquals(p, null) ? rot : Quaternion.Inverse(p.rotation) * rot;
 			_localScale = ReferenceEquals(p, null) ? scale : Unscale(scale, p.lossyScale);
 		}
-		hasChanged = true;
 		if (ReferenceEquals(go, null) || go._dormant) return;
 		bool after = go.activeInHierarchy;
 		if (before != after)
@@ -194,21 +121,11 @@ public class Transform : Component, IEnumerable
 		if (!ReferenceEquals(p, null)) p._children.Add(this);
 	}
 
-	public Transform root
-	{
-		get
-		{
-			Transform t = this;
-			while (!ReferenceEquals(t._parent, null)) t = t._parent;
-			return t;
-		}
-	}
-
 	public int childCount { get { return _children.Count; } }
 
 	public Transform GetChild(int index)
 	{
-		if (index < 0 || index >= _children.Count) throw new UnityException("Transform child out of bounds");
+		if (index < 0 || index >= _children.Count) throw new ArgumentOutOfRangeException(nameof(index), "Transform child out of bounds");
 		return _children[index];
 	}
 
@@ -232,13 +149,6 @@ public class Transform : Component, IEnumerable
 
 	public Transform FindChild(string n) { return Find(n); }
 
-	public bool IsChildOf(Transform p)
-	{
-		for (Transform t = this; !ReferenceEquals(t, null); t = t._parent)
-			if (ReferenceEquals(t, p)) return true;
-		return false;
-	}
-
 	public int GetSiblingIndex()
 	{
 		if (ReferenceEquals(_parent, null)) return Engine.RootIndex(this);
@@ -254,22 +164,6 @@ public class Transform : Component, IEnumerable
 		if (index > list.Count) index = list.Count;
 		list.Insert(index, this);
 	}
-
-	public void SetAsFirstSibling() { SetSiblingIndex(0); }
-	public void SetAsLastSibling() { if (!ReferenceEquals(_parent, null)) SetSiblingIndex(_parent._children.Count); }
-
-	public void DetachChildren()
-	{
-		foreach (Transform c in _children.ToArray()) c.SetParent(null, true);
-	}
-
-	public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
-}
-
-public class UnityException : Exception
-{
-	public UnityException() { }
-	public UnityException(string message) : base(message) { }
 }
 
 public sealed class RectTransform : Transform
@@ -308,12 +202,6 @@ public sealed class RectTransform : Transform
 		set { Vector2 r = AnchorReference(); localPosition = new Vector3(value.x + r.x, value.y + r.y, _localPosition.z); }
 	}
 
-	public Vector3 anchoredPosition3D
-	{
-		get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, _localPosition.z); }
-		set { anchoredPosition = new Vector2(value.x, value.y); localPosition = new Vector3(_localPosition.x, _localPosition.y, value.z); }
-	}
-
 	public Rect rect
 	{
 		get
@@ -327,55 +215,5 @@ public sealed class RectTransform : Transform
 			}
 			return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
 		}
-	}
-
-	public Vector2 offsetMin
-	{
-		get { Rect r = rect; Vector2 a = anchoredPosition; return new Vector2(a.x + r.x, a.y + r.y) - AnchorSpanOffset(_anchorMin); }
-		set { Vector2 d = value - offsetMin; _sizeDelta -= d; anchoredPosition += new Vector2(d.x * (1f - _pivot.x), d.y * (1f - _pivot.y)); }
-	}
-
-	public Vector2 offsetMax
-	{
-		get { Rect r = rect; Vector2 a = anchoredPosition; return new Vector2(a.x + r.xMax, a.y + r.yMax) - AnchorSpanOffset(_anchorMax); }
-		set { Vector2 d = value - offsetMax; _sizeDelta += d; anchoredPosition += new Vector2(d.x * _pivot.x, d.y * _pivot.y); }
-	}
-
-	private Vector2 AnchorSpanOffset(Vector2 anchor)
-	{
-		if (!(_parent is RectTransform)) return Vector2.zero;
-		Rect pr = ParentRect();
-		float ax = _anchorMin.x + (_anchorMax.x - _anchorMin.x) * _pivot.x;
-		float ay = _anchorMin.y + (_anchorMax.y - _anchorMin.y) * _pivot.y;
-		return new Vector2((anchor.x - ax) * pr.width, (anchor.y - ay) * pr.height);
-	}
-
-	public void SetSizeWithCurrentAnchors(Axis axis, float size)
-	{
-		Rect pr = ParentRect();
-		int i = (int)axis;
-		if (i == 0) _sizeDelta.x = size - (_anchorMax.x - _anchorMin.x) * (_parent is RectTransform ? pr.width : 0f);
-		else _sizeDelta.y = size - (_anchorMax.y - _anchorMin.y) * (_parent is RectTransform ? pr.height : 0f);
-	}
-
-	public void GetLocalCorners(Vector3[] fourCornersArray)
-	{
-		Rect r = rect;
-		fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-		fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-		fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-		fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-	}
-
-	public void GetWorldCorners(Vector3[] fourCornersArray)
-	{
-		GetLocalCorners(fourCornersArray);
-		for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-	}
-
-	public enum Axis
-	{
-		Horizontal = 0,
-		Vertical = 1
 	}
 }

@@ -4,44 +4,14 @@ using System.Globalization;
 
 namespace UnityEngine;
 [Serializable]
-public struct Quaternion : IEquatable<Quaternion>, IFormattable
+public struct Quaternion
 {
-	public const float kEpsilon = 0.000001F;
-
 	public float x;
 	public float y;
 	public float z;
 	public float w;
 
 	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-	public float this[int index]
-	{
-		get
-		{
-			switch (index)
-			{
-				case 0: return x;
-				case 1: return y;
-				case 2: return z;
-				case 3: return w;
-				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-			}
-		}
-		set
-		{
-			switch (index)
-			{
-				case 0: x = value; break;
-				case 1: y = value; break;
-				case 2: z = value; break;
-				case 3: w = value; break;
-				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-			}
-		}
-	}
-
-	public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 	public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
 
@@ -76,18 +46,7 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		return res;
 	}
 
-	static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
-
-	public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-	public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
-	public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-	public static float Angle(Quaternion a, Quaternion b)
-	{
-		float dot = Math.Min(Math.Abs(Dot(a, b)), 1.0F);
-		return IsEqualUsingDot(dot) ? 0.0f : (float)Math.Acos(dot) * 2.0F * Mathf.Rad2Deg;
-	}
+	private static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 	public static Quaternion Normalize(Quaternion q)
 	{
@@ -95,8 +54,6 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		if (mag < Mathf.Epsilon) return identity;
 		return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
 	}
-	public void Normalize() { this = Normalize(this); }
-	public Quaternion normalized { get { return Normalize(this); } }
 
 	public static Quaternion Inverse(Quaternion rotation)
 	{
@@ -114,16 +71,6 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		double half = angle * Mathf.Deg2Rad * 0.5;
 		float s = (float)Math.Sin(half);
 		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-	}
-
-	public void ToAngleAxis(out float angle, out Vector3 axis)
-	{
-		Quaternion q = Normalize(this);
-		if (q.w < 0) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-		angle = 2.0f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
-		float s = (float)Math.Sqrt(Math.Max(0.0, 1.0 - q.w * q.w));
-		if (s < 0.0001f) axis = Vector3.right;
-		else axis = new Vector3(q.x / s, q.y / s, q.z / s);
 	}
 
 	public static Quaternion Euler(float x, float y, float z)
@@ -242,8 +189,6 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
 		return FromBasis(xAxis, yAxis, zAxis);
 	}
-	public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-	public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
 	public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 	{
@@ -260,11 +205,10 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		Vector3 c = Vector3.Cross(f, t);
 		return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
 	}
-	public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
-	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-	public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+	public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 	{
+		t = Mathf.Clamp01(t);
 		if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 		Quaternion r = new Quaternion(
 			a.x + (b.x - a.x) * t,
@@ -274,42 +218,9 @@ public struct Quaternion : IEquatable<Quaternion>, IFormattable
 		return Normalize(r);
 	}
 
-	public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-	public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+	public override string ToString()
 	{
-		a = Normalize(a);
-		b = Normalize(b);
-		double dot = Dot(a, b);
-		if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-		if (dot > 0.9995) return LerpUnclamped(a, b, t);
-		double theta = Math.Acos(Math.Min(dot, 1.0));
-		double sinTheta = Math.Sin(theta);
-		double wa = Math.Sin((1 - t) * theta) / sinTheta;
-		double wb = Math.Sin(t * theta) / sinTheta;
-		return Normalize(new Quaternion(
-			(float)(a.x * wa + b.x * wb),
-			(float)(a.y * wa + b.y * wb),
-			(float)(a.z * wa + b.z * wb),
-			(float)(a.w * wa + b.w * wb)));
-	}
-
-	public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-	{
-		float angle = Angle(from, to);
-		if (angle == 0.0f) return to;
-		return SlerpUnclamped(from, to, Math.Min(1.0f, maxDegreesDelta / angle));
-	}
-
-	public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
-	public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
-	public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
-	public override string ToString() { return ToString(null, null); }
-	public string ToString(string format) { return ToString(format, null); }
-	public string ToString(string format, IFormatProvider formatProvider)
-	{
-		if (string.IsNullOrEmpty(format)) format = "F1";
-		if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-		return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", " + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
+		CultureInfo c = CultureInfo.InvariantCulture;
+		return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ", " + z.ToString("F1", c) + ", " + w.ToString("F1", c) + ")";
 	}
 }

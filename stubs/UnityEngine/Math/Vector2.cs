@@ -4,48 +4,17 @@ using System.Globalization;
 
 namespace UnityEngine;
 [Serializable]
-public struct Vector2 : IEquatable<Vector2>, IFormattable
+public struct Vector2 : IEquatable<Vector2>
 {
 	public const float kEpsilon = 0.00001F;
-	public const float kEpsilonNormalSqrt = 1e-15f;
 
 	public float x;
 	public float y;
 
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-	public float this[int index]
-	{
-		get
-		{
-			switch (index)
-			{
-				case 0: return x;
-				case 1: return y;
-				default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-			}
-		}
-		set
-		{
-			switch (index)
-			{
-				case 0: x = value; break;
-				case 1: y = value; break;
-				default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-			}
-		}
-	}
-
-	public void Set(float newX, float newY) { x = newX; y = newY; }
-
 	public static Vector2 zero { get { return new Vector2(0F, 0F); } }
 	public static Vector2 one { get { return new Vector2(1F, 1F); } }
-	public static Vector2 up { get { return new Vector2(0F, 1F); } }
-	public static Vector2 down { get { return new Vector2(0F, -1F); } }
-	public static Vector2 left { get { return new Vector2(-1F, 0F); } }
-	public static Vector2 right { get { return new Vector2(1F, 0F); } }
-	public static Vector2 positiveInfinity { get { return new Vector2(float.PositiveInfinity, float.PositiveInfinity); } }
-	public static Vector2 negativeInfinity { get { return new Vector2(float.NegativeInfinity, float.NegativeInfinity); } }
 
 	public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 	public float sqrMagnitude { get { return x * x + y * y; } }
@@ -53,87 +22,13 @@ public struct Vector2 : IEquatable<Vector2>, IFormattable
 	{
 		get
 		{
-			Vector2 v = new Vector2(x, y);
-			v.Normalize();
-			return v;
+			float mag = magnitude;
+			return mag > kEpsilon ? this / mag : zero;
 		}
-	}
-	public void Normalize()
-	{
-		float mag = magnitude;
-		if (mag > kEpsilon) this = this / mag;
-		else this = zero;
-	}
-
-	public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-	{
-		t = Mathf.Clamp01(t);
-		return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-	}
-	public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-	{
-		return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-	}
-	public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-	{
-		Vector2 d = target - current;
-		float sqDist = d.sqrMagnitude;
-		if (sqDist == 0 || (maxDistanceDelta >= 0 && sqDist <= maxDistanceDelta * maxDistanceDelta)) return target;
-		float dist = (float)Math.Sqrt(sqDist);
-		return current + d / dist * maxDistanceDelta;
-	}
-	public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-	public void Scale(Vector2 scale) { x *= scale.x; y *= scale.y; }
-	public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
-	{
-		float factor = -2F * Dot(inNormal, inDirection);
-		return new Vector2(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y);
-	}
-	public static Vector2 Perpendicular(Vector2 inDirection) { return new Vector2(-inDirection.y, inDirection.x); }
-	public static float Dot(Vector2 lhs, Vector2 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y; }
-	public static float Angle(Vector2 from, Vector2 to)
-	{
-		float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-		if (denominator < kEpsilonNormalSqrt) return 0F;
-		float dot = Mathf.Clamp(Dot(from, to) / denominator, -1F, 1F);
-		return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-	}
-	public static float SignedAngle(Vector2 from, Vector2 to)
-	{
-		float unsignedAngle = Angle(from, to);
-		float sign = Mathf.Sign(from.x * to.y - from.y * to.x);
-		return unsignedAngle * sign;
-	}
-	public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-	public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-	{
-		float sqrMagnitude = vector.sqrMagnitude;
-		if (sqrMagnitude > maxLength * maxLength)
-		{
-			float mag = (float)Math.Sqrt(sqrMagnitude);
-			return vector / mag * maxLength;
-		}
-		return vector;
-	}
-	public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
-	public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y)); }
-	public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y)); }
-	public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime)
-	{
-		return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-	}
-	public static Vector2 SmoothDamp(Vector2 current, Vector2 target, ref Vector2 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-	{
-		Vector3 v = currentVelocity;
-		Vector3 r = Vector3.SmoothDamp(current, target, ref v, smoothTime, maxSpeed, deltaTime);
-		currentVelocity = v;
-		return r;
 	}
 
 	public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 	public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-	public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-	public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
 	public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 	public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 	public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
@@ -152,12 +47,9 @@ public struct Vector2 : IEquatable<Vector2>, IFormattable
 	public bool Equals(Vector2 other) { return x == other.x && y == other.y; }
 	public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
 
-	public override string ToString() { return ToString(null, null); }
-	public string ToString(string format) { return ToString(format, null); }
-	public string ToString(string format, IFormatProvider formatProvider)
+	public override string ToString()
 	{
-		if (string.IsNullOrEmpty(format)) format = "F1";
-		if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture;
-		return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ")";
+		CultureInfo c = CultureInfo.InvariantCulture;
+		return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ")";
 	}
 }

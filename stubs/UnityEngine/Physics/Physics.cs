@@ -5,13 +5,9 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine;
 public static class Physics
 {
-	public const int IgnoreRaycastLayer = 4;
-	public const int DefaultRaycastLayers = -5;
-	public const int AllLayers = -1;
+	private const int DefaultRaycastLayers = -5;
 
 	public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-	public static bool queriesHitTriggers = true;
-	public static bool autoSimulation = true;
 
 	private struct Pair
 	{
@@ -30,109 +26,23 @@ public static class Physics
 	}
 
 	private static Dictionary<Pair, bool> _touching = new Dictionary<Pair, bool>(new PairComparer());
-	private static readonly Dictionary<Pair, bool> _ignored = new Dictionary<Pair, bool>(new PairComparer());
-	private static readonly bool[,] _ignoredLayers = new bool[32, 32];
 
-	// ---- queries ----
-
-	public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 	{
-		RaycastHit hit;
-		return Raycast(origin, direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
-	}
-
-	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		List<RaycastHit> hits = Cast(origin, direction, 0f, maxDistance, layerMask, queryTriggerInteraction);
+		List<RaycastHit> hits = Cast(origin, direction, 0f, maxDistance, layerMask);
 		hitInfo = hits.Count > 0 ? hits[0] : default(RaycastHit);
 		return hits.Count > 0;
 	}
 
-	public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+	public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 	{
-		RaycastHit hit;
-		return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
+		return Raycast(ray.origin, ray.direction, out hitInfo);
 	}
 
-	public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+	public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask)
 	{
-		return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
+		return Cast(origin, direction, radius, maxDistance, layerMask).ToArray();
 	}
-
-	public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return Cast(origin, direction, 0f, maxDistance, layerMask, queryTriggerInteraction).ToArray();
-	}
-
-	public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction);
-	}
-
-	public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		RaycastHit hit;
-		return Linecast(start, end, out hit, layerMask, queryTriggerInteraction);
-	}
-
-	public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		Vector3 d = end - start;
-		return Raycast(start, d, out hitInfo, d.magnitude, layerMask, queryTriggerInteraction);
-	}
-
-	public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return Cast(origin, direction, radius, maxDistance, layerMask, queryTriggerInteraction).ToArray();
-	}
-
-	public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return SphereCastAll(ray.origin, radius, ray.direction, maxDistance, layerMask, queryTriggerInteraction);
-	}
-
-	public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		List<RaycastHit> hits = Cast(origin, direction, radius, maxDistance, layerMask, queryTriggerInteraction);
-		hitInfo = hits.Count > 0 ? hits[0] : default(RaycastHit);
-		return hits.Count > 0;
-	}
-
-	public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-	}
-
-	public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		List<Collider> result = new List<Collider>();
-		foreach (Collider c in QueryColliders(layerMask, queryTriggerInteraction))
-		{
-			if ((c.ClosestPointOnBounds(position) - position).sqrMagnitude <= radius * radius) result.Add(c);
-		}
-		return result.ToArray();
-	}
-
-	public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-	{
-		return OverlapSphere(position, radius, layerMask, queryTriggerInteraction).Length > 0;
-	}
-
-	public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
-	{
-		Pair p = new Pair(collider1, collider2);
-		if (ignore) _ignored[p] = true; else _ignored.Remove(p);
-	}
-
-	public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-	{
-		_ignoredLayers[layer1 & 31, layer2 & 31] = ignore;
-		_ignoredLayers[layer2 & 31, layer1 & 31] = ignore;
-	}
-
-	public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return _ignoredLayers[layer1 & 31, layer2 & 31]; }
-
-	// ---- simulation ----
 
 	public static void Simulate(float step)
 	{
@@ -170,11 +80,8 @@ public static class Physics
 				Rigidbody ra = bodies[i], rb = bodies[j];
 				if (ra == null && rb == null) continue;
 				if (ra != null && ReferenceEquals(ra, rb)) continue;
-				if ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions)) continue;
 				if (!Overlaps(boxes[i], boxes[j])) continue;
 				Pair p = new Pair(colliders[i], colliders[j]);
-				if (_ignored.ContainsKey(p)) continue;
-				if (_ignoredLayers[colliders[i].gameObject.layer & 31, colliders[j].gameObject.layer & 31]) continue;
 				bool wasTrigger;
 				if (_touching.TryGetValue(p, out wasTrigger))
 				{
@@ -211,10 +118,7 @@ public static class Physics
 	public static void Reset()
 	{
 		_touching = new Dictionary<Pair, bool>(new PairComparer());
-		_ignored.Clear();
-		System.Array.Clear(_ignoredLayers, 0, _ignoredLayers.Length);
 		gravity = new Vector3(0f, -9.81f, 0f);
-		queriesHitTriggers = true;
 	}
 
 	private static bool StillThere(Collider c)
@@ -231,16 +135,9 @@ public static class Physics
 	private static void SendCollision(Collider a, Collider b, string message)
 	{
 		if (a == null || b == null) return;
-		Bounds ba = a.bounds, bb = b.bounds;
-		Vector3 point, normalToA, normalToB;
-		float separation;
-		Contact(ba, bb, out point, out normalToA, out separation);
-		Contact(bb, ba, out point, out normalToB, out separation);
-		Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-		Vector3 va = ra != null ? ra.velocity : Vector3.zero;
-		Vector3 vb = rb != null ? rb.velocity : Vector3.zero;
-		Collision forA = new Collision(b, new[] { new ContactPoint(point, normalToA, a, b, separation) }, va - vb);
-		Collision forB = new Collision(a, new[] { new ContactPoint(point, normalToB, b, a, separation) }, vb - va);
+		Vector3 point = OverlapCentre(a.bounds, b.bounds);
+		Collision forA = new Collision(b, new[] { new ContactPoint(point) });
+		Collision forB = new Collision(a, new[] { new ContactPoint(point) });
 		foreach (GameObject go in Receivers(a)) Send(go, message, forA);
 		foreach (GameObject go in Receivers(b)) Send(go, message, forB);
 	}
@@ -256,22 +153,19 @@ public static class Physics
 		return list;
 	}
 
-	internal static void Send(GameObject go, string message, object arg)
+	private static void Send(GameObject go, string message, object arg)
 	{
 		if (go == null || !go.activeInHierarchy) return;
 		Engine.SendMessageTo(go, message, arg);
 	}
-
-	// ---- geometry ----
 
 	private static List<GameObject> SceneObjects()
 	{
 		return new List<GameObject>(Engine.Objects);
 	}
 
-	private static List<Collider> QueryColliders(int layerMask, QueryTriggerInteraction qti)
+	private static List<Collider> QueryColliders(int layerMask)
 	{
-		bool hitTriggers = qti == QueryTriggerInteraction.Collide || (qti == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
 		List<Collider> result = new List<Collider>();
 		foreach (GameObject go in SceneObjects())
 		{
@@ -280,50 +174,48 @@ public static class Physics
 			foreach (Collider c in go.GetComponents<Collider>())
 			{
 				if (c == null || !c.enabled || !c.TakesPart) continue;
-				if (c.isTrigger && !hitTriggers) continue;
 				result.Add(c);
 			}
 		}
 		return result;
 	}
 
-	private static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask, QueryTriggerInteraction qti)
+	private static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask)
 	{
 		List<RaycastHit> hits = new List<RaycastHit>();
 		float len = direction.magnitude;
 		if (len < 1e-9f || maxDistance < 0f || float.IsNaN(len)) return hits;
 		Vector3 dir = direction / len;
-		foreach (Collider c in QueryColliders(layerMask, qti))
+		foreach (Collider c in QueryColliders(layerMask))
 		{
 			Bounds b = c.bounds;
-			float t; Vector3 n;
+			float t;
 			if (radius > 0f)
 			{
 				Vector3 closest = c.ClosestPointOnBounds(origin);
 				if ((closest - origin).sqrMagnitude <= radius * radius)
 				{
-					hits.Add(new RaycastHit(c, Vector3.zero, -dir, 0f));
+					hits.Add(new RaycastHit(c, Vector3.zero, 0f));
 					continue;
 				}
 				Bounds grown = new Bounds(b.center, b.size + Vector3.one * (2f * radius));
-				if (!RayBox(origin, dir, grown, maxDistance, out t, out n)) continue;
+				if (!RayBox(origin, dir, grown, maxDistance, out t)) continue;
 				Vector3 centre = origin + dir * t;
-				hits.Add(new RaycastHit(c, c.ClosestPointOnBounds(centre), n, t));
+				hits.Add(new RaycastHit(c, c.ClosestPointOnBounds(centre), t));
 			}
 			else
 			{
-				if (!RayBox(origin, dir, b, maxDistance, out t, out n)) continue;
-				hits.Add(new RaycastHit(c, origin + dir * t, n, t));
+				if (!RayBox(origin, dir, b, maxDistance, out t)) continue;
+				hits.Add(new RaycastHit(c, origin + dir * t, t));
 			}
 		}
 		hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 		return hits;
 	}
 
-	internal static bool RayBox(Vector3 origin, Vector3 dir, Bounds b, float maxDistance, out float distance, out Vector3 normal)
+	private static bool RayBox(Vector3 origin, Vector3 dir, Bounds b, float maxDistance, out float distance)
 	{
 		distance = 0f;
-		normal = Vector3.zero;
 		Vector3 min = b.min, max = b.max;
 		float[] o = { origin.x, origin.y, origin.z };
 		float[] d = { dir.x, dir.y, dir.z };
@@ -331,7 +223,6 @@ public static class Physics
 		float[] hi = { max.x, max.y, max.z };
 		float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 		int axis = -1;
-		float sign = 0f;
 		for (int i = 0; i < 3; i++)
 		{
 			if (Mathf.Abs(d[i]) < 1e-12f)
@@ -342,13 +233,12 @@ public static class Physics
 			float t1 = (lo[i] - o[i]) / d[i];
 			float t2 = (hi[i] - o[i]) / d[i];
 			if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
-			if (t1 > tmin) { tmin = t1; axis = i; sign = d[i] > 0f ? -1f : 1f; }
+			if (t1 > tmin) { tmin = t1; axis = i; }
 			if (t2 < tmax) tmax = t2;
 			if (tmin > tmax) return false;
 		}
 		if (axis < 0 || tmin < 0f || tmin > maxDistance) return false;
 		distance = tmin;
-		normal = axis == 0 ? new Vector3(sign, 0f, 0f) : axis == 1 ? new Vector3(0f, sign, 0f) : new Vector3(0f, 0f, sign);
 		return true;
 	}
 
@@ -358,16 +248,11 @@ public static class Physics
 		return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
 	}
 
-	private static void Contact(Bounds a, Bounds b, out Vector3 point, out Vector3 normalToA, out float separation)
+	private static Vector3 OverlapCentre(Bounds a, Bounds b)
 	{
 		Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
 		Vector3 lo = new Vector3(Mathf.Max(amin.x, bmin.x), Mathf.Max(amin.y, bmin.y), Mathf.Max(amin.z, bmin.z));
 		Vector3 hi = new Vector3(Mathf.Min(amax.x, bmax.x), Mathf.Min(amax.y, bmax.y), Mathf.Min(amax.z, bmax.z));
-		point = (lo + hi) * 0.5f;
-		Vector3 depth = hi - lo;
-		Vector3 delta = a.center - b.center;
-		if (depth.x <= depth.y && depth.x <= depth.z) { normalToA = new Vector3(delta.x >= 0f ? 1f : -1f, 0f, 0f); separation = -depth.x; }
-		else if (depth.y <= depth.z) { normalToA = new Vector3(0f, delta.y >= 0f ? 1f : -1f, 0f); separation = -depth.y; }
-		else { normalToA = new Vector3(0f, 0f, delta.z >= 0f ? 1f : -1f); separation = -depth.z; }
+		return (lo + hi) * 0.5f;
 	}
 }
