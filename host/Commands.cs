@@ -21,6 +21,7 @@ public static class Commands
     }
 
     static readonly Dictionary<string, Vector2> pressed = new Dictionary<string, Vector2>();
+    static readonly HashSet<string> dragging = new HashSet<string>();
 
     /// <summary>
     /// Forgets the fingers held down (a new start).
@@ -28,6 +29,7 @@ public static class Commands
     public static void Clear()
     {
         pressed.Clear();
+        dragging.Clear();
     }
 
     public static string Run(string line)
@@ -226,6 +228,8 @@ public static class Commands
             if (type == typeof(double)) return double.Parse(text, c);
             if (type == typeof(bool)) return text == "1" ? true : text == "0" ? false : bool.Parse(text);
             if (type.IsEnum) return Enum.Parse(type, text.Substring(text.LastIndexOf('.') + 1), true);
+            if (type == typeof(TimeSpan)) return TimeSpan.FromSeconds(double.Parse(text, c));
+            if (type == typeof(Color32)) { var p = text.Split(','); return new Color32(byte.Parse(p[0]), byte.Parse(p[1]), byte.Parse(p[2]), p.Length > 3 ? byte.Parse(p[3]) : (byte)255); }
             if (type == typeof(GameObject)) return Find(text);
             if (typeof(Component).IsAssignableFrom(type))
                 return Own(Find(text)).FirstOrDefault(type.IsInstanceOfType) ?? throw new CommandError(text + " has no " + type.Name);
@@ -262,6 +266,8 @@ public static class Commands
         pressed.Remove(go.name);
         var data = Event(position, position, Vector2.zero);
         Send<IPointerUpHandler>(go, EventTriggerType.PointerUp, data, h => h.OnPointerUp(data));
+        if (dragging.Remove(go.name))
+            EndDrag(go, position, position, Vector2.zero);
     }
 
     static void Drag(List<string> words)
@@ -274,14 +280,24 @@ public static class Commands
         if (!pressed.TryGetValue(go.name, out start))
             start = Centre(go);
         var end = start + delta;
-        var begin = Event(start, start, Vector2.zero);
-        Send<IBeginDragHandler>(go, EventTriggerType.BeginDrag, begin, h => h.OnBeginDrag(begin));
+        bool held = pressed.ContainsKey(go.name);
+        if (!held || dragging.Add(go.name))
+        {
+            var begin = Event(start, start, Vector2.zero);
+            Send<IBeginDragHandler>(go, EventTriggerType.BeginDrag, begin, h => h.OnBeginDrag(begin));
+        }
         var drag = Event(end, start, delta);
         Send<IDragHandler>(go, EventTriggerType.Drag, drag, h => h.OnDrag(drag));
+        if (held)
+            pressed[go.name] = end;
+        else
+            EndDrag(go, start, end, delta);
+    }
+
+    static void EndDrag(GameObject go, Vector2 start, Vector2 end, Vector2 delta)
+    {
         var finish = Event(end, start, delta);
         Send<IEndDragHandler>(go, EventTriggerType.EndDrag, finish, h => h.OnEndDrag(finish));
-        if (pressed.ContainsKey(go.name))
-            pressed[go.name] = end;
     }
 
     static Vector2 Centre(GameObject go)
@@ -330,6 +346,7 @@ public static class Commands
     static string Show(object value)
     {
         if (value == null) return "null";
+        if (value is GameObject go) return go.name + " at " + go.transform.position + " rotation " + go.transform.eulerAngles;
         if (value is float f) return f.ToString(CultureInfo.InvariantCulture);
         if (value is double d) return d.ToString(CultureInfo.InvariantCulture);
         return value.ToString();

@@ -41,6 +41,9 @@ public static class ScreenPrinter
                 var image = c as Image;
                 if (image != null && (image.fillAmount < 1f || IsFilled(image)))
                     s.AppendLine("  " + go.name + " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                var group = c as CanvasGroup;
+                if (group != null && group.alpha < 1f)
+                    s.AppendLine("  " + go.name + " alpha " + group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
             }
         }
 

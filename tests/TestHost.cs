@@ -63,8 +63,6 @@ public static class TestHost
     {
         NewPrefsFile();
         Engine.Reset();
-        UnityEngine.Random.InitState(0);
-        (typeof(CnControls.CnInputManager).GetField("axes", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
         Dordevel.Purchasing.Purchases.TestAnswerPaid = false;
         foreach (var (field, value) in statics)
             field.SetValue(null, value);

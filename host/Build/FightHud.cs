@@ -115,6 +115,7 @@ public static class FightHud
         Label(mc, "BonusMoney", "", new Vector2(0, 40));
         Label(mc, "BonusPremium", "", new Vector2(0, -20));
         Tap(Label(mc, "VictoryHangarButton", Localizator.s("return_hangar"), new Vector2(0, -140)).gameObject, ui.GoHangar);
+        ui.missionCompletePopup.SetActive(false);
 
         ui.RefillWindow = BuildRefillWindow(canvas);
         BuildTopPanel(canvas);

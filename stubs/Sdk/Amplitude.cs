@@ -19,25 +19,18 @@ public class Amplitude
 	}
 
 	public bool logging;
-	public string apiKey { get; private set; }
 
-	public void init(string apiKey) { this.apiKey = apiKey; }
-
-	public void logEvent(string evt) { logEvent(evt, null); }
+	public void init(string apiKey) { }
 
 	public void logEvent(string evt, IDictionary<string, object> properties)
 	{
-		Debug.Log(("[analytics] Amplitude: " + evt + " " + FormatProperties(properties)).TrimEnd());
+		string props = properties == null || properties.Count == 0 ? "" :
+			string.Join(", ", properties.Select(kv => kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
+		Debug.Log(("[analytics] Amplitude: " + evt + " " + props).TrimEnd());
 	}
 
 	public void logRevenue(double amount)
 	{
 		Debug.Log("[analytics] Amplitude: revenue " + amount.ToString(CultureInfo.InvariantCulture));
-	}
-
-	internal static string FormatProperties(IDictionary<string, object> properties)
-	{
-		if (properties == null || properties.Count == 0) return "";
-		return string.Join(", ", properties.Select(kv => kv.Key + "=" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
 	}
 }

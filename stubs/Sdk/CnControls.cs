@@ -8,7 +8,6 @@ public class VirtualAxis
 	public float Value { get; set; }
 
 	public VirtualAxis(string name) { Name = name; }
-	public VirtualAxis(string name, float value) { Name = name; Value = value; }
 }
 
 public static class CnInputManager
@@ -38,6 +37,8 @@ public static class CnInputManager
 		}
 	}
 
+	internal static void Reset() { axes.Clear(); }
+
 	public static float GetAxis(string axisName)
 	{
 		List<VirtualAxis> list;
@@ -45,11 +46,5 @@ public static class CnInputManager
 		foreach (VirtualAxis axis in list)
 			if (axis.Value != 0f) return axis.Value;
 		return 0f;
-	}
-
-	public static float GetAxisRaw(string axisName)
-	{
-		float v = GetAxis(axisName);
-		return v > 0f ? 1f : v < 0f ? -1f : 0f;
 	}
 }

@@ -6,22 +6,15 @@ using UnityEngine;
 namespace Dordevel.Purchasing;
 public class Product
 {
-	public int index;
 	public string id;
-	public string title;
 	public decimal price;
-	public string currency;
+	public string currency = "USD";
 	public string priceStr;
 
-	public string productId { get { return id; } }
-
-	public Product(int index, string id, string title, decimal price, string currency = "USD")
+	public Product(string id, decimal price)
 	{
-		this.index = index;
 		this.id = id;
-		this.title = title;
 		this.price = price;
-		this.currency = currency;
 		priceStr = "$" + price.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 }
@@ -40,21 +33,21 @@ public static class Purchases
 
 	public static Product[] list = new Product[]
 	{
-		new Product(0, "coins_5000000", "5,000,000 coins", 19.99m),
-		new Product(1, "coins_1000000", "1,000,000 coins", 9.99m),
-		new Product(2, "coins_500000", "500,000 coins", 4.99m),
-		new Product(3, "coins_250000", "250,000 coins", 2.99m),
-		new Product(4, "coins_50000", "50,000 coins", 0.99m),
-		new Product(5, "no_ads", "No ads", 1.99m),
-		new Product(6, "medals_10000", "10,000 medals", 19.99m),
-		new Product(7, "medals_4000", "4,000 medals", 9.99m),
-		new Product(8, "medals_1500", "1,500 medals", 4.99m),
-		new Product(9, "medals_750", "750 medals", 2.99m),
-		new Product(10, "medals_250", "250 medals", 0.99m),
-		new Product(11, "fuel_500", "500 fuel", 9.99m),
-		new Product(12, "fuel_150", "150 fuel", 4.99m),
-		new Product(13, "fuel_50", "50 fuel", 1.99m),
-		new Product(14, "fuel_20", "20 fuel", 0.99m),
+		new Product("coins_5000000", 19.99m),
+		new Product("coins_1000000", 9.99m),
+		new Product("coins_500000", 4.99m),
+		new Product("coins_250000", 2.99m),
+		new Product("coins_50000", 0.99m),
+		new Product("no_ads", 1.99m),
+		new Product("medals_10000", 19.99m),
+		new Product("medals_4000", 9.99m),
+		new Product("medals_1500", 4.99m),
+		new Product("medals_750", 2.99m),
+		new Product("medals_250", 0.99m),
+		new Product("fuel_500", 9.99m),
+		new Product("fuel_150", 4.99m),
+		new Product("fuel_50", 1.99m),
+		new Product("fuel_20", 0.99m),
 	};
 
 	public static void Buy(int index, Action<Purchase> onResult)

@@ -266,23 +266,8 @@ public static class Engine
 	internal static IEnumerable<Type> RequiredComponents(Type type)
 	{
 		List<Type> list = new List<Type>();
-		foreach (object a in type.GetCustomAttributes(true))
-		{
-			Type at = a.GetType();
-			if (at.Name != "RequireComponent" && at.Name != "RequireComponentAttribute") continue;
-			foreach (string n in new[] { "m_Type0", "m_Type1", "m_Type2" })
-			{
-				object v = null;
-				FieldInfo f = at.GetField(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null) v = f.GetValue(a);
-				else
-				{
-					PropertyInfo p = at.GetProperty(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-					if (p != null) v = p.GetValue(a);
-				}
-				if (v is Type t && typeof(Component).IsAssignableFrom(t)) list.Add(t);
-			}
-		}
+		foreach (RequireComponent a in type.GetCustomAttributes(typeof(RequireComponent), true))
+			if (a.m_Type0 != null && typeof(Component).IsAssignableFrom(a.m_Type0)) list.Add(a.m_Type0);
 		return list;
 	}
 
@@ -417,13 +402,12 @@ public static class Engine
 	public static void Step()
 	{
 		if (_inFrame) throw new InvalidOperationException("Engine.Step called inside a frame");
+		RunPendingScene();
 		_inFrame = true;
 		try
 		{
 			Time._frameCount++;
 			float scale = Time.timeScale;
-			Time._unscaledDeltaTime = 0.02f;
-			Time.unscaledDouble += 0.02;
 			Time._deltaTime = 0.02f * scale;
 			Time.timeDouble += 0.02 * scale;
 			if (scale > 0f)
@@ -466,7 +450,7 @@ public static class Engine
 	internal static void RequestScene(string name)
 	{
 		_pendingScene = name;
-		if (!_inFrame && !_inLoad) RunPendingScene();
+		if (!_inFrame && !_inLoad && string.IsNullOrEmpty(SceneManager._activeName)) RunPendingScene();
 	}
 
 	private static void RunPendingScene()
@@ -495,7 +479,6 @@ public static class Engine
 					DestroyGameObject(go);
 			_destroyQueue.RemoveAll(e => e.Key._destroyed);
 			SceneManager._activeName = name;
-			Time.levelLoadDouble = Time.timeDouble;
 			_loading++;
 			try { builder(name); }
 			finally
@@ -544,6 +527,8 @@ public static class Engine
 		PlayerPrefs.DropCache();
 		Input.Reset();
 		Physics.Reset();
+		CnControls.CnInputManager.Reset();
+		Random.InitState(0);
 		Logged.Clear();
 		QuitRequested = false;
 	}

@@ -6,11 +6,6 @@ using System.IO;
 using System.Text;
 
 namespace UnityEngine;
-public class PlayerPrefsException : Exception
-{
-	public PlayerPrefsException(string error) : base(error) { }
-}
-
 public static class PlayerPrefs
 {
 	private struct Entry
@@ -28,7 +23,7 @@ public static class PlayerPrefs
 		_path = null;
 	}
 
-	internal static string FilePath()
+	private static string FilePath()
 	{
 		string env = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
 		if (!string.IsNullOrEmpty(env)) return env;
@@ -78,7 +73,7 @@ public static class PlayerPrefs
 		return sb.ToString();
 	}
 
-	public static void Save()
+	private static void Save()
 	{
 		Dictionary<string, Entry> data = Data;
 		try
@@ -115,8 +110,6 @@ public static class PlayerPrefs
 		return defaultValue;
 	}
 
-	public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
 	public static float GetFloat(string key, float defaultValue)
 	{
 		Entry e;
@@ -125,22 +118,14 @@ public static class PlayerPrefs
 		return defaultValue;
 	}
 
-	public static string GetString(string key) { return GetString(key, ""); }
-
-	public static string GetString(string key, string defaultValue)
+	public static string GetString(string key)
 	{
 		Entry e;
 		if (key != null && Data.TryGetValue(key, out e) && e.kind == 's') return e.value;
-		return defaultValue;
+		return "";
 	}
 
 	public static bool HasKey(string key) { return key != null && Data.ContainsKey(key); }
-
-	public static void DeleteKey(string key)
-	{
-		if (key != null && Data.Remove(key)) { }
-		Save();
-	}
 
 	public static void DeleteAll()
 	{

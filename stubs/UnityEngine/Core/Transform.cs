@@ -125,7 +125,7 @@ public class Transform : Component
 
 	public Transform GetChild(int index)
 	{
-		if (index < 0 || index >= _children.Count) throw new ArgumentOutOfRangeException(nameof(index), "Transform child out of bounds");
+		if (index < 0 || index >= _children.Count) throw new UnityException("Transform child out of bounds");
 		return _children[index];
 	}
 
@@ -164,6 +164,11 @@ public class Transform : Component
 		if (index > list.Count) index = list.Count;
 		list.Insert(index, this);
 	}
+}
+
+public class UnityException : Exception
+{
+	public UnityException(string message) : base(message) { }
 }
 
 public sealed class RectTransform : Transform

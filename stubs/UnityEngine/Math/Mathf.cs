@@ -4,9 +4,8 @@ using System;
 namespace UnityEngine;
 public struct Mathf
 {
-	public const float PI = (float)Math.PI;
 	public const float Infinity = float.PositiveInfinity;
-	public const float Deg2Rad = PI * 2f / 360f;
+	public const float Deg2Rad = (float)Math.PI * 2f / 360f;
 	public const float Rad2Deg = 1f / Deg2Rad;
 	public static readonly float Epsilon = float.Epsilon;
 
@@ -15,7 +14,6 @@ public struct Mathf
 	public static float Tan(float f) { return (float)Math.Tan(f); }
 	public static float Asin(float f) { return (float)Math.Asin(f); }
 	public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-	public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 	public static float Abs(float f) { return Math.Abs(f); }
 	public static int Abs(int value) { return Math.Abs(value); }
 
@@ -24,7 +22,6 @@ public struct Mathf
 	public static float Max(float a, float b) { return a > b ? a : b; }
 	public static int Max(int a, int b) { return a > b ? a : b; }
 
-	public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	public static float Floor(float f) { return (float)Math.Floor(f); }
 	public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	public static float Sign(float f) { return f >= 0f ? 1f : -1f; }

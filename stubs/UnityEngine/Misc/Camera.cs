@@ -2,26 +2,11 @@
 using System.Collections.Generic;
 
 namespace UnityEngine;
-public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 public class Camera : Behaviour
 {
-	public float depth;
-	public float fieldOfView = 60f;
-	public float nearClipPlane = 0.3f;
-	public float farClipPlane = 1000f;
-	public Rect rect = new Rect(0f, 0f, 1f, 1f);
-	public bool orthographic;
-	public float orthographicSize = 5f;
-	public int cullingMask = -1;
-	public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-	public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-	public bool useOcclusionCulling = true;
-	public bool allowHDR;
-	public bool allowMSAA = true;
-	private float _aspect = -1f;
+	private const float FieldOfView = 60f;
 
-	public static Camera current;
+	public float depth;
 
 	public static Camera main
 	{
@@ -37,9 +22,6 @@ public class Camera : Behaviour
 		}
 	}
 
-	public static Camera[] allCameras { get { return ActiveCameras().ToArray(); } }
-	public static int allCamerasCount { get { return ActiveCameras().Count; } }
-
 	private static List<Camera> ActiveCameras()
 	{
 		List<Camera> list = new List<Camera>();
@@ -54,92 +36,25 @@ public class Camera : Behaviour
 		return list;
 	}
 
-	public Rect pixelRect
-	{
-		get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
-		set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
-	}
+	public int pixelWidth { get { return Screen.width; } }
+	public int pixelHeight { get { return Screen.height; } }
 
-	public int pixelWidth { get { return (int)(rect.width * Screen.width); } }
-	public int pixelHeight { get { return (int)(rect.height * Screen.height); } }
+	private float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
 
-	public float aspect
-	{
-		get { return _aspect > 0f ? _aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); }
-		set { _aspect = value; }
-	}
-
-	public void ResetAspect() { _aspect = -1f; }
-
-	public Vector3 WorldToViewportPoint(Vector3 position)
+	private Vector3 WorldToViewportPoint(Vector3 position)
 	{
 		Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 		float z = local.z;
-		float vx, vy;
-		if (orthographic)
-		{
-			vx = local.x / (orthographicSize * aspect);
-			vy = local.y / orthographicSize;
-		}
-		else
-		{
-			float f = 1f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-			float w = Mathf.Abs(z) < 1e-7f ? (z < 0f ? -1e-7f : 1e-7f) : z;
-			vx = local.x * f / aspect / w;
-			vy = local.y * f / w;
-		}
+		float f = 1f / Mathf.Tan(FieldOfView * Mathf.Deg2Rad * 0.5f);
+		float w = Mathf.Abs(z) < 1e-7f ? (z < 0f ? -1e-7f : 1e-7f) : z;
+		float vx = local.x * f / aspect / w;
+		float vy = local.y * f / w;
 		return new Vector3((vx + 1f) * 0.5f, (vy + 1f) * 0.5f, z);
-	}
-
-	public Vector3 ViewportToScreenPoint(Vector3 position)
-	{
-		Rect r = pixelRect;
-		return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
-	}
-
-	public Vector3 ScreenToViewportPoint(Vector3 position)
-	{
-		Rect r = pixelRect;
-		return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
 	}
 
 	public Vector3 WorldToScreenPoint(Vector3 position)
 	{
-		return ViewportToScreenPoint(WorldToViewportPoint(position));
+		Vector3 v = WorldToViewportPoint(position);
+		return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 	}
-
-	public Vector3 ViewportToWorldPoint(Vector3 position)
-	{
-		float vx = position.x * 2f - 1f, vy = position.y * 2f - 1f, z = position.z;
-		Vector3 local;
-		if (orthographic)
-		{
-			local = new Vector3(vx * orthographicSize * aspect, vy * orthographicSize, z);
-		}
-		else
-		{
-			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-			local = new Vector3(vx * t * aspect * z, vy * t * z, z);
-		}
-		return transform.position + transform.rotation * local;
-	}
-
-	public Vector3 ScreenToWorldPoint(Vector3 position)
-	{
-		return ViewportToWorldPoint(ScreenToViewportPoint(position));
-	}
-
-	public Ray ViewportPointToRay(Vector3 position)
-	{
-		Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-		Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-		return new Ray(near, (far - near).normalized);
-	}
-
-	public Ray ScreenPointToRay(Vector3 position)
-	{
-		return ViewportPointToRay(ScreenToViewportPoint(position));
-	}
-
-	public void Render() { }
 }
