@@ -16,7 +16,7 @@ public static class ScreenPrinter
     {
         var s = new StringBuilder();
         s.AppendLine("== scene " + SceneManager.GetActiveScene().name + " ==");
-        var live = Engine.Objects.Where(go => go != null && go.activeInHierarchy).ToList();
+        var live = Engine.Objects.Where(go => go != null && go.activeInHierarchy && go.transform.lossyScale.x != 0f).ToList();
 
         var windows = new List<GameObject>();
         foreach (var go in live)

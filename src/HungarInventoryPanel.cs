@@ -10,7 +10,7 @@ public class HungarInventoryPanel : MonoBehaviour
 	public GameObject[] slots;
 	public Text[] counts;
 
-	void Start()
+	void Update()
 	{
 		Refresh();
 	}

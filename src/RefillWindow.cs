@@ -35,7 +35,7 @@ public class RefillWindow : MonoBehaviour {
         Title.text = Localizator.s("refill_title");
         // Breaks the title after its first period; if the localized text has no period, IndexOf
         // returns -1 and Insert throws.
-        Title.text = Title.text.Insert(Title.text.IndexOf("."), "\n");
+        Title.text = Title.text.Insert(Title.text.IndexOf(".") + 1, "\n");
 
         Value.text = _paramValue.ToString();
         switch (_paramType) {

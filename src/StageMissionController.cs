@@ -23,8 +23,6 @@ public class StageMissionController : IWindow
 
 	public override void Init()
 	{
-		for (int i = 0; i < MissionList.GetCount(); i++)
-			MissionList.items[i].state = i < 3 ? MissionList.MissionState.Open : MissionList.MissionState.Locked;
 		MissionList.SetDefaults();
 		if (MissionList.GetState(Constants.currentScene) == MissionList.MissionState.Locked)
 			Constants.currentScene = MissionList.FirstNotDone();

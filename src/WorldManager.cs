@@ -326,6 +326,7 @@ public class WorldManager : BaseManager
     {
         if (isMissionComplete) return;
         isMissionComplete = true;
+        if (gameArea != null) gameArea.CancelInvoke();
 
         if (isComplete)
         {

@@ -302,6 +302,9 @@ public class FightTests
         general.transform.position = Obj("MissionZone").transform.position;
         TestHost.Run("wait 0.6");
         Assert.True(World.isMissionComplete);
+        Hover(new Vector3(1000, 40, 0));
+        TestHost.Run("wait 3");
+        Assert.False(Ui.msg.gameObject.activeSelf);
 
         Fight(0);
         Hover(new Vector3(1000, 40, 0));

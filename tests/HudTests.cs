@@ -141,6 +141,7 @@ public class HudTests
 
         string screen = TestHost.Run("down SpecialButton");
         Assert.Contains("windows: RefillWindow", screen);
+        Assert.Contains("RefillTitle: Out of ammo. /", screen);
         Assert.Contains("RefillValue: " + WeaponList.GetFlightPrice(W.RocketSimple), screen);
         Assert.Contains("TopMedals: 0", screen);
         Assert.Equal(0f, Time.timeScale);

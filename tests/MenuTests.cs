@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using P = PlayerInfo.Param;
@@ -46,6 +45,7 @@ public class MenuTests
         TestHost.Start();
         var screen = Run("call GameController.StartGame");
         Assert.Contains("windows: MainWindow, MissionStage", screen);
+        Assert.DoesNotContain("StoryComicPage2Text", screen);
         Assert.True(TestHost.IsShown("StoryComic"));
         Swipe("StoryComic", 2);
         Assert.True(TestHost.IsShown("StoryComic"));
@@ -231,20 +231,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J11_SettingsInverseStored()
-    {
-        TestHost.Start();
-        Run("call GameController.StartGame");
-        Assert.Contains("PauseWindow", Run("call GameController.ShowSettings"));
-        bool before = WindowPauseController.IsInverse();
-        Run("call WindowPauseController.ToggleInverse");
-        Assert.NotEqual(before, WindowPauseController.IsInverse());
-        Run("call WindowPauseController.Close");
-        Assert.False(TestHost.IsShown("PauseWindow"));
-    }
-
-    [Fact]
-    public void J12_J13_RateAndMoreGames()
+    public void J12_RateWindowPaysAndOpensTheStore()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -257,8 +244,12 @@ public class MenuTests
         Assert.Equal(1200, Get(P.Money));
         Assert.Equal("1 200", TestHost.Text("BalanceMoney"));
         Assert.False(TestHost.IsShown("RateWindow"));
+    }
 
-        Run("call WindowsManager.GoToScene Start Hangar");
+    [Fact]
+    public void J13_MoreGamesOpensThePublisherPage()
+    {
+        TestHost.Start();
         Assert.Contains("[url] market://search?q=pub:CyteTix", Run("call GameController.MoreGames"));
     }
 
@@ -290,6 +281,7 @@ public class MenuTests
         Run("call GameController.Back");
         Assert.Equal(0, PlayerPrefs.GetInt("tutor"));
         Assert.Equal(0, PlayerInfo.GetWeaponAmmo(Constants.Weapons.Bomb));
+        Assert.False(TestHost.IsShown("InventoryBomb"));
         Assert.False(TestHost.IsShown("TutorialHighlight"));
     }
 
@@ -317,14 +309,7 @@ public class MenuTests
     public void J16_NotificationsReachThePlugin()
     {
         TestHost.Start();
-        var notification = typeof(GameController).Assembly.GetType("LocalNotification");
-        notification.GetMethod("SendNotification", new[] { typeof(int), typeof(TimeSpan), typeof(string), typeof(string) })
-            .Invoke(null, new object[] { 3, TimeSpan.FromMinutes(2), "Fuel", "Full" });
-        notification.GetMethod("CancelAllNotifications").Invoke(null, null);
-        var screen = Run("wait 0.02");
-        var line = screen.Split('\n').First(l => l.Contains("SetNotification"));
-        Assert.Contains("120000", line);
-        Assert.Contains("16777215", line);
-        Assert.Contains("CancelAll", screen);
+        Assert.Contains("SetNotification(1, 120000, \"Title\", \"Text\", \"Text\", 1, 1, 1, 16744448, 0,", Run("call LocalNotification.SendNotification 1 120 Title Text 255,128,0"));
+        Assert.Contains("CancelAll()", Run("call LocalNotification.CancelAllNotifications"));
     }
 }

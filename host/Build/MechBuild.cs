@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
+using static MissionScene;
 
 /// <summary>
 /// The sixth mission's vehicle. The head mount turns the head's local x axis downwards, so head x
@@ -57,21 +57,5 @@ public static class MechBuild
         Camera3("FrontCamera", g, new Vector3(0, 0.6f, 1), Vector3.zero, 0);
         Camera3("BottomCamera", mech.transform, new Vector3(0, 8, 0), new Vector3(90, 0, 0), 1);
         return mech;
-    }
-
-    static void Camera3(string name, Transform parent, Vector3 local, Vector3 euler, int depth)
-    {
-        var go = Child(name, parent, local);
-        go.transform.localEulerAngles = euler;
-        go.AddComponent<Camera>().depth = depth;
-        go.AddComponent<BlurOptimized>().enabled = false;
-    }
-
-    static GameObject Child(string name, Transform parent, Vector3 local)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = local;
-        return go;
     }
 }

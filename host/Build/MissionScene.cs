@@ -166,7 +166,7 @@ public static class MissionScene
         return drone;
     }
 
-    static GameObject Camera3(string name, Transform parent, Vector3 local, Vector3 euler, int depth)
+    internal static GameObject Camera3(string name, Transform parent, Vector3 local, Vector3 euler, int depth)
     {
         var go = Child(name, parent, local);
         go.transform.localEulerAngles = euler;
@@ -175,7 +175,7 @@ public static class MissionScene
         return go;
     }
 
-    static GameObject Child(string name, Transform parent, Vector3 local)
+    internal static GameObject Child(string name, Transform parent, Vector3 local)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static SharedPopups;
 
 /// <summary>
 /// The menu scene "UI" as Unity would load it: the controller object, the canvas with the start and
@@ -239,24 +240,5 @@ public static class UiScene
         page.sizeDelta = new Vector2(800f, 480f);
         page.gameObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("UI/Comics/" + name);
         return page;
-    }
-
-    static GameObject Node(Transform parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static Text Label(Transform parent, string name, string text)
-    {
-        var label = Node(parent, name).AddComponent<Text>();
-        label.text = text;
-        return label;
-    }
-
-    static Image Picture(Transform parent, string name)
-    {
-        return Node(parent, name).AddComponent<Image>();
     }
 }
