@@ -7,7 +7,7 @@ using Dordevel;
 /// Hangar stage: one row per upgradable Param with its level, the next price in money or medals
 /// and the buy button, or the max text at the last level.
 /// </summary>
-public class StageHangarController : IWindow
+public class StageHangarController : StageWindow
 {
 	[System.Serializable]
 	public class Row
@@ -26,28 +26,7 @@ public class StageHangarController : IWindow
 
 	public Row[] rows;
 
-	public override void Init()
-	{
-		Refresh();
-	}
-
-	public override void Show()
-	{
-		gameObject.SetActive(true);
-		Refresh();
-	}
-
-	public override void Hide()
-	{
-		gameObject.SetActive(false);
-	}
-
-	public override void OnClose()
-	{
-		Hide();
-	}
-
-	public void Refresh()
+	public override void Refresh()
 	{
 		for (int i = 0; i < rows.Length && i < Params.Length; i++)
 		{

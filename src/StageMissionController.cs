@@ -6,7 +6,7 @@ using Dordevel;
 /// Mission stage: the missions of MissionList with their state; an open or completed one can be
 /// chosen as the mission that Next starts, a locked one can't.
 /// </summary>
-public class StageMissionController : IWindow
+public class StageMissionController : StageWindow
 {
 	[System.Serializable]
 	public class Row
@@ -29,23 +29,7 @@ public class StageMissionController : IWindow
 		Refresh();
 	}
 
-	public override void Show()
-	{
-		gameObject.SetActive(true);
-		Refresh();
-	}
-
-	public override void Hide()
-	{
-		gameObject.SetActive(false);
-	}
-
-	public override void OnClose()
-	{
-		Hide();
-	}
-
-	public void Refresh()
+	public override void Refresh()
 	{
 		for (int i = 0; i < rows.Length && i < MissionList.GetCount(); i++)
 		{

@@ -7,7 +7,7 @@ using Dordevel;
 /// Weapon stage: one row per weapon of WeaponList that comes in packs, with the ammo owned, the
 /// pack size and its price in money.
 /// </summary>
-public class StageWeaponController : IWindow
+public class StageWeaponController : StageWindow
 {
 	[System.Serializable]
 	public class Row
@@ -24,28 +24,7 @@ public class StageWeaponController : IWindow
 
 	public static Constants.Weapons GetRowWeapon(int i) { return (Constants.Weapons)(i + 1); }
 
-	public override void Init()
-	{
-		Refresh();
-	}
-
-	public override void Show()
-	{
-		gameObject.SetActive(true);
-		Refresh();
-	}
-
-	public override void Hide()
-	{
-		gameObject.SetActive(false);
-	}
-
-	public override void OnClose()
-	{
-		Hide();
-	}
-
-	public void Refresh()
+	public override void Refresh()
 	{
 		for (int i = 0; i < rows.Length; i++)
 		{
