@@ -139,7 +139,7 @@ public static class Commands
         var type = FindType(target.Substring(0, dot));
         string methodName = target.Substring(dot + 1);
         var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy)
-            .Where(m => m.Name == methodName && !m.IsGenericMethodDefinition)
+            .Where(m => m.Name == methodName && !m.IsGenericMethodDefinition && !m.IsSpecialName)
             .Where(m => args.Count <= m.GetParameters().Length && args.Count >= m.GetParameters().Count(p => !p.IsOptional))
             .OrderBy(m => m.GetParameters().Length)
             .ToList();

@@ -29,7 +29,7 @@ public class Purchase
 
 public static class Purchases
 {
-	public static bool TestAnswerPaid { get; set; }
+	public static bool TestAnswerPaid;
 
 	public static Product[] list = new Product[]
 	{
