@@ -138,8 +138,10 @@ public static class Commands
             throw new CommandError("call needs Type.Method");
         var type = FindType(target.Substring(0, dot));
         string methodName = target.Substring(dot + 1);
+        // A finger presses buttons: the public methods of an active component, and GameObject.Find tells where an object is.
         var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy)
             .Where(m => m.Name == methodName && !m.IsGenericMethodDefinition && !m.IsSpecialName)
+            .Where(m => !m.IsStatic || (type == typeof(GameObject) && methodName == "Find"))
             .Where(m => args.Count <= m.GetParameters().Length && args.Count >= m.GetParameters().Count(p => !p.IsOptional))
             .OrderBy(m => m.GetParameters().Length)
             .ToList();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game at the menu, then runs one command a line from standard input and prints the
-/// screen after each, until the input ends or the game quits.
+/// screen after each, until the input ends or the game quits; then the scene ends as the app closes.
 /// </summary>
 public static class Program
 {
@@ -32,6 +32,7 @@ public static class Program
                 Console.WriteLine("> " + line.Trim());
             Console.Write(Commands.Run(line));
         }
+        Engine.Unload();
         return 0;
     }
 }

@@ -1,21 +1,32 @@
 using UnityEngine;
 
 /// <summary>
-/// A pickup the drone collects by flying through it; DroneController applies the effect.
+/// A pickup the drone collects by flying through it; DroneController applies money and health
+/// and destroys it, a card part is saved here.
 /// </summary>
 public class CollectableItem : MonoBehaviour {
 
     public enum CollectableItemType
     {
         Money,
-        Health
+        Health,
+        Card
     }
 
     public CollectableItemType Type;
+    // A Card pickup's card and part, both 1-based as CardsList.SetCard takes them.
+    public int card;
+    public int part;
 
     void Update()
     {
         if (Time.timeScale == 0) return;
         transform.Rotate(0, 90f * Time.deltaTime, 0);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (Type == CollectableItemType.Card && WorldManager.IsReady() && other.GetComponent<DroneController>() != null)
+            CardsList.SetCard(card, part);
     }
 }

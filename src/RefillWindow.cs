@@ -34,7 +34,7 @@ public class RefillWindow : MonoBehaviour {
 
         Title.text = Localizator.s("refill_title");
         // Breaks the title after its first period; if the localized text has no period, IndexOf
-        // returns -1 and Insert throws.
+        // returns -1 and the break goes before the text.
         Title.text = Title.text.Insert(Title.text.IndexOf(".") + 1, "\n");
 
         Value.text = _paramValue.ToString();

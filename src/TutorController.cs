@@ -77,9 +77,9 @@ public class TutorController : MonoBehaviour
 		case 1:
 			return WindowsManager.currentWindow == Constants.Window.Main;
 		case 2:
-			return WindowsManager.currentStage == Constants.Stage.Hangar;
+			return WindowsManager.currentWindow == Constants.Window.Main && WindowsManager.currentStage == Constants.Stage.Hangar;
 		case 3:
-			return WindowsManager.currentStage == Constants.Stage.Weapon;
+			return WindowsManager.currentWindow == Constants.Window.Main && WindowsManager.currentStage == Constants.Stage.Weapon;
 		case 4:
 			for (int i = 1; i < (int)Constants.Weapons.None; i++)
 			{

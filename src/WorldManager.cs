@@ -70,7 +70,6 @@ public class WorldManager : BaseManager
         isReady = false;
         isMissionComplete = false;
         Time.timeScale = 1f;
-        isTutorial = PlayerPrefs.GetInt("tutor", 0) < 6;
         bonuses = new BonusesManager();
 
         bulletsManager = GetComponentInChildren<BulletsManager>();
@@ -81,6 +80,8 @@ public class WorldManager : BaseManager
 
         droneObject = drone.gameObject;
         if (tutorial == null) tutorial = GetComponent<ITutorialContoller>();
+        // The fight tutorial runs until its mission is completed (SKIP completes it too).
+        isTutorial = tutorial != null && PlayerInfo.Get(Constants.missionScenes[Constants.currentScene]) != 1f;
 
         foreach (var enemy in FindObjectsOfType<EnemyController>())
         {
@@ -123,6 +124,13 @@ public class WorldManager : BaseManager
             if (friend != null)
             {
                 fightUI.AddLabel(friend, false);
+            }
+        }
+        foreach (var item in FindObjectsOfType<CollectableItem>())
+        {
+            if (item.Type == CollectableItem.CollectableItemType.Card)
+            {
+                fightUI.AddLabel(item.gameObject, false, true);
             }
         }
 

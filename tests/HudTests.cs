@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using W = Constants.Weapons;
@@ -19,7 +20,8 @@ public class HudTests
             PlayerPrefs.SetInt("inverse", inverse);
         foreach (var (weapon, count) in ammo)
             PlayerInfo.SetWeaponAmmo(weapon, count);
-        TestHost.Run("call SceneManager.LoadScene " + Constants.missionScenes[0]);
+        SceneManager.LoadScene(Constants.missionScenes[0]);
+        Engine.Step();
     }
 
     static void Swipe(float dx)
@@ -35,7 +37,8 @@ public class HudTests
         TestHost.Start();
         PlayerPrefs.SetInt("tutor", 5);
         TestHost.Run("tilt 0 0.5 -0.85");
-        TestHost.Run("call SceneManager.LoadScene Mission1");
+        SceneManager.LoadScene("Mission1");
+        Engine.Step();
         TestHost.Run("wait 1");
         Assert.True(Vector3.Angle(Drone.GetForward(), Vector3.forward) < 0.5f);
 

@@ -109,12 +109,29 @@ public class MechTests
     }
 
     [Fact]
-    public void J30_NoTutorialAfterTheMenuTutorial()
+    public void J30_MenuTutorialLeadsIntoTheFightTutorialUntilSkipped()
     {
-        Mission(0);
-        Assert.False(WorldManager.instance.GetComponent<Tutorial01Contoller>().enabled);
+        TestHost.Start();
+        foreach (var button in new[] { "GameController.StartGame", "GameController.ShowStage 0", "GameController.Next", "StageWeaponController.Buy 0", "GameController.Next", "StageMissionController.Choose 0", "GameController.Next" })
+            Run("call " + button);
+        Assert.Equal(6, PlayerPrefs.GetInt("tutor"));
+        for (int i = 0; i < 8 && TestHost.Scene == "UI"; i++)
+        {
+            Run("drag MissionComic1 -300 0");
+            Run("wait 1");
+        }
+        Assert.Equal("Mission1", TestHost.Scene);
+        Assert.True(WorldManager.isTutorial);
+        Assert.Equal(Localizator.s("tutor_fight_1"), TestHost.Text("TutorialText"));
+        Run("down SkipTutorialButton");
+        Assert.Equal(1f, PlayerInfo.Get(Constants.missionScenes[0]));
+
+        Run("call FightUIController.GoHangar");
+        Run("call GameController.Next");
+        Run("wait 2");
+        Assert.Equal("Mission1", TestHost.Scene);
+        Assert.False(WorldManager.isTutorial);
         Assert.False(TestHost.IsShown("SkipTutorialButton"));
-        Assert.False(TestHost.IsShown("TutorialText"));
     }
 
     [Fact]

@@ -181,10 +181,15 @@ public class MenuTests
     public void J7_FuelRefillsAMinuteAndOfflineMinutes()
     {
         TestHost.Start();
-        Boot.Start();
         PlayerInfo.Set(P.CurrentFuel, 100);
+        // A session of 5.5 minutes: quitting saves its end, so its minutes aren't counted again.
         PlayerPrefs.SetString("LastFuelTimer", DateTime.Now.AddMinutes(-5.5).ToString());
-        Engine.Step();
+        TestHost.Restart();
+        Assert.Equal(100, Get(P.CurrentFuel));
+        Engine.Unload();
+        // 5.5 minutes away.
+        PlayerPrefs.SetString("LastFuelTimer", DateTime.Now.AddMinutes(-5.5).ToString());
+        TestHost.Restart();
         Assert.Equal(105, Get(P.CurrentFuel));
         Run("call GameController.StartGame");
         Assert.EndsWith(Localizator.s("sec"), TestHost.Text("FuelTimerText"));
@@ -257,10 +262,14 @@ public class MenuTests
     public void J14_TutorialStepsEndAtFiveAndResetOnBack()
     {
         TestHost.Start();
-        Assert.Equal("> PlayButton".Replace(">", "^"), TestHost.Text("TutorialPointer"));
+        Assert.Equal("^ PlayButton", TestHost.Text("TutorialPointer"));
         Assert.True(TutorController.Active);
         Run("call GameController.StartGame");
         Assert.Equal(2, PlayerPrefs.GetInt("tutor"));
+        TestHost.Restart();
+        Assert.DoesNotContain("tutorial_2", Run("wait 0.1"));
+        Assert.Equal(2, PlayerPrefs.GetInt("tutor"));
+        Run("call GameController.StartGame");
         Assert.EndsWith("HangarTabButton", TestHost.Text("TutorialPointer"));
         Run("call GameController.ShowStage 0");
         Assert.EndsWith("NextButton", TestHost.Text("TutorialPointer"));
@@ -309,7 +318,9 @@ public class MenuTests
     public void J16_NotificationsReachThePlugin()
     {
         TestHost.Start();
-        Assert.Contains("SetNotification(1, 120000, \"Title\", \"Text\", \"Text\", 1, 1, 1, 16744448, 0,", Run("call LocalNotification.SendNotification 1 120 Title Text 255,128,0"));
-        Assert.Contains("CancelAll()", Run("call LocalNotification.CancelAllNotifications"));
+        LocalNotification.SendNotification(1, 120, "Title", "Text", new Color32(255, 128, 0, 255));
+        Assert.Contains("SetNotification(1, 120000, \"Title\", \"Text\", \"Text\", 1, 1, 1, 16744448, 0,", Run("wait 0.02"));
+        LocalNotification.CancelAllNotifications();
+        Assert.Contains("CancelAll()", Run("wait 0.02"));
     }
 }

@@ -80,27 +80,30 @@ public class ShopTests
     }
 
     [Fact]
-    public void J10_CardsWindowAndAnOpenedCardRaisesSpeed()
+    public void J10_ACardPartPickedUpInAFightShowsInCardsAndAnOpenedCardRaisesSpeed()
     {
         TestHost.Start();
         float speed = PlayerInfo.GetDroneInfo().speed;
         TestHost.Run("call GameController.ShowCards");
         Assert.Equal(Localizator.s("cards_found") + " 0/24", TestHost.Text("CardsFound"));
-        Assert.Equal(CardsList.GetCardName(7), TestHost.Text("Card8Name"));
-        TestHost.Run("call CardsWindow.Close");
 
-        for (int part = 1; part <= 3; part++)
-            TestHost.Run("call CardsList.SetCard 2 " + part);
-        TestHost.Run("call CardsList.SetCard 3 1");
+        Constants.currentScene = 1;
+        SceneManager.LoadScene(Constants.missionScenes[1]);
+        Engine.Step();
+        Assert.True(TestHost.IsShown("RadarPoint CardPickup"));
+        TestHost.Run("wait 7");
+        Assert.False(TestHost.IsShown("CardPickup"));
+        TestHost.Run("call FightUIController.GoHangar");
         TestHost.Run("call GameController.ShowCards");
-        Assert.Equal(Localizator.s("cards_found") + " 4/24", TestHost.Text("CardsFound"));
-        Assert.Equal(Localizator.s("card_opened"), TestHost.Text("Card2State"));
-        Assert.Equal("1/3", TestHost.Text("Card3State"));
-        Assert.Equal(CardsList.GetCardName(2, 1), TestHost.Text("Card3Part1Name"));
-        Assert.Equal("?", TestHost.Text("Card3Part2Name"));
+        Assert.Equal(Localizator.s("cards_found") + " 1/24", TestHost.Text("CardsFound"));
+        Assert.Equal("1/3", TestHost.Text("Card2State"));
+        Assert.Equal(CardsList.GetCardName(1, 2), TestHost.Text("Card2Part2Name"));
+        Assert.Equal("?", TestHost.Text("Card2Part1Name"));
 
-        Assert.Equal(speed * 1.5f, PlayerInfo.GetDroneInfo().speed, 2);
-        Assert.Equal(HangarPrefs.GetValue(P.Health), PlayerInfo.GetDroneInfo().health, 2);
+        CardsList.SetCard(2, 1);
+        CardsList.SetCard(2, 3);
+        SceneManager.LoadScene(Constants.missionScenes[1]);
+        Assert.Contains("Drone: speed=" + speed * 1.5f + ",", TestHost.Run("wait 0.02"));
     }
 
     [Fact]

@@ -19,6 +19,7 @@ public static class TestHost
     static readonly string folder = Path.Combine(Path.GetTempPath(), "dronegame-tests-" + Environment.ProcessId);
     static int count;
     static readonly List<(FieldInfo field, object value)> statics = new List<(FieldInfo, object)>();
+    static MissionList.MissionState[] missionStates;
 
     public static string PrefsFile { get; private set; }
 
@@ -29,6 +30,7 @@ public static class TestHost
             if (int.TryParse(old.Substring(old.LastIndexOf('-') + 1), out int pid) && !Running(pid))
                 try { Directory.Delete(old, true); } catch (Exception) { }
         NewPrefsFile();
+        missionStates = MissionList.items.Select(m => m.state).ToArray();
         foreach (var type in typeof(GameController).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
         {
             foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -64,22 +66,18 @@ public static class TestHost
         NewPrefsFile();
         Engine.Reset();
         Dordevel.Purchasing.Purchases.TestAnswerPaid = false;
-        foreach (var (field, value) in statics)
-            field.SetValue(null, value);
         Relaunch();
     }
 
     /// <summary>
-    /// The mission table as a new launch builds it from the saved prefs (before SetDefaults).
+    /// The game's static fields and mission table at their first values, as a new launch has them.
     /// </summary>
     public static void Relaunch()
     {
-        foreach (var mission in MissionList.items)
-        {
-            mission.state = mission.id <= 3 ? MissionList.MissionState.Open : MissionList.MissionState.Locked;
-            for (int i = 0; i < mission.objectivesCompleted.Count; i++)
-                mission.objectivesCompleted[i] = (int)PlayerInfo.Get(Constants.missionScenes[mission.id - 1] + "_" + i);
-        }
+        foreach (var (field, value) in statics)
+            field.SetValue(null, value);
+        for (int i = 0; i < missionStates.Length; i++)
+            MissionList.items[i].state = missionStates[i];
     }
 
     /// <summary>
@@ -88,6 +86,17 @@ public static class TestHost
     public static void Start()
     {
         Fresh();
+        Boot.Start();
+        Engine.Step();
+    }
+
+    /// <summary>
+    /// The app closed (its scene ended, as the host does at its end) and started again on the same save.
+    /// </summary>
+    public static void Restart()
+    {
+        Engine.Unload();
+        Relaunch();
         Boot.Start();
         Engine.Step();
     }
@@ -108,8 +117,6 @@ public static class TestHost
     /// </summary>
     public static IEnumerable<T> All<T>() where T : class =>
         Engine.Objects.Where(go => go != null && go.activeInHierarchy).SelectMany(Commands.Own).Where(Commands.IsActive).OfType<T>();
-
-    public static T Get<T>() where T : class => All<T>().FirstOrDefault();
 
     /// <summary>
     /// The text of the Text on the named active object.

@@ -73,6 +73,9 @@ public static class MissionScene
 
         Pickup("MoneyPickup", new Vector3(0, 40, 120), CollectableItem.CollectableItemType.Money);
         Pickup("HealthPickup", new Vector3(0, 40, 220), CollectableItem.CollectableItemType.Health);
+        var card = Pickup("CardPickup", new Vector3(0, 40, 170), CollectableItem.CollectableItemType.Card);
+        card.card = 2;
+        card.part = index % 3 + 1;
 
         var targets = new List<GameObject>();
         var friends = new List<GameObject>();
@@ -229,11 +232,13 @@ public static class MissionScene
         return go;
     }
 
-    static void Pickup(string name, Vector3 pos, CollectableItem.CollectableItemType type)
+    static CollectableItem Pickup(string name, Vector3 pos, CollectableItem.CollectableItemType type)
     {
         var go = Box(name, null, pos, new Vector3(6, 6, 6), Vector3.zero);
         go.layer = 2;
         go.GetComponent<BoxCollider>().isTrigger = true;
-        go.AddComponent<CollectableItem>().Type = type;
+        var item = go.AddComponent<CollectableItem>();
+        item.Type = type;
+        return item;
     }
 }

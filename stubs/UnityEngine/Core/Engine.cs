@@ -474,10 +474,7 @@ public static class Engine
 		_inLoad = true;
 		try
 		{
-			foreach (GameObject go in SceneObjects())
-				if (!go._destroyed && ReferenceEquals(go._transform._parent, null))
-					DestroyGameObject(go);
-			_destroyQueue.RemoveAll(e => e.Key._destroyed);
+			Unload();
 			SceneManager._activeName = name;
 			_loading++;
 			try { builder(name); }
@@ -488,6 +485,17 @@ public static class Engine
 			}
 		}
 		finally { _inLoad = false; }
+	}
+
+	/// <summary>
+	/// Ends the scene, as a scene load or the app closing does: every live object's OnDisable and OnDestroy run.
+	/// </summary>
+	public static void Unload()
+	{
+		foreach (GameObject go in SceneObjects())
+			if (!go._destroyed && ReferenceEquals(go._transform._parent, null))
+				DestroyGameObject(go);
+		_destroyQueue.RemoveAll(e => e.Key._destroyed);
 	}
 
 	private static void WakePending()
