@@ -18,11 +18,6 @@ public class BuildingController : MapActiveObject, IDestroyableEnemy {
     public bool isDisabled { get; private set; }
     private float disableTime = 0;
 
-    void Awake()
-    {
-        startHealth = health;
-    }
-
     void Start()
     {
         startHealth = health;

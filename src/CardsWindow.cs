@@ -26,14 +26,6 @@ public class CardsWindow : MonoBehaviour
         instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     public static void Show()
     {
         if (instance != null)

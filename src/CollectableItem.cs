@@ -12,10 +12,4 @@ public class CollectableItem : MonoBehaviour {
     }
 
     public CollectableItemType Type;
-
-    void Update()
-    {
-        if (Time.timeScale == 0) return;
-        transform.Rotate(0, 90f * Time.deltaTime, 0);
-    }
 }

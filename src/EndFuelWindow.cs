@@ -18,14 +18,6 @@ public class EndFuelWindow : MonoBehaviour
         instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     public static void Show()
     {
         if (instance != null)

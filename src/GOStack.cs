@@ -11,15 +11,11 @@ public class GOStack
 
 	public GOStack(GameObject prefab, int count, GameObject parent)
 	{
-		if (prefab == null)
-			return;
-
 		for (int i = 0; i < count; i++)
 		{
 			GameObject go = Object.Instantiate(prefab) as GameObject;
 			go.SetActive(false);
-			if (parent != null)
-				go.transform.SetParent(parent.transform, false);
+			go.transform.SetParent(parent.transform, false);
 			items.Add(go);
 		}
 	}
@@ -28,7 +24,7 @@ public class GOStack
 	{
 		for (int i = 0; i < items.Count; i++)
 		{
-			if (items[i] != null && !items[i].activeSelf)
+			if (!items[i].activeSelf)
 				return items[i];
 		}
 		return null;

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Interface strings from Resources/Localization/en.txt, one "key=value" a line; "\n" in a value
-/// is a line break. A missing key returns the key itself.
+/// Interface strings from Resources/Localization/en.txt, one "key=value" a line. A missing key
+/// returns the key itself.
 /// </summary>
 public class Localizator
 {
@@ -32,9 +32,9 @@ public class Localizator
 		{
 			string line = raw.TrimEnd('\r');
 			int eq = line.IndexOf('=');
-			if (eq <= 0 || line.StartsWith("#"))
+			if (eq <= 0)
 				continue;
-			strings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Replace("\\n", "\n");
+			strings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1);
 		}
 	}
 }

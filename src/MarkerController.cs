@@ -36,10 +36,6 @@ public class MarkerController : MonoBehaviour {
             CancelInvoke();
             transform.position = hit.point;
             MarkerManager manager = GetComponentInParent<MarkerManager>();
-            if (manager == null)
-            {
-                manager = FindObjectsOfType<MarkerManager>()[0];
-            }
             manager.StartPlane(hit.point, gameObject);
         }
         else

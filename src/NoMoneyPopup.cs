@@ -27,14 +27,6 @@ public class NoMoneyPopup : MonoBehaviour
         instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     public static void Show(PlayerInfo.Param currency, int shortfall, Action callback)
     {
         if (instance == null)

@@ -39,7 +39,7 @@ public class RadarController : MonoBehaviour {
         }
     }
 
-    public Vector2 GetRadarPosition(Vector3 position, Vector3 forward, Vector3 point) {
+    private Vector2 GetRadarPosition(Vector3 position, Vector3 forward, Vector3 point) {
         float heading = Mathf.Atan2(forward.x, forward.z);
         float dx = point.x - position.x, dz = point.z - position.z;
         float cos = Mathf.Cos(heading), sin = Mathf.Sin(heading);

@@ -44,16 +44,11 @@ public static class SFun
 		return (price < 0 ? "-" : "") + sb.ToString();
 	}
 
-	public static T GetOrAddComponent<T>(this GameObject go) where T : Component
-	{
-		T c = go.GetComponent<T>();
-		if (c == null)
-			c = go.AddComponent<T>();
-		return c;
-	}
-
 	public static T GetOrAddComponent<T>(this Component component) where T : Component
 	{
-		return component.gameObject.GetOrAddComponent<T>();
+		T c = component.GetComponent<T>();
+		if (c == null)
+			c = component.gameObject.AddComponent<T>();
+		return c;
 	}
 }

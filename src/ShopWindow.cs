@@ -29,14 +29,6 @@ public class ShopWindow : MonoBehaviour
         instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     public static void ShowMoney()
     {
         Show(Constants.ShopStages.Money);
@@ -148,10 +140,7 @@ public class ShopWindow : MonoBehaviour
     {
         PlayerInfo.Add(param, MoneyList.GetAdd(i));
         lastBuyedItem = i;
-        if (this != null)
-        {
-            buyer.SetValues(true);
-        }
+        buyer.SetValues(true);
     }
 
     public void Close()

@@ -22,7 +22,7 @@ public class StageHangarController : StageWindow
 		public Text maxText;
 	}
 
-	public static readonly PlayerInfo.Param[] Params = { PlayerInfo.Param.Speed, PlayerInfo.Param.Health, PlayerInfo.Param.Reload, PlayerInfo.Param.Fuel };
+	private static readonly PlayerInfo.Param[] Params = { PlayerInfo.Param.Speed, PlayerInfo.Param.Health, PlayerInfo.Param.Reload, PlayerInfo.Param.Fuel };
 
 	public Row[] rows;
 
@@ -88,9 +88,4 @@ public class StageHangarController : StageWindow
 			ShopWindow.instance.buyer.SetValues(true);
 		Refresh();
 	}
-
-	public void BuySpeed() { Buy(0); }
-	public void BuyHealth() { Buy(1); }
-	public void BuyReload() { Buy(2); }
-	public void BuyFuel() { Buy(3); }
 }

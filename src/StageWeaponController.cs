@@ -22,7 +22,7 @@ public class StageWeaponController : StageWindow
 	public Row[] rows;
 	public HungarInventoryPanel inventory;
 
-	public static Constants.Weapons GetRowWeapon(int i) { return (Constants.Weapons)(i + 1); }
+	private static Constants.Weapons GetRowWeapon(int i) { return (Constants.Weapons)(i + 1); }
 
 	public override void Refresh()
 	{

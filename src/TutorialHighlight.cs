@@ -21,17 +21,10 @@ public class TutorialHighlight : MonoBehaviour
 	public RectTransform frame;
 
 	public GameObject target { get; private set; }
-	public Direction direction { get; private set; }
-
-	private Action _onClick;
-	private Action _onHide;
 
 	public void Show(GameObject target, Vector2 size, string hint, Direction direction, Action onClick = null, Action onHide = null)
 	{
 		this.target = target;
-		this.direction = direction;
-		_onClick = onClick;
-		_onHide = onHide;
 
 		if (text != null)
 			text.text = hint;
@@ -47,23 +40,8 @@ public class TutorialHighlight : MonoBehaviour
 
 	public void Hide()
 	{
-		bool wasShown = gameObject.activeSelf;
 		gameObject.SetActive(false);
 		target = null;
-		Action onHide = _onHide;
-		_onHide = null;
-		_onClick = null;
-		if (wasShown && onHide != null)
-			onHide();
-	}
-
-	/// <summary>
-	/// A tap on the highlight itself.
-	/// </summary>
-	public void Click()
-	{
-		if (_onClick != null)
-			_onClick();
 	}
 
 	private static string Arrow(Direction direction)

@@ -41,8 +41,6 @@ public class WeaponList {
 		new WeaponItem(Constants.Weapons.AirSupport, 1500, 3, 50, 1, 1),
 	};
 
-	public static int GetCount() { return items.Length; }
-
 	private static WeaponItem Find(Constants.Weapons weapon)
 	{
 		for (int i = 0; i < items.Length; i++)
@@ -53,7 +51,6 @@ public class WeaponList {
 		return null;
 	}
 
-	public static Constants.Weapons GetWeapon(int i) { return items[i].weapon; }
 	public static int GetPrice(Constants.Weapons weapon) { var w = Find(weapon); return w != null ? w.price : 0; }
 	public static int GetCountInPack(Constants.Weapons weapon) { var w = Find(weapon); return w != null ? w.countInPack : 0; }
 	public static int GetFlightPrice(Constants.Weapons weapon) { var w = Find(weapon); return w != null ? w.flightPrice : 0; }

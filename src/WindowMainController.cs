@@ -46,10 +46,4 @@ public class WindowMainController : IWindow
 				GameController.instance.gifts.GetGift();
 		}
 	}
-
-	void OnDestroy()
-	{
-		if (instance == this)
-			instance = null;
-	}
 }

@@ -24,14 +24,6 @@ public class WindowPauseController : MonoBehaviour
         instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     /// <summary>
     /// isMenu shows the settings; false shows the fight's pause with a way back to the hangar.
     /// </summary>

@@ -36,7 +36,7 @@ public class WorldManager : BaseManager
     public int[] objectivesCount { get; private set; }
     public int[] objectivesCompletedCount { get; private set; }
     public bool isMissionComplete { get; private set; }
-    public BonusesManager bonuses { get; private set; }
+    private BonusesManager bonuses { get; set; }
 
     [System.Serializable]
     public class ObjectiveTargets

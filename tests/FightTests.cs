@@ -223,7 +223,6 @@ public class FightTests
         TestHost.Run("wait 0.1");
         Assert.Equal(money + jeep.price, PlayerInfo.Get(PlayerInfo.Param.Money));
         Assert.Contains("+" + jeep.price, Texts());
-        Assert.Equal(jeep.price, World.bonuses.GetBonus(BonusesManager.MissionBonus.ENEMY).money);
 
         World.DroneHit(30f);
         money = PlayerInfo.Get(PlayerInfo.Param.Money);
@@ -250,8 +249,8 @@ public class FightTests
         Assert.True(World.isMissionComplete);
         Assert.True(Ui.missionCompletePopup.activeInHierarchy);
         Assert.False(Ui.shootings.activeInHierarchy);
-        Assert.Equal(1000L, World.bonuses.result);
-        Assert.Equal(50L, World.bonuses.resultPremium);
+        Assert.Equal("1000", TestHost.Text("BonusMoney"));
+        Assert.Equal("50", TestHost.Text("BonusPremium"));
         Assert.Equal(money + 1000f, PlayerInfo.Get(PlayerInfo.Param.Money));
         Assert.Equal(medals + 50f, PlayerInfo.Get(PlayerInfo.Param.PremiumMoney));
         Assert.Equal(1f, PlayerInfo.Get("Mission1"));

@@ -210,11 +210,22 @@ public class HudTests
     {
         Fight(-1);
         var radar = Ui.radar;
-        Vector2 ahead = radar.GetRadarPosition(Vector3.zero, Vector3.right, new Vector3(300, 0, 0));
+        var drone = WorldManager.instance.droneObject;
+        drone.GetComponent<DronePhysics>().SetMoving(false);
+        var tower = TestHost.Find("Tower").transform;
+        var towerPoint = radar.transform.Find("RadarPoint Tower").GetComponent<Image>().rectTransform;
+        Vector2 Shown(Vector3 forward, Vector3 offset)
+        {
+            drone.transform.rotation = Quaternion.LookRotation(forward);
+            tower.position = drone.transform.position + offset;
+            TestHost.Run("wait 0.02");
+            return towerPoint.anchoredPosition;
+        }
+        Vector2 ahead = Shown(Vector3.right, new Vector3(300, 0, 0));
         Assert.True((ahead - new Vector2(0, 45)).magnitude < 0.01f);
-        Vector2 right = radar.GetRadarPosition(Vector3.zero, Vector3.forward, new Vector3(300, 50, 0));
+        Vector2 right = Shown(Vector3.forward, new Vector3(300, 50, 0));
         Assert.True((right - new Vector2(45, 0)).magnitude < 0.01f);
-        Assert.Equal(radar.Radius, radar.GetRadarPosition(Vector3.zero, Vector3.forward, new Vector3(0, 0, -5000)).magnitude, 2);
+        Assert.Equal(radar.Radius, Shown(Vector3.forward, new Vector3(0, 0, -5000)).magnitude, 2);
 
         int points = radar.Area.childCount;
         var enemy = WorldManager.instance.GetEnemiesGO().First(e => e != null);

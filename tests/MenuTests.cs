@@ -91,13 +91,13 @@ public class MenuTests
         Run("call GameController.StartGame");
         Run("call GameController.ShowStage 0");
         Assert.Equal("2 500", TestHost.Text("HangarSpeedPrice"));
-        var screen = Run("call StageHangarController.BuySpeed");
+        var screen = Run("call StageHangarController.Buy 0");
         Assert.Contains("NoMoneyPopup", screen);
         Assert.Equal("1 500", TestHost.Text("NoMoneyValue"));
         Run("call NoMoneyPopup.Close");
 
         PlayerInfo.Set(P.Money, 3000);
-        Run("call StageHangarController.BuySpeed");
+        Run("call StageHangarController.Buy 0");
         Assert.Equal(500, Get(P.Money));
         Assert.Equal(1, HangarPrefs.GetProgress(P.Speed));
         Assert.Equal("1/5", TestHost.Text("HangarSpeedLevel"));
@@ -107,20 +107,20 @@ public class MenuTests
         PlayerInfo.Set(P.PremiumMoney, 500);
         Run("call StageHangarController.Refresh");
         Assert.Equal("450", TestHost.Text("HangarSpeedPrice"));
-        Run("call StageHangarController.BuySpeed");
+        Run("call StageHangarController.Buy 0");
         Assert.Equal(50, Get(P.PremiumMoney));
         Assert.Equal(500, Get(P.Money));
         Assert.Equal(4, HangarPrefs.GetProgress(P.Speed));
-        Run("call StageHangarController.BuySpeed");
+        Run("call StageHangarController.Buy 0");
         Assert.Equal("800", TestHost.Text("NoMoneyValue"));
         Run("call NoMoneyPopup.Close");
 
         PlayerInfo.Set(P.PremiumMoney, 900);
-        Run("call StageHangarController.BuySpeed");
+        Run("call StageHangarController.Buy 0");
         Assert.Equal(5, HangarPrefs.GetProgress(P.Speed));
         Assert.Equal(Localizator.s("hangar_pref_max"), TestHost.Text("HangarSpeedMax"));
         Assert.False(TestHost.IsShown("HangarSpeedBuyButton"));
-        Run("call StageHangarController.BuySpeed");
+        Run("call StageHangarController.Buy 0");
         Assert.Equal(50, Get(P.PremiumMoney));
         Assert.False(TestHost.IsShown("NoMoneyPopup"));
     }
