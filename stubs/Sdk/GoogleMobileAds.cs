@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api;
-public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+public enum AdPosition { Bottom }
 
 public class AdSize
 {

@@ -39,7 +39,6 @@ public class Transform : Component
 
 	public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 	public Vector3 up { get { return rotation * Vector3.up; } }
-	public Vector3 right { get { return rotation * Vector3.right; } }
 
 	public Vector3 TransformPoint(Vector3 position)
 	{
@@ -198,7 +197,6 @@ public sealed class RectTransform : Transform
 
 	public Vector2 anchorMin { get { return _anchorMin; } set { Vector2 a = anchoredPosition; _anchorMin = value; anchoredPosition = a; } }
 	public Vector2 anchorMax { get { return _anchorMax; } set { Vector2 a = anchoredPosition; _anchorMax = value; anchoredPosition = a; } }
-	public Vector2 pivot { get { return _pivot; } set { _pivot = value; } }
 	public Vector2 sizeDelta { get { return _sizeDelta; } set { _sizeDelta = value; } }
 
 	public Vector2 anchoredPosition

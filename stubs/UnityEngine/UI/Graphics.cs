@@ -31,7 +31,7 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
+		public enum Type { Filled }
 
 		public Sprite sprite;
 		public Type type;
