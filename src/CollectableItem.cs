@@ -18,12 +18,6 @@ public class CollectableItem : MonoBehaviour {
     public int card;
     public int part;
 
-    void Update()
-    {
-        if (Time.timeScale == 0) return;
-        transform.Rotate(0, 90f * Time.deltaTime, 0);
-    }
-
     void OnTriggerEnter(Collider other)
     {
         if (Type == CollectableItemType.Card && WorldManager.IsReady() && other.GetComponent<DroneController>() != null)
