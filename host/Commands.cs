@@ -109,9 +109,6 @@ public static class Commands
         }
         if (inactive != null)
             throw new CommandError(name + " is not active");
-        var near = Engine.Objects.FirstOrDefault(go => go != null && go.activeInHierarchy && string.Equals(go.name, name, StringComparison.OrdinalIgnoreCase));
-        if (near != null)
-            return near;
         throw new CommandError("no object named " + name);
     }
 

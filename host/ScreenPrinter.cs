@@ -39,7 +39,7 @@ public static class ScreenPrinter
                 if (text != null && !string.IsNullOrEmpty(text.text))
                     s.AppendLine("  " + go.name + ": " + text.text.Replace("\r", "").Replace("\n", " / "));
                 var image = c as Image;
-                if (image != null && (image.fillAmount < 1f || IsFilled(image)))
+                if (image != null && (image.fillAmount < 1f || image.type == Image.Type.Filled))
                     s.AppendLine("  " + go.name + " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 var group = c as CanvasGroup;
                 if (group != null && group.alpha < 1f)
@@ -59,12 +59,5 @@ public static class ScreenPrinter
             if (t.gameObject == ancestor)
                 return true;
         return false;
-    }
-
-    static bool IsFilled(Image image)
-    {
-        var member = image.GetType().GetProperty("type");
-        object value = member != null ? member.GetValue(image) : image.GetType().GetField("type")?.GetValue(image);
-        return value != null && value.ToString() == "Filled";
     }
 }

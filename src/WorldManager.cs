@@ -36,7 +36,7 @@ public class WorldManager : BaseManager
     public int[] objectivesCount { get; private set; }
     public int[] objectivesCompletedCount { get; private set; }
     public bool isMissionComplete { get; private set; }
-    private BonusesManager bonuses { get; set; }
+    private BonusesManager bonuses;
 
     [System.Serializable]
     public class ObjectiveTargets

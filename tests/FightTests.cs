@@ -19,6 +19,7 @@ public class FightTests
         PlayerPrefs.SetInt("SpecialShotTutorial", 1);
         foreach (var (weapon, count) in ammo)
             PlayerInfo.SetWeaponAmmo(weapon, count);
+        Constants.currentScene = mission;
         SceneManager.LoadScene(Constants.missionScenes[mission]);
         Engine.Step();
     }

@@ -16,6 +16,7 @@ public class MechTests
         PlayerPrefs.SetInt("tutor", tutor);
         PlayerInfo.SetWeaponAmmo(W.RocketSimple, 3);
         PlayerInfo.SetWeaponAmmo(W.Explosive, 50);
+        Constants.currentScene = index;
         SceneManager.LoadScene(Constants.missionScenes[index]);
         Engine.Step();
     }

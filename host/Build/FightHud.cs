@@ -219,7 +219,7 @@ public static class FightHud
         return move;
     }
 
-    static void Tap(GameObject button, Action action)
+    internal static void Tap(GameObject button, Action action)
     {
         var entry = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
         entry.callback.AddListener(data => action());
@@ -236,7 +236,7 @@ public static class FightHud
     /// Not nested: anchored at the parent's lower left, so a HUD node's position is in screen
     /// pixels. Nested: an offset from the parent's centre.
     /// </summary>
-    static GameObject Node(Transform parent, string name, Vector2 pos, Vector2 size, bool nested = false)
+    internal static GameObject Node(Transform parent, string name, Vector2 pos, Vector2 size, bool nested = false)
     {
         var go = new GameObject(name, typeof(RectTransform));
         var rt = (RectTransform) go.transform;
@@ -248,7 +248,7 @@ public static class FightHud
         return go;
     }
 
-    static Text Label(Transform parent, string name, string text, Vector2 pos, bool nested = true)
+    internal static Text Label(Transform parent, string name, string text, Vector2 pos, bool nested = true)
     {
         var label = Node(parent, name, pos, new Vector2(300, 40), nested).AddComponent<Text>();
         label.text = text;

@@ -16,11 +16,9 @@ public static class MenuPopups
         balance.premium = Label(balance.transform, "BalanceMedals", "");
         balance.fuel = Label(balance.transform, "BalanceFuel", "");
 
-        var shopRoot = Node(canvas, "ShopRoot");
-        var shop = shopRoot.AddComponent<ShopWindow>();
+        var shop = Popup<ShopWindow>(canvas, "ShopRoot", "ShopWindow", out var s);
         shop.buyer = balance;
-        shop.panel = Node(shopRoot.transform, "ShopWindow");
-        var s = shop.panel.transform;
+        shop.panel = s.gameObject;
         shop.title = Label(s, "ShopTitle", "");
         shop.rows = new GameObject[ShopRows];
         shop.images = new Image[ShopRows];
@@ -45,12 +43,9 @@ public static class MenuPopups
         Label(s, "ShopMedalsTabButton", Localizator.s("shop_premium"));
         Label(s, "ShopFuelTabButton", Localizator.s("shop_fuel"));
         Label(s, "ShopCloseButton", "X");
-        shop.panel.SetActive(false);
 
-        var cardsRoot = Node(canvas, "CardsRoot");
-        var cards = cardsRoot.AddComponent<CardsWindow>();
-        cards.panel = Node(cardsRoot.transform, "CardsWindow");
-        var c = cards.panel.transform;
+        var cards = Popup<CardsWindow>(canvas, "CardsRoot", "CardsWindow", out var c);
+        cards.panel = c.gameObject;
         cards.found = Label(c, "CardsFound", "");
         int count = CardsList.GetCount(), perCard = CardsList.GetCountCard();
         cards.names = new Text[count];
@@ -73,16 +68,12 @@ public static class MenuPopups
             }
         }
         Label(c, "CardsCloseButton", "X");
-        cards.panel.SetActive(false);
 
-        var fuelRoot = Node(canvas, "EndFuelRoot");
-        var endFuel = fuelRoot.AddComponent<EndFuelWindow>();
-        endFuel.panel = Node(fuelRoot.transform, "EndFuelWindow");
-        var f = endFuel.panel.transform;
+        var endFuel = Popup<EndFuelWindow>(canvas, "EndFuelRoot", "EndFuelWindow", out var f);
+        endFuel.panel = f.gameObject;
         Label(f, "EndFuelTitle", Localizator.s("fuel_end_title"));
         endFuel.timeText = Label(f, "EndFuelTime", "");
         Label(f, "EndFuelShopButton", Localizator.s("to_shop"));
         Label(f, "EndFuelCloseButton", "X");
-        endFuel.panel.SetActive(false);
     }
 }

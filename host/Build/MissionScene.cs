@@ -13,7 +13,6 @@ public static class MissionScene
     {
         int index = System.Array.IndexOf(Constants.missionScenes, name);
         if (index < 0) index = 0;
-        Constants.currentScene = index;
 
         var ground = Box("Ground", null, new Vector3(0, 0, 0), new Vector3(4000, 10, 4000), new Vector3(0, -5, 0));
         ground.AddComponent<LandCollider>();

@@ -10,21 +10,16 @@ public static class SharedPopups
 {
     public static void Build(Transform canvas)
     {
-        var pauseRoot = Node(canvas, "PauseRoot");
-        var pause = pauseRoot.AddComponent<WindowPauseController>();
-        pause.panel = Node(pauseRoot.transform, "PauseWindow");
-        var p = pause.panel.transform;
+        var pause = Popup<WindowPauseController>(canvas, "PauseRoot", "PauseWindow", out var p);
+        pause.panel = p.gameObject;
         pause.title = Label(p, "PauseTitle", "");
         pause.inverseText = Label(p, "InverseButton", "");
         pause.inverseButton = pause.inverseText.gameObject;
         pause.hangarButton = Label(p, "PauseHangarButton", Localizator.s("return_hangar")).gameObject;
         Label(p, "PauseCloseButton", Localizator.s("button_ok"));
-        pause.panel.SetActive(false);
 
-        var noMoneyRoot = Node(canvas, "NoMoneyRoot");
-        var noMoney = noMoneyRoot.AddComponent<NoMoneyPopup>();
-        noMoney.panel = Node(noMoneyRoot.transform, "NoMoneyPopup");
-        var n = noMoney.panel.transform;
+        var noMoney = Popup<NoMoneyPopup>(canvas, "NoMoneyRoot", "NoMoneyPopup", out var n);
+        noMoney.panel = n.gameObject;
         Label(n, "NoMoneyTitle", Localizator.s("no_money_title"));
         noMoney.value = Label(n, "NoMoneyValue", "");
         noMoney.icon = Picture(n, "NoMoneyIcon");
@@ -33,7 +28,17 @@ public static class SharedPopups
         noMoney.fuel = Resources.Load<Sprite>("UI/Icons/fuel");
         noMoney.shopButton = Label(n, "NoMoneyShopButton", Localizator.s("to_shop")).gameObject;
         Label(n, "NoMoneyCloseButton", "X");
-        noMoney.panel.SetActive(false);
+    }
+
+    /// <summary>
+    /// A popup's controller on an active root object, and its panel under it, hidden.
+    /// </summary>
+    internal static T Popup<T>(Transform canvas, string root, string panelName, out Transform panel) where T : Component
+    {
+        var go = Node(canvas, root);
+        panel = Node(go.transform, panelName).transform;
+        panel.gameObject.SetActive(false);
+        return go.AddComponent<T>();
     }
 
     internal static GameObject Node(Transform parent, string name)

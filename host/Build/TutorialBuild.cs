@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -26,21 +25,10 @@ public static class TutorialBuild
             Add(tutorial, targets[i], i == 0 ? ui.fireButton : ui.otherWeaponButton, i == 0 ? "tutor_fight_2" : "tutor_fight_3");
         }
 
-        var skip = new GameObject("SkipTutorialButton", typeof(RectTransform));
-        var rt = (RectTransform) skip.transform;
-        rt.SetParent(ui.transform, false);
-        rt.anchorMin = rt.anchorMax = Vector2.zero;
-        rt.sizeDelta = new Vector2(160, 60);
-        rt.anchoredPosition = new Vector2(1180, 660);
+        var skip = FightHud.Node(ui.transform, "SkipTutorialButton", new Vector2(1180, 660), new Vector2(160, 60));
         skip.AddComponent<Image>();
-        var trigger = skip.AddComponent<EventTrigger>();
-        var entry = new EventTrigger.Entry();
-        entry.eventID = EventTriggerType.PointerDown;
-        entry.callback.AddListener(data => ui.SkipTutorial());
-        trigger.triggers.Add(entry);
-        var label = new GameObject("SkipTutorialText", typeof(RectTransform));
-        label.transform.SetParent(skip.transform, false);
-        label.AddComponent<Text>().text = Localizator.s("tutor_skip");
+        FightHud.Tap(skip, ui.SkipTutorial);
+        FightHud.Label(skip.transform, "SkipTutorialText", Localizator.s("tutor_skip"), Vector2.zero);
         skip.SetActive(false);
         tutorial.skipButton = skip;
         return tutorial;
