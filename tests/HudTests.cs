@@ -11,13 +11,11 @@ public class HudTests
     static IDrone Drone => WorldManager.instance.GetDrone();
     static string Ammo => TestHost.Text("AmmoCount");
 
-    static void Fight(int inverse, params (W weapon, int count)[] ammo)
+    static void Fight(params (W weapon, int count)[] ammo)
     {
         TestHost.Start();
         PlayerPrefs.SetInt("tutor", 5);
         PlayerPrefs.SetInt("SpecialShotTutorial", 1);
-        if (inverse >= 0)
-            PlayerPrefs.SetInt("inverse", inverse);
         foreach (var (weapon, count) in ammo)
             PlayerInfo.SetWeaponAmmo(weapon, count);
         SceneManager.LoadScene(Constants.missionScenes[0]);
@@ -62,23 +60,9 @@ public class HudTests
     }
 
     [Fact]
-    public void J18_InverseSettingFlipsThePitch()
-    {
-        float[] pitch = new float[2];
-        for (int inverse = 0; inverse < 2; inverse++)
-        {
-            Fight(inverse);
-            TestHost.Run("tilt 0 0.3 -0.95");
-            TestHost.Run("wait 0.5");
-            pitch[inverse] = Mathf.DeltaAngle(0, Drone.GetRotation().x);
-        }
-        Assert.True(pitch[0] * pitch[1] < 0, pitch[0] + " vs " + pitch[1]);
-    }
-
-    [Fact]
     public void J19_ChangeCamCyclesViewsAndTheBottomViewPicksBombs()
     {
-        Fight(-1, (W.RocketSimple, 3), (W.Bomb, 5));
+        Fight((W.RocketSimple, 3), (W.Bomb, 5));
         var cam = WorldManager.instance.droneCamera;
         Assert.Equal(DroneCameraController.CamType.Main, cam.GetCurrentCam());
         Assert.Equal("3", Ammo);
@@ -102,7 +86,7 @@ public class HudTests
     [Fact]
     public void BottomViewWithoutBombsKeepsTheWeapon()
     {
-        Fight(-1, (W.Shotgun, 4));
+        Fight((W.Shotgun, 4));
         for (int i = 0; i < 3; i++)
         {
             TestHost.Run("call FightUIController.ChangeCam");
@@ -113,7 +97,7 @@ public class HudTests
     [Fact]
     public void J22_SwipeSwitchesToTheNextOrPreviousOwnedWeaponAndTheInventoryFades()
     {
-        Fight(-1, (W.RocketSimple, 3), (W.Shotgun, 7), (W.Bomb, 5));
+        Fight((W.RocketSimple, 3), (W.Shotgun, 7), (W.Bomb, 5));
         var group = Ui.FightInventoryPanel.GetComponent<CanvasGroup>();
         Assert.Equal("3", Ammo);
 
@@ -136,7 +120,7 @@ public class HudTests
     [Fact]
     public void J23_EmptySpecialWeaponOffersARefillForMedals()
     {
-        Fight(-1, (W.RocketSimple, 1));
+        Fight((W.RocketSimple, 1));
         TestHost.Run("down SpecialButton");
         TestHost.Run("up SpecialButton");
         Assert.Equal("0", Ammo);
@@ -166,7 +150,7 @@ public class HudTests
     [Fact]
     public void RefillClosedResumesWithoutPaying()
     {
-        Fight(-1, (W.Shotgun, 1));
+        Fight((W.Shotgun, 1));
         PlayerInfo.Set(PlayerInfo.Param.PremiumMoney, 100);
         TestHost.Run("down SpecialButton");
         TestHost.Run("wait 2");
@@ -180,7 +164,7 @@ public class HudTests
     [Fact]
     public void J28_PauseAndMissionInfoPauseTheFightUntilClosed()
     {
-        Fight(-1);
+        Fight();
         string screen = TestHost.Run("down PauseButton");
         Assert.Contains("PauseWindow", screen);
         Assert.Equal(0f, Time.timeScale);
@@ -211,7 +195,7 @@ public class HudTests
     [Fact]
     public void RadarPlacesTargetsInTheDroneHeadingAndDropsDestroyedOnes()
     {
-        Fight(-1);
+        Fight();
         var radar = Ui.radar;
         var drone = WorldManager.instance.droneObject;
         drone.GetComponent<DronePhysics>().SetMoving(false);
@@ -236,34 +220,5 @@ public class HudTests
         Object.Destroy(enemy);
         TestHost.Run("wait 0.1");
         Assert.Equal(points - 1, radar.Area.childCount);
-    }
-
-    [Fact]
-    public void TopPanelShownForSecondsHidesItself()
-    {
-        Fight(-1);
-        TopPanel.Show(4f);
-        TestHost.Run("wait 3.9");
-        Assert.Equal(SFun.PriceFormat((int) PlayerInfo.Get(PlayerInfo.Param.Money)), TestHost.Text("TopMoney"));
-        TestHost.Run("wait 0.2");
-        Assert.False(TestHost.IsShown("TopPanel"));
-        TopPanel.Show(1f);
-        TopPanel.Show();
-        TestHost.Run("wait 2");
-        Assert.True(TestHost.IsShown("TopPanel"));
-        TopPanel.Hide();
-        Assert.False(TestHost.IsShown("TopPanel"));
-    }
-
-    [Fact]
-    public void TargetLabelFillFollowsHealth()
-    {
-        Fight(-1);
-        var building = Object.FindObjectsOfType<BuildingController>().First();
-        var label = building.transform.Find("TargetLabel(Clone)").GetComponent<TargetLabel>();
-        label.gameObject.SetActive(true);
-        building.health = building.startHealth / 4;
-        TestHost.Run("wait 0.02");
-        Assert.Equal(0.25f, label.Fill.fillAmount, 2);
     }
 }

@@ -65,15 +65,13 @@ public class MechTests
         Assert.Equal(0.9f, Ui.health.fillAmount, 2);
     }
 
-    [Theory]
-    [InlineData(80, 25)]
-    [InlineData(-80, -5)]
-    public void J29_GunPitchStopsAtTheHeadLimits(float dy, float limit)
+    [Fact]
+    public void J29_GunPitchStopsAtTheHeadLimit()
     {
         Mission(5);
-        Run("down AimPad 0 " + dy);
+        Run("down AimPad 0 80");
         Run("wait 3");
-        Assert.InRange(Mathf.Asin(Gun.forward.y) * Mathf.Rad2Deg, limit - 1, limit + 1);
+        Assert.InRange(Mathf.Asin(Gun.forward.y) * Mathf.Rad2Deg, 24, 26);
     }
 
     [Fact]

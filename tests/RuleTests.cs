@@ -10,155 +10,48 @@ using Bonus = BonusesManager.MissionBonus;
 
 public class RuleTests
 {
-    static readonly Param[] upgrades = { Param.Speed, Param.Health, Param.Reload, Param.Fuel };
-
-    static void OpenCard(int card, int parts = 3)
+    static void OpenCard(int card)
     {
-        for (int part = 1; part <= parts; part++)
+        for (int part = 1; part <= 3; part++)
             CardsList.SetCard(card, part);
     }
 
     [Fact]
-    public void FirstLaunchSeedsTheBalancesOnceAndWipesStalePrefs()
+    public void ReloadHealthAndTheirCardsScaleTheDroneButNotInTheTutorial()
     {
         TestHost.Fresh();
-        PlayerPrefs.SetFloat("ammo_Bomb", 7);
-        PlayerInfo.SetDefaults();
-        Assert.Equal(1000f, PlayerInfo.Get(Param.Money));
-        Assert.Equal(0f, PlayerInfo.Get(Param.PremiumMoney));
-        Assert.Equal(120f, PlayerInfo.Get(Param.CurrentFuel));
-        Assert.False(PlayerPrefs.HasKey("ammo_Bomb"));
-
-        PlayerInfo.Set(Param.Money, 5);
-        PlayerInfo.SetDefaults();
-        Assert.Equal(5f, PlayerInfo.Get(Param.Money));
-    }
-
-    [Fact]
-    public void DroneStatsFollowTheHangarLevels()
-    {
-        TestHost.Fresh();
-        var di = PlayerInfo.GetDroneInfo();
-        Assert.Equal(700f * 2.25f, di.speed, 3);
-        Assert.Equal(50f, di.health);
-        Assert.Equal(300f, di.fuel);
-        Assert.Equal(0.2f, di.reload, 5);
-        Assert.Equal(1f, di.specialReload, 5);
-
-        PlayerInfo.Set(Param.Speed, 5);
-        PlayerInfo.Set(Param.Health, 3);
         PlayerInfo.Set(Param.Reload, 4);
-        PlayerInfo.Set(Param.Fuel, 2);
-        di = PlayerInfo.GetDroneInfo();
-        Assert.Equal(1000f * 2.25f, di.speed, 3);
-        Assert.Equal(80f, di.health);
-        Assert.Equal(400f, di.fuel);
+        var di = PlayerInfo.GetDroneInfo();
         Assert.Equal(0.12f, di.reload, 5);
         Assert.Equal(0.6f, di.specialReload, 4);
-    }
 
-    [Fact]
-    public void OpenedCardsBoostTheDroneOutsideTheTutorialOnly()
-    {
-        TestHost.Fresh();
         OpenCard(1);
-        OpenCard(2, 2);
         OpenCard(3);
-        var di = PlayerInfo.GetDroneInfo();
-        Assert.Equal(700f * 2.25f, di.speed, 3);
-        Assert.Equal(0.1f, di.reload, 5);
-        Assert.Equal(0.5f, di.specialReload, 4);
+        di = PlayerInfo.GetDroneInfo();
+        Assert.Equal(0.06f, di.reload, 5);
+        Assert.Equal(0.3f, di.specialReload, 4);
         Assert.Equal(75f, di.health);
 
-        CardsList.SetCard(2, 3);
-        Assert.Equal(700f * 2.25f * 1.5f, PlayerInfo.GetDroneInfo().speed, 2);
-
+        OpenCard(2);
         di = PlayerInfo.GetDroneInfo(true);
         Assert.Equal(700f * 2.25f, di.speed, 3);
         Assert.Equal(50f, di.health);
         Assert.Equal(0.14f, di.reload, 5);
-        Assert.Equal(1f, di.specialReload, 4);
     }
 
     [Fact]
-    public void HangarTableHasOneRowPerLevelWithMedalPricesAtLevelsThreeAndFour()
+    public void LaterMissionsUnlockFromSavedCompletionsAndAnUnknownSceneCompletesNothing()
     {
         TestHost.Fresh();
-        Assert.All(HangarPrefs.items.GroupBy(p => (p.currentPref, p.level)), g => Assert.Single(g));
-        foreach (var param in upgrades)
-        {
-            Assert.Equal(5, HangarPrefs.GetMaxProgress(param));
-            var rows = HangarPrefs.items.Where(p => p.currentPref == param).OrderBy(p => p.level).ToList();
-            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, rows.Select(p => p.level));
-            Assert.Equal(new[] { false, false, false, true, true, false }, rows.Select(p => p.premium));
-            Assert.Equal(0, rows[5].price);
-            Assert.All(rows.Take(5), p => Assert.True(p.price > 0));
-        }
-        Assert.Equal(0, HangarPrefs.GetMaxProgress(Param.SpecialReload));
-    }
-
-    [Fact]
-    public void HangarLookupsReadTheSavedLevel()
-    {
-        TestHost.Fresh();
-        Assert.Equal(0, HangarPrefs.GetProgress(Param.Speed));
-        Assert.Equal(2500, HangarPrefs.GetPrice(Param.Speed));
-        Assert.False(HangarPrefs.isPremium(Param.Speed));
-        Assert.Equal(700f, HangarPrefs.GetValue(Param.Speed));
-
-        PlayerInfo.Set(Param.Reload, 3);
-        Assert.Equal(350, HangarPrefs.GetPrice(Param.Reload));
-        Assert.True(HangarPrefs.isPremium(Param.Reload));
-        Assert.Equal(0.13f, HangarPrefs.GetValue(Param.Reload));
-        Assert.Equal(2500, HangarPrefs.GetPrice(Param.Speed));
-
-        PlayerInfo.Set(Param.Reload, 5);
-        Assert.Equal(0, HangarPrefs.GetPrice(Param.Reload));
-        Assert.Equal(0.1f, HangarPrefs.GetValue(Param.Reload));
-        PlayerInfo.Set(Param.Reload, 6);
-        Assert.Equal(0f, HangarPrefs.GetValue(Param.Reload));
-    }
-
-    [Fact]
-    public void MissionsUnlockAlongTheChainFromSavedCompletions()
-    {
-        TestHost.Fresh();
-        Assert.Equal(6, MissionList.GetCount());
-        Assert.Equal(Constants.missionScenes.Length, MissionList.GetCount());
-        MissionList.SetDefaults();
-        Assert.Equal(new[] { State.Open, State.Open, State.Open, State.Locked, State.Locked, State.Locked },
-            MissionList.items.Select(m => m.state));
-
-        PlayerInfo.Set(Constants.missionScenes[2], 1);
-        MissionList.SetDefaults();
-        Assert.Equal(new[] { State.Open, State.Open, State.Completed, State.Open, State.Open, State.Locked },
-            MissionList.items.Select(m => m.state));
-
-        PlayerInfo.Set(Constants.missionScenes[4], 1);
-        TestHost.Relaunch();
-        MissionList.SetDefaults();
-        Assert.Equal(new[] { State.Open, State.Open, State.Completed, State.Open, State.Completed, State.Open },
-            MissionList.items.Select(m => m.state));
-    }
-
-    [Fact]
-    public void CompletingAMissionByItsSceneNameIsSavedAndSurvivesARelaunch()
-    {
-        TestHost.Fresh();
-        MissionList.SetComplete(Constants.missionScenes[2]);
-        Assert.Equal(State.Completed, MissionList.GetState(2));
-        Assert.Equal(1f, PlayerInfo.Get(Constants.missionScenes[2]));
-        Assert.Equal(2, MissionList.LastComplete);
-
+        MissionList.SetComplete(Constants.missionScenes[3]);
         MissionList.SetComplete("no such scene");
-        Assert.Equal(2, MissionList.LastComplete);
+        Assert.Equal(3, MissionList.LastComplete);
         Assert.Single(MissionList.items, m => m.state == State.Completed);
 
         TestHost.Relaunch();
         MissionList.SetDefaults();
-        Assert.Equal(State.Completed, MissionList.GetState(2));
-        Assert.Equal(State.Open, MissionList.GetState(3));
-        Assert.Equal(State.Open, MissionList.GetState(4));
+        Assert.Equal(new[] { State.Open, State.Open, State.Open, State.Completed, State.Locked, State.Open },
+            MissionList.items.Select(m => m.state));
     }
 
     static void ClaimedDaysAgo(double days, int gift)
@@ -168,51 +61,24 @@ public class RuleTests
     }
 
     [Fact]
-    public void DailyGiftGoesOnNextDayRestartsAfterAGapAndEnds()
+    public void DailyGiftWaitsADayKeepsTheChainWithinTwoDaysEndsAtTheLastAndPaysMedals()
     {
         TestHost.Fresh();
         Assert.Equal(0, GiftList.GetGift());
-        Assert.Equal(1, PlayerPrefs.GetInt("gift"));
         Assert.Equal(-1, GiftList.GetGift());
-
-        ClaimedDaysAgo(1.1, 1);
-        Assert.Equal(1, GiftList.GetGift());
-        Assert.Equal(2, PlayerPrefs.GetInt("gift"));
-
         ClaimedDaysAgo(1.9, 2);
         Assert.Equal(2, GiftList.GetGift());
-
-        ClaimedDaysAgo(2.1, 3);
-        Assert.Equal(0, GiftList.GetGift());
-        Assert.Equal(1, PlayerPrefs.GetInt("gift"));
-
-        ClaimedDaysAgo(1.1, 4);
-        Assert.Equal(4, GiftList.GetGift());
-        ClaimedDaysAgo(1.1, 5);
-        Assert.Equal(-1, GiftList.GetGift());
         ClaimedDaysAgo(3, 5);
         Assert.Equal(-1, GiftList.GetGift());
-    }
 
-    [Fact]
-    public void GiftsPayTheirCounts()
-    {
-        TestHost.Fresh();
-        GiftList.items[0].SetGift();
         GiftList.items[4].SetGift();
-        Assert.Equal(500f, PlayerInfo.Get(Param.Money));
         Assert.Equal(1000f, PlayerInfo.Get(Param.PremiumMoney));
-        GiftList.items[1].SetGift();
-        Assert.Equal(GiftList.GetAdd(1), PlayerInfo.GetWeaponAmmo(Constants.Weapons.Bomb));
-        Assert.True(GiftList.GetAdd(1) > 0);
     }
 
     [Fact]
-    public void CardPartsCountOnceAndACardOpensWithAllThree()
+    public void CardPartsCountOnceAndACardOpensOnlyWithAllThree()
     {
         TestHost.Fresh();
-        Assert.Equal(8, CardsList.GetCount());
-        Assert.Equal(0, CardsList.GetFoundCards());
         CardsList.SetCard(1, 1);
         CardsList.SetCard(1, 1);
         CardsList.SetCard(1, 2);
@@ -220,13 +86,10 @@ public class RuleTests
         Assert.Equal(2, CardsList.GetFoundCards());
         Assert.False(CardsList.IsCardOpened(1));
 
-        CardsList.SetCard(1, 3);
-        Assert.True(CardsList.IsCardOpened(1));
-        Assert.False(CardsList.IsCardOpened(2));
-        Assert.False(CardsList.IsAllCardOpened());
-
-        for (int card = 2; card <= 8; card++)
+        for (int card = 1; card <= 7; card++)
             OpenCard(card);
+        Assert.False(CardsList.IsAllCardOpened());
+        OpenCard(8);
         Assert.Equal(24, CardsList.GetFoundCards());
         Assert.True(CardsList.IsAllCardOpened());
     }

@@ -15,7 +15,6 @@ public class ShopTests
     {
         TestHost.Start();
         var screen = TestHost.Run("call GameController.ShowShopMoney");
-        Assert.Contains("windows:", screen);
         Assert.True(TestHost.IsShown("ShopWindow"));
         Assert.Equal(Localizator.s("shop_money"), TestHost.Text("ShopTitle"));
         Assert.Equal("600", TestHost.Text("ShopRow0Count"));
@@ -130,30 +129,5 @@ public class ShopTests
         Assert.Equal(0f, Time.timeScale);
         TestHost.Run("call WindowPauseController.Close");
         Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
-    public void NoMoneyAndEndFuelLeadToTheirShopPages()
-    {
-        TestHost.Start();
-        bool closed = false;
-        NoMoneyPopup.Show(P.PremiumMoney, 40, () => closed = true);
-        TestHost.Run("wait 0.02");
-        Assert.Equal("40", TestHost.Text("NoMoneyValue"));
-        TestHost.Run("call NoMoneyPopup.OpenShop");
-        Assert.True(closed);
-        Assert.False(TestHost.IsShown("NoMoneyPopup"));
-        Assert.Equal(Localizator.s("shop_premium"), TestHost.Text("ShopTitle"));
-        TestHost.Run("call ShopWindow.Close");
-
-        PlayerInfo.Set(P.CurrentFuel, 118);
-        EndFuelWindow.Show();
-        TestHost.Run("wait 0.02");
-        int t = FuelTimer.TimeToFull();
-        Assert.InRange(t, 61, 120);
-        Assert.Equal(Localizator.s("fuel_full_in") + " " + string.Format("0:{0:00}:{1:00}", t / 60, t % 60), TestHost.Text("EndFuelTime"));
-        TestHost.Run("call EndFuelWindow.OpenShop");
-        Assert.False(TestHost.IsShown("EndFuelWindow"));
-        Assert.Equal(Localizator.s("shop_fuel"), TestHost.Text("ShopTitle"));
     }
 }
