@@ -10,10 +10,10 @@ public class MechTests
     static FightUIController Ui => WorldManager.instance.fightUI;
     static string Run(string c) => TestHost.Run(c);
 
-    static void Mission(int index, int tutor = 6)
+    static void Mission(int index)
     {
         TestHost.Start();
-        PlayerPrefs.SetInt("tutor", tutor);
+        PlayerPrefs.SetInt("tutor", 6);
         PlayerInfo.SetWeaponAmmo(W.RocketSimple, 3);
         PlayerInfo.SetWeaponAmmo(W.Explosive, 50);
         Constants.currentScene = index;
@@ -77,7 +77,7 @@ public class MechTests
     [Fact]
     public void J30_FightTutorialHintsArrowSpecialShotAndSkip()
     {
-        Mission(0, 0);
+        Mission(0);
         Assert.True(WorldManager.isTutorial);
         Assert.Equal(0.14f, WorldManager.instance.GetDrone().GetShotSpeed());
         var tutorial = WorldManager.instance.GetComponent<Tutorial01Contoller>();
