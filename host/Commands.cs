@@ -150,8 +150,6 @@ public static class Commands
             instance = Engine.Objects.Where(go => go != null && go.activeInHierarchy)
                 .SelectMany(Own).FirstOrDefault(c => type.IsInstanceOfType(c) && IsActive(c));
             if (instance == null)
-                methods = methods.Where(m => m.IsStatic).ToList();
-            if (methods.Count == 0)
                 throw new CommandError("no active " + type.Name + " in the scene");
         }
         string problem = null;
