@@ -78,9 +78,11 @@ public static class AdData {
         } else {
             if (BannerView != null) {
                 BannerView.Hide();
+                BannerView.Destroy();
                 BannerView = null;
             }
             if (InterstitialAd != null) {
+                InterstitialAd.Destroy();
                 InterstitialAd = null;
             }
         }
@@ -94,7 +96,7 @@ public static class AdData {
         if (DordevelAds.isAdReady) {
             DordevelAds.ShowAd();
             AdFlag = 0;
-        } else if (InterstitialAd.IsLoaded()) {
+        } else if (InterstitialAd != null && InterstitialAd.IsLoaded()) {
             InterstitialAd.Show();
             AdFlag++;
         }

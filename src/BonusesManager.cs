@@ -72,6 +72,7 @@ public class BonusesManager {
                     boxBonus += (long)((float)ammo[i] / (float)packSize * packPrice);
                 }
             }
+            AddBonus(MissionBonus.GOLDENWINGS, new BonusValue(boxBonus));
         }
 
         if (WorldManager.instance.GetDrone() != null) {

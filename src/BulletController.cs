@@ -40,6 +40,7 @@ public class BulletController : MonoBehaviour {
         // when this runs.
         step = transform.forward * _speed;
         stepM = step.magnitude * 0.9f;
+        _trail.Clear();
     }
 
     private void FixedUpdate()

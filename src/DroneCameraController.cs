@@ -167,6 +167,8 @@ public class DroneCameraController : IDroneCamera
 	private void checkAutoTarget()
 	{
 		autoTarget = null;
+		if (Target == null)
+			return;
 		RaycastHit[] objectsList = Physics.SphereCastAll(Target.position, 20f, Target.forward, _autoTargetRange, WorldManager.TargetLayerMask);
 		if (objectsList.Length > 0)
 		{
@@ -227,6 +229,7 @@ public class DroneCameraController : IDroneCamera
 											autoTargetLabel.SetActive(false);
 										}
 										autoTargetLabel = label.gameObject;
+										autoTargetLabel.SetActive(true);
 
 									isAutoTarget = true;
 						}
@@ -291,11 +294,11 @@ public class DroneCameraController : IDroneCamera
 	
 	/// <summary>
 	/// Cycles through ToggleCam until the main view is reached. ToggleCam does nothing while there
-	/// is no drone, so this loop only ends once a drone exists or the main view is already current.
+	/// is no drone, so without one the view stays as it is.
 	/// </summary>
 	public override void SetMainCam()
 	{
-		while (currentCam != CamType.Main)
+		while (currentCam != CamType.Main && WorldManager.instance.GetDrone() != null)
 		{
 			ToggleCam();
 		}

@@ -42,11 +42,11 @@ public class FightInventoryPanel : MonoBehaviour
 		}
 		
 		// Field i shows weapon sprite i+1, so field 0 belongs to ammo slot 1. Fields beyond the
-		// ammo count are hidden.
+		// last ammo slot are hidden.
 		int[] ammo = FightUi.GetAmmo();
 		for (int i = 0; i < _fields.Count; i++)
 		{
-			if (i< ammo.Length)
+			if (i< ammo.Length - 1)
 			{
 				_fields[i].transform.GetChild(0).GetComponent<Image>().sprite = FightUi.weaponButtons[i+1];
 				_fields[i].gameObject.SetActive(true);

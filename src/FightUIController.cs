@@ -605,10 +605,10 @@ public class FightUIController : IFightUI {
 
                     var pos = GetScreenPosition(controllers[i].position);
 
-                    // Only vehicles whose projected position falls on screen can be locked; those
-                    // behind the camera land at (-100,-100) and fail this test.
-                    if (pos.x >= 0 && pos.x < WorldManager.instance.droneCamera.GetCamera().pixelWidth &&
-                        pos.y >= 0 && pos.y < WorldManager.instance.droneCamera.GetCamera().pixelHeight) {
+                    // Only vehicles whose projected position falls on screen (in canvas units) can be
+                    // locked; those behind the camera land at (-100,-100) and fail this test.
+                    if (pos.x >= 0 && pos.x < WorldManager.instance.droneCamera.GetCamera().pixelWidth / transform.localScale.x &&
+                        pos.y >= 0 && pos.y < WorldManager.instance.droneCamera.GetCamera().pixelHeight / transform.localScale.y) {
                         var distance = (pos - cross.anchoredPosition).sqrMagnitude;
                         // A candidate wins if it is closer to the cross than the best so far, or
                         // if the best so far is the currently locked target. Either way it must be

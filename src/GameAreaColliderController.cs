@@ -4,7 +4,7 @@ using UnityEngine;
 public class GameAreaColliderController : MonoBehaviour
 {
 	/// <summary>
-	/// Holds Time.time at the last exit; the countdown is measured from it.
+	/// Holds Time.time at the start or the last exit; the countdown is measured from it.
 	/// </summary>
 	float leaveAreaTime;
 	bool isPlayerInMissionArea = true;
@@ -13,7 +13,7 @@ public class GameAreaColliderController : MonoBehaviour
 	private void Start()
 	{
 		isPlayerInMissionArea = false;
-		leaveAreaTime = 0;
+		leaveAreaTime = Time.time;
 		// Polled twice a second; Start clears the in-area flag, so the countdown begins unless the
 		// player enters the trigger first.
 		InvokeRepeating("UpdateUI", 0.5f, 0.5f);

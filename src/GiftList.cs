@@ -22,6 +22,7 @@ public class GiftList{
 
 		public void SetGift()
 		{
+			GiftList.SetGift(id);
 			if (callback != null)
 				callback ();
 		}
@@ -65,7 +66,8 @@ public class GiftList{
 	}
 
 	/// <summary>
-	/// Returns the 0-based index of the gift due now, or -1 when nothing is due.
+	/// Returns the 0-based index of the gift due now, or -1 when nothing is due. The day is
+	/// recorded only when the gift is claimed.
 	/// </summary>
 	public static int GetGift()
 	{
@@ -78,7 +80,7 @@ public class GiftList{
 
 		// An empty date means no gift was ever claimed, so the chain starts at day 1.
 		if (PlayerPrefs.GetString ("gift_date").Equals (string.Empty))
-			key = SetGift (1);
+			key = 0;
 		else 
 		{
 			long temp = System.Convert.ToInt64 (PlayerPrefs.GetString ("gift_date")); 
@@ -89,12 +91,12 @@ public class GiftList{
 
 			if (timeSpan == 1)
 			{
-				key = SetGift (PlayerPrefs.GetInt ("gift") + timeSpan);
+				key = PlayerPrefs.GetInt ("gift") + timeSpan - 1;
 				Debug.Log (timeSpan);
 			}
 			else if (timeSpan > 1)
 			{
-				key = SetGift (1);
+				key = 0;
 			}
 		}
 

@@ -84,7 +84,7 @@ class LocalNotification {
 	///          doze mode it ensures to be seen by the player.
 	/// </param>
 	public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, NotificationExecuteMode executeMode = NotificationExecuteMode.Inexact) {
-		AndroidJavaClass notificationManager = new AndroidJavaClass (fullClassName);
+		using AndroidJavaClass notificationManager = new AndroidJavaClass (fullClassName);
 		// The delay is passed in milliseconds. The message is sent twice, and the colour is packed
 		// as 0xRRGGBB, for example (255,128,0) → 16744448.
 		notificationManager.CallStatic ("SetNotification", id, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, (int)bgColor.r * 65536 + (int)bgColor.g * 256 + (int)bgColor.b, (int)executeMode, mainActivityClassName);
@@ -92,7 +92,7 @@ class LocalNotification {
 
 	public static void CancelAllNotifications()
 	{
-		AndroidJavaClass notificationManager = new AndroidJavaClass (fullClassName);
+		using AndroidJavaClass notificationManager = new AndroidJavaClass (fullClassName);
 
 		if (notificationManager != null)
 			notificationManager.CallStatic ("CancelAll");

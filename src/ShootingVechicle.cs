@@ -24,9 +24,9 @@ public class ShootingVechicle : MachineGunTower
     protected override void Init()
     {
         base.Init();
-        // Stores a world-space forward vector, yet its components are later written into local
-        // Euler angles.
-        _rotateAngle = _startRotateAngle = gunRotatePoint.forward;
+        // The aim starts along the gun's forward; locked axes keep their starting local angles.
+        _rotateAngle = gunRotatePoint.forward;
+        _startRotateAngle = gunRotatePoint.localEulerAngles;
         _onTarget = false;
     }
 

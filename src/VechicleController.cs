@@ -202,10 +202,8 @@ public class VechicleController : MapActiveObject, IDestroyableEnemy {
                     if( rb.velocity.sqrMagnitude > 1f )
                     {
                         Quaternion rot = rb.rotation;
-                        // angleCorr is not added here, unlike during the in-place turn, so a model
-                        // with a non-zero correction snaps to a different heading once it starts
-                        // moving.
-                        rot.eulerAngles = new Vector3(rot.eulerAngles.x, ( Mathf.Atan2(rb.velocity.x, rb.velocity.z) * 57.29578f) , rot.eulerAngles.z);
+                        // angleCorr is added as during the in-place turn.
+                        rot.eulerAngles = new Vector3(rot.eulerAngles.x, ( Mathf.Atan2(rb.velocity.x, rb.velocity.z) * 57.29578f) + angleCorr, rot.eulerAngles.z);
                         rb.MoveRotation(rot);
                     }
 
@@ -325,12 +323,12 @@ public class VechicleController : MapActiveObject, IDestroyableEnemy {
     /// </summary>
     public void Hit( float damage, bool isBigBullet, bool expl = true )
     {
+        // Destroy takes effect at the end of the frame, so later hits in the same frame are ignored.
+        if( health <= 0 ) return;
         health -= damage;
 
         if( health <= 0 )
         {
-            // Killing a vehicle reports it before the GameObject is destroyed; Destroy takes
-            // effect at the end of the frame, so hits later in the same frame can report it again.
             if( expl ) WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Big, collider.gameObject.transform.position, Vector3.one);
             OnDied();
             Destroy(gameObject);

@@ -115,6 +115,17 @@ public class FightTests
         int left = Ui.GetAmmo()[(int)W.Explosive];
         Assert.InRange(left, 20, 27);
         Assert.Equal(left, PlayerInfo.GetWeaponAmmo(W.Explosive));
+
+        var tower = Obj("Tower");
+        var mark = tower.GetComponentInChildren<TargetLabel>(true).gameObject;
+        Hover(new Vector3(-40, 30, 150));
+        foreach (var look in new[] { true, false, true })
+        {
+            if (look) Aim(tower);
+            else Drone.transform.rotation = Quaternion.Euler(0, 180, 0);
+            TestHost.Run("wait 0.1");
+            Assert.Equal(look, mark.activeSelf);
+        }
     }
 
     [Fact]
@@ -187,9 +198,15 @@ public class FightTests
         Fight(0);
         var truck = Obj("Truck");
         Vector3 start = truck.transform.position;
+        truck.GetComponent<VechicleController>().angleCorr = 90f;
+        var gun = Object.Instantiate(Obj("Jeep")).GetComponent<ShootingVechicle>();
+        gun.gunRotateY = false;
+        gun.gunRotatePoint.localEulerAngles = new Vector3(20f, 0, 0);
         Hover(new Vector3(-300, 40, -300));
         TestHost.Run("wait 3");
         Assert.True((truck.transform.position - start).magnitude > 5f);
+        Assert.InRange(Mathf.DeltaAngle(truck.transform.eulerAngles.y, 90f), -5f, 5f);
+        Assert.Equal(20f, gun.gunRotatePoint.localEulerAngles.x, 1);
 
         Hover(truck.transform.position + new Vector3(0, 30, 0));
         TestHost.Run("wait 4");
@@ -221,7 +238,9 @@ public class FightTests
         float money = PlayerInfo.Get(PlayerInfo.Param.Money);
         var jeep = Obj("Jeep").GetComponent<VechicleController>();
         jeep.Hit(1000f);
+        jeep.Hit(1000f);
         TestHost.Run("wait 0.1");
+        Assert.Equal(1, Active("BigExplosion"));
         Assert.Equal(money + jeep.price, PlayerInfo.Get(PlayerInfo.Param.Money));
         Assert.Contains("+" + jeep.price, Texts());
 
@@ -232,32 +251,39 @@ public class FightTests
         Assert.False(TestHost.IsShown("MoneyPickup"));
         TestHost.Run("wait 3");
         Assert.Equal(45f, Drone.GetParam(DroneParam.Health));
+
+        foreach (var kill in new[] { "+1", "+2", "+3" })
+        {
+            TestHost.Run("wait 1.6");
+            Ui.SetKill(kill, PlayerInfo.Param.Money, Drone.transform.position + Drone.transform.forward * 50f);
+            Assert.Contains(kill, Texts());
+        }
     }
 
     [Fact]
     public void J26_AllTargetsDestroyedWinsPaysSavesAndUnlocks()
     {
-        Fight(0);
+        Fight(2, (W.RocketSimple, 5));
         float money = PlayerInfo.Get(PlayerInfo.Param.Money);
         float medals = PlayerInfo.Get(PlayerInfo.Param.PremiumMoney);
         World.DroneHit(25f);
         foreach (var t in World.targets.ToList())
             t.GetComponent<BuildingController>().Hit(1000f);
         TestHost.Run("wait 0.1");
-        Assert.Contains(Localizator.s("mission_objective1_0") + " " + Localizator.s("mission_completed"), Texts());
+        Assert.Contains(Localizator.s("mission_objective3_0") + " " + Localizator.s("mission_completed"), Texts());
         TestHost.Run("wait 0.6");
 
         Assert.True(World.isMissionComplete);
         Assert.True(Ui.missionCompletePopup.activeInHierarchy);
         Assert.False(Ui.shootings.activeInHierarchy);
-        Assert.Equal("1000", TestHost.Text("BonusMoney"));
+        Assert.Equal("1300", TestHost.Text("BonusMoney"));
         Assert.Equal("50", TestHost.Text("BonusPremium"));
-        Assert.Equal(money + 1000f, PlayerInfo.Get(PlayerInfo.Param.Money));
+        Assert.Equal(money + 1300f, PlayerInfo.Get(PlayerInfo.Param.Money));
         Assert.Equal(medals + 50f, PlayerInfo.Get(PlayerInfo.Param.PremiumMoney));
-        Assert.Equal(1f, PlayerInfo.Get("Mission1"));
-        Assert.Equal(1f, MissionList.GetObjectiveComplete(0, 0));
-        Assert.Equal(MissionList.MissionState.Completed, MissionList.GetState(0));
-        Assert.Equal(MissionList.MissionState.Open, MissionList.GetState(2));
+        Assert.Equal(1f, PlayerInfo.Get("Mission3"));
+        Assert.Equal(1f, MissionList.GetObjectiveComplete(2, 0));
+        Assert.Equal(MissionList.MissionState.Completed, MissionList.GetState(2));
+        Assert.Equal(MissionList.MissionState.Open, MissionList.GetState(3));
 
         TestHost.Run("call FightUIController.GoHangar");
         Assert.Equal("UI", TestHost.Scene);

@@ -208,6 +208,9 @@ public class MenuTests
     public void J9_DailyGiftChain()
     {
         TestHost.Start();
+        Run("call GameController.StartGame");
+        Run("call GiftManager.CloseGiftWindow");
+        Run("call WindowsManager.GoToScene Start Hangar");
         Assert.Contains("GiftWindow", Run("call GameController.StartGame"));
         Assert.Equal("500 ", TestHost.Text("gift_popup_frame_inner_text"));
         Run("call GiftManager.GetGiftButton");
@@ -227,8 +230,9 @@ public class MenuTests
         Assert.True(TestHost.IsShown("InventoryBomb"));
 
         reopen(3);
-        Assert.Equal(1, PlayerPrefs.GetInt("gift"));
         Assert.Equal("500 ", TestHost.Text("gift_popup_frame_inner_text"));
+        Run("call GiftManager.GetGiftButton");
+        Assert.Equal(1, PlayerPrefs.GetInt("gift"));
 
         PlayerPrefs.SetInt("gift", GiftList.GetCount());
         reopen(1);

@@ -65,6 +65,7 @@ public class RuleTests
     {
         TestHost.Fresh();
         Assert.Equal(0, GiftList.GetGift());
+        GiftList.items[0].SetGift();
         Assert.Equal(-1, GiftList.GetGift());
         ClaimedDaysAgo(1.9, 2);
         Assert.Equal(2, GiftList.GetGift());

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine;
-public class AndroidJavaClass
+public class AndroidJavaClass : IDisposable
 {
 	private readonly string className;
 
@@ -19,4 +19,7 @@ public class AndroidJavaClass
 			Convert.ToString(a, CultureInfo.InvariantCulture)));
 		Debug.Log("[plugin] " + className + "." + methodName + "(" + list + ")");
 	}
+
+	// The stand-in holds no Java reference to release.
+	public void Dispose() { }
 }

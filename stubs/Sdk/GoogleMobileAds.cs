@@ -46,6 +46,7 @@ public class BannerView
 
 	public void Show() { Debug.Log("[ad] banner shown"); }
 	public void Hide() { Debug.Log("[ad] banner hidden"); }
+	public void Destroy() { Debug.Log("[ad] banner destroyed"); }
 }
 
 public class InterstitialAd
@@ -71,4 +72,6 @@ public class InterstitialAd
 		Debug.Log("[ad] interstitial");
 		if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 	}
+
+	public void Destroy() { loaded = false; Debug.Log("[ad] interstitial destroyed"); }
 }

@@ -33,4 +33,7 @@ public class TrailRenderer : Renderer
 {
 	public float time = 5f;
 	public float widthMultiplier = 1f;
+
+	// The stand-in draws no trail, so there are no points to clear.
+	public void Clear() { }
 }
