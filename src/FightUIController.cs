@@ -283,6 +283,7 @@ public class FightUIController : IFightUI {
         RefillWindow.Show(PlayerInfo.Param.PremiumMoney, price, () => {
             PlayerInfo.Add(PlayerInfo.Param.PremiumMoney, -price);
             ammoCount[choosenWeaponId] += refillCnt;
+            PlayerInfo.SetWeaponAmmo(choosenWeapon, ammoCount[choosenWeaponId]);
             UpdateAmmo();
             ResumeGame();
             TopPanel.Hide();

@@ -142,6 +142,7 @@ public class HudTests
         TestHost.Run("down RefillAcceptButton");
         Assert.Equal(100 - WeaponList.GetFlightPrice(W.RocketSimple), PlayerInfo.Get(PlayerInfo.Param.PremiumMoney));
         Assert.Equal(WeaponList.GetFlightCount(W.RocketSimple).ToString(), Ammo);
+        Assert.Equal(WeaponList.GetFlightCount(W.RocketSimple), PlayerInfo.GetWeaponAmmo(W.RocketSimple));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(TestHost.IsShown("RefillWindow"));
         Assert.False(TestHost.IsShown("TopPanel"));
