@@ -282,9 +282,7 @@ public class FightUIController : IFightUI {
         int refillCnt = WeaponList.GetFlightCount(choosenWeapon);
         RefillWindow.Show(PlayerInfo.Param.PremiumMoney, price, () => {
             PlayerInfo.Add(PlayerInfo.Param.PremiumMoney, -price);
-            ammoCount[choosenWeaponId] += refillCnt;
-            PlayerInfo.SetWeaponAmmo(choosenWeapon, ammoCount[choosenWeaponId]);
-            UpdateAmmo();
+            SpendAmmo(choosenWeapon, -refillCnt);
             ResumeGame();
             TopPanel.Hide();
         }, () => {
