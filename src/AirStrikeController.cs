@@ -54,7 +54,7 @@ public class AirStrikeController : MonoBehaviour {
             Vector3 startPos = (elDir.normalized * height) + from + Quaternion.Euler(0, -90, 0) * (elDir);
             startPos = new Vector3(startPos.x, height, startPos.z);
 
-            transform.eulerAngles = new Vector3(0, (Mathf.Atan2(to.x - startPos.x, to.z - startPos.z) * 57.29578f), 0);
+            transform.eulerAngles = new Vector3(0, (Mathf.Atan2(to.x - startPos.x, to.z - startPos.z) * Mathf.Rad2Deg), 0);
 
 
             transform.position = startPos;

@@ -81,8 +81,7 @@ using CnControls;
 				}
 
 
-				Vector3 vel = new Vector3(0, 0, 1);
-				vel = rigidBody.rotation * vel;
+				Vector3 vel = rigidBody.rotation * Vector3.forward;
 				// Speed is fixed; with 100 at a 0.02 s step the drone moves at 2 units/s.
 				rigidBody.velocity = vel * (Time.fixedDeltaTime * Speed);
 			}

@@ -39,7 +39,7 @@ public class EMController : MonoBehaviour {
         isLaunched = true;
 
         transform.position = from;
-        transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = Vector3.one;
         // Reading .material gives this renderer its own material instance, so the offset and
         // tiling changes touch only this pulse.
         material = GetComponent<MeshRenderer>().material;

@@ -34,7 +34,7 @@ public class MechPhysics : MonoBehaviour
 
 	public DroneCameraController DroneCameraController;
 
-	Vector3 _rotateAxis = new Vector3(0, 1, 0);
+	Vector3 _rotateAxis = Vector3.up;
 	float _maxAxisOffset = 0.25f;
 
 	const float _POWERREDUCTIONPERSEC = 0.2f;

@@ -30,7 +30,7 @@ public class MoveControl
 	float _maxSpeed;
 	Vector3 _moveVelocity;
 
-	Vector3 _rotateAxis = new Vector3(0, 1, 0);
+	Vector3 _rotateAxis = Vector3.up;
 	float _maxAxisOffset = 0.25f;
 
 	const float _POWERREDUCTIONPERSEC = 0.2f;

@@ -86,7 +86,7 @@ public class PlayerInfo
 
 			Set (PlayerInfo.Param.Money, 1000);
 			Set (PlayerInfo.Param.PremiumMoney, 0);
-			Set (PlayerInfo.Param.CurrentFuel, 120);
+			Set (PlayerInfo.Param.CurrentFuel, FuelTimer.MAXFUEL);
 
 			Set ("firststart", 0);
 		}

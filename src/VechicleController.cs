@@ -203,7 +203,7 @@ public class VechicleController : MapActiveObject, IDestroyableEnemy {
                     {
                         Quaternion rot = rb.rotation;
                         // angleCorr is added as during the in-place turn.
-                        rot.eulerAngles = new Vector3(rot.eulerAngles.x, ( Mathf.Atan2(rb.velocity.x, rb.velocity.z) * 57.29578f) + angleCorr, rot.eulerAngles.z);
+                        rot.eulerAngles = new Vector3(rot.eulerAngles.x, ( Mathf.Atan2(rb.velocity.x, rb.velocity.z) * Mathf.Rad2Deg) + angleCorr, rot.eulerAngles.z);
                         rb.MoveRotation(rot);
                     }
 
@@ -220,7 +220,7 @@ public class VechicleController : MapActiveObject, IDestroyableEnemy {
             if( rb != null)
             {
                 Quaternion rot = rb.rotation;
-                float newAngle = (Mathf.Atan2((target.x - transform.position.x), (target.z - transform.position.z)) * 57.29578f) + angleCorr;
+                float newAngle = (Mathf.Atan2((target.x - transform.position.x), (target.z - transform.position.z)) * Mathf.Rad2Deg) + angleCorr;
                 // Turns a fixed angSpeed step toward the target each physics tick; the snap below
                 // stops it overshooting and oscillating.
                 rot.eulerAngles += new Vector3(0, ( Mathf.DeltaAngle(rot.eulerAngles.y, (newAngle)) > 0) ? angSpeed * Time.fixedDeltaTime : -angSpeed * Time.fixedDeltaTime, 0);

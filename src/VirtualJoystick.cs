@@ -35,7 +35,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
 	{
 		inputVector = Vector3.zero;
 		joystickImg.rectTransform.anchoredPosition = Vector3.zero;
-		joystickImg.transform.rotation = Quaternion.Euler (0, 0, 0);
+		joystickImg.transform.rotation = Quaternion.identity;
 	}
 
 	public void OnDrag(PointerEventData pos)
