@@ -37,7 +37,7 @@ public class DroneCameraController : IDroneCamera
 
 	
 
-	private Camera camC = null;
+	private Camera activeCamera = null;
 	private float LastFlatAngle;
 	private float CurrentTurnAmount;
 	private float TurnSpeedVelocityChange;
@@ -71,7 +71,7 @@ public class DroneCameraController : IDroneCamera
 		origMoveSpeed = MoveSpeed;
 	}
 
-	public override MapActiveObject isTarget()
+	public override MapActiveObject GetTarget()
 	{
 		return autoTarget;
 	}
@@ -130,13 +130,13 @@ public class DroneCameraController : IDroneCamera
 
 				if(Constants.currentScene == 5 && !maybeTarget)
 				{
-						var enm = WorldManager.instance.GetEnemiesGO();
+						var enemies = WorldManager.instance.GetEnemiesGO();
 
-						for(int i=0;i<enm.Count;++i)
+						for(int i=0;i<enemies.Count;++i)
 						{
-								if(enm[i]!=null)
+								if(enemies[i]!=null)
 								{
-										maybeTarget = enm[i];
+										maybeTarget = enemies[i];
 										break;
 								}
 						}
@@ -147,13 +147,13 @@ public class DroneCameraController : IDroneCamera
 
 		if(maybeTarget)
 		{
-			var rotate_tmp = Quaternion.LookRotation(maybeTarget.transform.position -Target.transform.position).eulerAngles;
+			var arrowAngles = Quaternion.LookRotation(maybeTarget.transform.position -Target.transform.position).eulerAngles;
 			// Adds 90 degrees of pitch to the look rotation, which turns the arrow model towards
 			// the goal.
-			rotate_tmp.x+=90;
+			arrowAngles.x+=90;
 			             
 			SFun.getChildGameObject(gameObject,"arrow").SetActive(true);
-			SFun.getChildGameObject(gameObject,"arrow").transform.rotation=Quaternion.Euler(rotate_tmp.x,rotate_tmp.y,rotate_tmp.z);
+			SFun.getChildGameObject(gameObject,"arrow").transform.rotation=Quaternion.Euler(arrowAngles.x,arrowAngles.y,arrowAngles.z);
 		}else
 		{
 			SFun.getChildGameObject(gameObject,"arrow").SetActive(false);
@@ -326,7 +326,7 @@ public class DroneCameraController : IDroneCamera
 				if (currentCamId == cameras[i].depth)
 				{
 					cameras[i].gameObject.SetActive(true);
-					camC = cameras[i];
+					activeCamera = cameras[i];
 				}
 				else
 				{
@@ -397,8 +397,8 @@ public class DroneCameraController : IDroneCamera
 			{
 				// This is the yaw rate in degrees per second. At 90 or more the turn amount is 0,
 				// at 67.5 or less it is 1, so fast spins freeze the camera's rotation.
-				float spinTurnLimit = Mathf.Abs(Mathf.DeltaAngle(LastFlatAngle, desiredAngle))/deltaTime;
-				float targetTurnAmount = Mathf.InverseLerp(SpinTurnLimit, SpinTurnLimit*0.75f, spinTurnLimit);
+				float spinSpeed = Mathf.Abs(Mathf.DeltaAngle(LastFlatAngle, desiredAngle))/deltaTime;
+				float targetTurnAmount = Mathf.InverseLerp(SpinTurnLimit, SpinTurnLimit*0.75f, spinSpeed);
 				// Turning is damped quickly (0.1 s) and resumed slowly (1 s).
 				float smoothTime = (CurrentTurnAmount > targetTurnAmount) ? .1f : 1f;
 				if (Application.isPlaying)
@@ -437,7 +437,7 @@ public class DroneCameraController : IDroneCamera
 	}
 	public override Camera GetCamera()
 	{
-		return camC;
+		return activeCamera;
 	}
 	
 }

@@ -12,7 +12,7 @@ public class DroneController : IDrone
 	private DronePhysics dPhysics;
 	private WeaponController _weaponController;
 	
-	private Rigidbody rigidboby
+	private Rigidbody cachedRigidbody
 	{
 		get
 		{
@@ -46,7 +46,7 @@ public class DroneController : IDrone
 
 	public override void SetPosition(Vector3 position)
 	{
-		rigidboby.MovePosition(position);
+		cachedRigidbody.MovePosition(position);
 	}
 
 	public override Vector3 GetPosition()
@@ -58,7 +58,7 @@ public class DroneController : IDrone
 	{
 		var rot = Quaternion.identity;
 		rot.eulerAngles = rotation;
-		rigidboby.MoveRotation(rot);
+		cachedRigidbody.MoveRotation(rot);
 	}
 
 		public override Vector3 GetRotation()

@@ -71,8 +71,8 @@ using CnControls;
 				{
 					// Blends almost entirely the forward vector with the target offset, so the
 					// turn toward the target is slight each step.
-					Vector3 dist = (WorldManager.instance.GetDrone().GetForward() * 9999 + joystick.target - WorldManager.instance.GetDrone().GetPosition()) / 10000;
-					rigidBody.rotation = Quaternion.LookRotation(dist);
+					Vector3 direction = (WorldManager.instance.GetDrone().GetForward() * 9999 + joystick.target - WorldManager.instance.GetDrone().GetPosition()) / 10000;
+					rigidBody.rotation = Quaternion.LookRotation(direction);
 				}
 				else
 				{

@@ -199,10 +199,10 @@ public class FightUIController : IFightUI {
                 ShowRefillDialog();
         });
         triggerOtherWeapon.triggers.Add(pointerDownS);
-        var pointerDownUp = new EventTrigger.Entry();
-        pointerDownUp.eventID = EventTriggerType.PointerUp;
-        pointerDownUp.callback.AddListener((eventData) => droneFire.OnFireUpSpec(choosenWeapon));
-        triggerOtherWeapon.triggers.Add(pointerDownUp);
+        var pointerUpS = new EventTrigger.Entry();
+        pointerUpS.eventID = EventTriggerType.PointerUp;
+        pointerUpS.callback.AddListener((eventData) => droneFire.OnFireUpSpec(choosenWeapon));
+        triggerOtherWeapon.triggers.Add(pointerUpS);
 
         missionText.text = Localizator.s("mission_descr" + (Constants.currentScene + 1)).ToUpper();
         string s = string.Empty;
@@ -557,7 +557,7 @@ public class FightUIController : IFightUI {
 
             if (WorldManager.instance.droneCamera.GetCurrentCam() != DroneCameraController.CamType.Bottom) {
                 Vector3 point;
-                var target = WorldManager.instance.droneCamera.isTarget();
+                var target = WorldManager.instance.droneCamera.GetTarget();
                 // When the camera has a target and the rotate control is not in use, aim at the
                 // first hit along the line to the target, or the target itself if nothing is hit.
                 // Otherwise aim straight ahead up to 1000 units or the first hit.
@@ -571,7 +571,7 @@ public class FightUIController : IFightUI {
                         point = hit.point;
                     }
                     else
-                        point = WorldManager.instance.droneCamera.isTarget().position;
+                        point = WorldManager.instance.droneCamera.GetTarget().position;
                 }
                 else {
                     var distance = 1000f;
@@ -673,23 +673,23 @@ public class FightUIController : IFightUI {
     /// </summary>
     public override void AddLabel(GameObject target, bool isEnemy = true, bool isCard = false,
         bool autotarget = false) {
-        GameObject lb = null;
+        GameObject label = null;
         if (isEnemy) {
             if (autotarget) {
-                lb = Instantiate(autotargetLabelTpl);
+                label = Instantiate(autotargetLabelTpl);
             }
             else {
-                lb = Instantiate(enemyLabelTpl);
+                label = Instantiate(enemyLabelTpl);
             }
         }
         else if (!isCard) {
-            lb = Instantiate(friendLabelTpl);
+            label = Instantiate(friendLabelTpl);
         }
 
-        if (lb != null) {
-            lb.transform.SetParent(transform);
-            lb.GetComponent<EnemyLabel>().target = target.transform;
-            lb.SetActive(true);
+        if (label != null) {
+            label.transform.SetParent(transform);
+            label.GetComponent<EnemyLabel>().target = target.transform;
+            label.SetActive(true);
         }
 
         radar.AddTarget(target.transform, isEnemy, isCard, autotarget);
@@ -697,16 +697,16 @@ public class FightUIController : IFightUI {
             return;
         }
 
-        TargetLabel lbc = target.GetComponentInChildren<TargetLabel>();
-        if (lbc == null) {
-            var lblb = (GameObject) Instantiate(Resources.Load("UI/TargetLabel"));
-            lblb.transform.SetParent(target.transform);
-            lblb.transform.localPosition = Vector3.zero;
-            lblb.transform.localScale = Vector3.one;
-            lbc = lblb.GetComponent<TargetLabel>();
+        TargetLabel targetLabel = target.GetComponentInChildren<TargetLabel>();
+        if (targetLabel == null) {
+            var targetLabelObject = (GameObject) Instantiate(Resources.Load("UI/TargetLabel"));
+            targetLabelObject.transform.SetParent(target.transform);
+            targetLabelObject.transform.localPosition = Vector3.zero;
+            targetLabelObject.transform.localScale = Vector3.one;
+            targetLabel = targetLabelObject.GetComponent<TargetLabel>();
         }
-        lbc.Init();
-        lbc.gameObject.SetActive(!isEnemy);
+        targetLabel.Init();
+        targetLabel.gameObject.SetActive(!isEnemy);
     }
 
     public override void ShowMissionComplete() {

@@ -87,14 +87,14 @@ public class GiftList{
 			System.DateTime oldDate = System.DateTime.FromBinary (temp);
 			// Whole days since the last claim, truncated. Example: 1.9 days gives 1, which
 			// continues the chain, and 2.1 days gives 2, which restarts at day 1.
-			int timeSpan = (int)System.DateTime.Now.Subtract (oldDate).TotalDays; 
+			int days = (int)System.DateTime.Now.Subtract (oldDate).TotalDays; 
 
-			if (timeSpan == 1)
+			if (days == 1)
 			{
-				key = PlayerPrefs.GetInt ("gift") + timeSpan - 1;
-				Debug.Log (timeSpan);
+				key = PlayerPrefs.GetInt ("gift") + days - 1;
+				Debug.Log (days);
 			}
-			else if (timeSpan > 1)
+			else if (days > 1)
 			{
 				key = 0;
 			}

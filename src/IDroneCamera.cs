@@ -18,5 +18,5 @@ public abstract class IDroneCamera : MonoBehaviour
 	/// <summary>
 	/// Returns what the camera currently aims at, or null; MechPhysics uses it for auto-aim.
 	/// </summary>
-	public abstract MapActiveObject isTarget();
+	public abstract MapActiveObject GetTarget();
 }

@@ -19,30 +19,30 @@ public class LandCollider : MonoBehaviour {
         }
     }
 
-    private void OnTriggerEnter(Collider collision)
+    private void OnTriggerEnter(Collider other)
     {
         if (!WorldManager.IsReady()) return;
 
-        if (collision.gameObject.layer == 9)
+        if (other.gameObject.layer == 9)
         {
-            BulletController bc = collision.GetComponent<BulletController>();
+            BulletController bc = other.GetComponent<BulletController>();
             if (bc != null)
             {
                 if (bc.isExplosive)
                 {
                     // Explosive bullets get the small explosion and ordinary ones the shot effect;
                     // a layer 9 object with no BulletController also counts as small.
-                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, collision.gameObject.transform.position, Vector3.one);
+                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, other.gameObject.transform.position, Vector3.one);
                 } else
                 {
-                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Shot, collision.gameObject.transform.position, Vector3.one);
+                    WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Shot, other.gameObject.transform.position, Vector3.one);
                 }
             } else
             {
-                WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, collision.gameObject.transform.position, Vector3.one);
+                WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small, other.gameObject.transform.position, Vector3.one);
             }
             // Deactivated rather than destroyed so the pooled object can be launched again.
-            collision.gameObject.SetActive(false);
+            other.gameObject.SetActive(false);
         }
         
     }

@@ -189,11 +189,11 @@ public class MechPhysics : MonoBehaviour
 	//------------------------------------------------------------------------------------------------------------------
 	void CheckAutoTarget()
 	{
-		MapActiveObject ant = DroneCameraController.isTarget();
+		MapActiveObject target = DroneCameraController.GetTarget();
 
-		if (ant != null)
+		if (target != null)
 		{
-			_autoTarget = ant;
+			_autoTarget = target;
 		}
 	}
 

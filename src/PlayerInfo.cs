@@ -35,7 +35,7 @@ public class PlayerInfo
 	public static void Set(Param key, float value) { string k = key.ToString();  PlayerPrefs.SetFloat(k, value); }
 
 	public static void Add(Param key, float value) { string k = key.ToString();  Set(key, Get(k) + value); }
-	public static void Ded(Param key, float value) { string k = key.ToString();  Set(key, Get(k) - value); }
+	public static void Deduct(Param key, float value) { string k = key.ToString();  Set(key, Get(k) - value); }
 
 	private static DroneInfo di;
 	public static DroneInfo GetDroneInfo(bool isTutorial = false)

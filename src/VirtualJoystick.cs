@@ -20,7 +20,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
 		inverse = PlayerPrefs.GetInt("inverse", 0) != 0 ? 1 : -1;
 	}
 
-	public void OnPointerDown(PointerEventData pos) 
+	public void OnPointerDown(PointerEventData eventData) 
 	{
 		// While locked onto a target, touches are ignored.
 		if(target != Vector3.zero)
@@ -28,17 +28,17 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
 			return;
 		}
 
-		OnDrag(pos);
+		OnDrag(eventData);
 	}
 
-	public void OnPointerUp(PointerEventData pos)
+	public void OnPointerUp(PointerEventData eventData)
 	{
 		inputVector = Vector3.zero;
 		joystickImg.rectTransform.anchoredPosition = Vector3.zero;
 		joystickImg.transform.rotation = Quaternion.identity;
 	}
 
-	public void OnDrag(PointerEventData pos)
+	public void OnDrag(PointerEventData eventData)
 	{
 		if(target != Vector3.zero)
 		{
@@ -46,7 +46,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
 		}
 
 		Vector2 newVec;
-		if (RectTransformUtility.ScreenPointToLocalPointInRectangle (bgImg.rectTransform, pos.position, pos.pressEventCamera, out newVec)) 
+		if (RectTransformUtility.ScreenPointToLocalPointInRectangle (bgImg.rectTransform, eventData.position, eventData.pressEventCamera, out newVec)) 
 		{
 			// Normalizing by the rect size and doubling maps a touch at the edge to ±1 when the
 			// pivot is centred.

@@ -5,7 +5,7 @@ namespace CnControls {
     /// Turns device tilt into two virtual axes, measured against the pose captured at calibration.
     /// </summary>
     public class AccelerometerControl : MonoBehaviour {
-        protected VirtualAxis HorizintalAxis;
+        protected VirtualAxis HorizontalAxis;
         protected VirtualAxis VerticalAxis;
 
         public string HorizontalAxisName = "Horizontal";
@@ -42,15 +42,15 @@ namespace CnControls {
         void OnEnable() {
             // The axes are kept across disable and enable, so the same objects are unregistered
             // and registered again.
-            HorizintalAxis = HorizintalAxis ?? new VirtualAxis(HorizontalAxisName);
+            HorizontalAxis = HorizontalAxis ?? new VirtualAxis(HorizontalAxisName);
             VerticalAxis = VerticalAxis ?? new VirtualAxis(VerticalAxisName);
 
-            CnInputManager.RegisterVirtualAxis(HorizintalAxis);
+            CnInputManager.RegisterVirtualAxis(HorizontalAxis);
             CnInputManager.RegisterVirtualAxis(VerticalAxis);
         }
 
         void OnDisable() {
-            CnInputManager.UnregisterVirtualAxis(HorizintalAxis);
+            CnInputManager.UnregisterVirtualAxis(HorizontalAxis);
             CnInputManager.UnregisterVirtualAxis(VerticalAxis);
         }
 
@@ -75,7 +75,7 @@ namespace CnControls {
             float horizontalValue = Mathf.Clamp(_InputDir.x * HorizontalSensivity, -1.0f, 1.0f);
             float verticalValue = Mathf.Clamp(_InputDir.y * VerticalSensivity, -1.0f, 1.0f);
 
-            HorizintalAxis.Value = horizontalValue;
+            HorizontalAxis.Value = horizontalValue;
             VerticalAxis.Value = verticalValue * inverse;
         }
     }
