@@ -69,7 +69,7 @@ public class BonusesManager {
                 int packSize = WeaponList.GetCountInPack((Constants.Weapons)i);
                 int packPrice = WeaponList.GetPrice((Constants.Weapons)i);
                 if (packSize > 0 && packPrice > 0 && ammo[i] > 0) {
-                    boxBonus += (long)((float)ammo[i] / (float)packSize * packPrice);
+                    boxBonus += (long)((float)ammo[i] / packSize * packPrice);
                 }
             }
             AddBonus(MissionBonus.GOLDENWINGS, new BonusValue(boxBonus));

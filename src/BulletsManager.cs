@@ -32,7 +32,7 @@ public class BulletsManager : MonoBehaviour {
             // Launch receives a point one direction length ahead, so only the direction matters,
             // not its length.
             Vector3 target = from + direction;
-            item.gameObject.layer = layer;
+            item.layer = layer;
             item.GetComponent<BulletController>().Launch(from, target, damage, small, isExplosive);
         }
     }
@@ -47,7 +47,7 @@ public class BulletsManager : MonoBehaviour {
             item = bulletsExplosive != null ? bulletsExplosive.Get() : null;
         }
         if (item != null) {
-            item.gameObject.layer = layer;
+            item.layer = layer;
             item.GetComponent<BulletController>().Launch(from, target, damage, small, isExplosive, shotGun, speed);
         }
     }

@@ -117,8 +117,7 @@ public class FightUIController : IFightUI {
     public override void ReadAmmo() {
         otherWeaponButton.SetActive(false);
         for (var i = 0; i < initAmmoCount.Length; i++) {
-            var cnt = PlayerInfo.GetWeaponAmmo((Constants.Weapons) i, false);
-            initAmmoCount[i] = cnt;
+            initAmmoCount[i] = PlayerInfo.GetWeaponAmmo((Constants.Weapons) i, false);
             ammoCount[i] = initAmmoCount[i];
             if (initAmmoCount[i] > 0) {
                 switchWeapon.SetActive(true);
@@ -221,8 +220,7 @@ public class FightUIController : IFightUI {
 
         if (s != string.Empty) {
             // Clones the mission text so the extra lines keep its style and parent layout.
-            var txt = Instantiate(missionText, missionText.transform.parent);
-            MissionTargetsText = txt;
+            MissionTargetsText = Instantiate(missionText, missionText.transform.parent);
             MissionTargetsText.text = s;
         }
 
@@ -661,9 +659,7 @@ public class FightUIController : IFightUI {
         if (pos.z < 0) {
             return -100 * Vector2.one;
         }
-        var pos_x = pos.x / transform.localScale.x;
-        var pos_y = pos.y / transform.localScale.y;
-        return new Vector2(pos_x, pos_y);
+        return new Vector2(pos.x / transform.localScale.x, pos.y / transform.localScale.y);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public class GOStack
 	{
 		for (int i = 0; i < count; i++)
 		{
-			GameObject go = Object.Instantiate(prefab) as GameObject;
+			GameObject go = Object.Instantiate(prefab);
 			go.SetActive(false);
 			go.transform.SetParent(parent.transform, false);
 			items.Add(go);

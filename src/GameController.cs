@@ -62,8 +62,7 @@ public class GameController : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         Dordevel.DordevelAds.ShowAd();
-        System.DateTime currentDate = System.DateTime.Now;
-        PlayerPrefs.SetString("wazzad_showtime", currentDate.ToBinary().ToString());
+        PlayerPrefs.SetString("wazzad_showtime", System.DateTime.Now.ToBinary().ToString());
         if (WazzStartAdCor != null)
         {
             StopCoroutine(WazzStartAdCor);

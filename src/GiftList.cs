@@ -83,8 +83,7 @@ public class GiftList{
 			key = 0;
 		else 
 		{
-			long temp = System.Convert.ToInt64 (PlayerPrefs.GetString ("gift_date")); 
-			System.DateTime oldDate = System.DateTime.FromBinary (temp);
+			System.DateTime oldDate = System.DateTime.FromBinary (System.Convert.ToInt64 (PlayerPrefs.GetString ("gift_date")));
 			// Whole days since the last claim, truncated. Example: 1.9 days gives 1, which
 			// continues the chain, and 2.1 days gives 2, which restarts at day 1.
 			int days = (int)System.DateTime.Now.Subtract (oldDate).TotalDays; 

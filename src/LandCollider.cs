@@ -12,9 +12,7 @@ public class LandCollider : MonoBehaviour {
 
         if (collision.gameObject.layer == 8)
         {
-            // contact is read but never used; the crash is reported at the colliding object's
-            // position, not at the contact point.
-            ContactPoint contact = collision.contacts[0];
+            // The crash is reported at the colliding object's position, not at the contact point.
             WorldManager.instance.DroneCrashed(collision.gameObject.transform.position);
         }
     }

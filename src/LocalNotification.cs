@@ -87,7 +87,7 @@ class LocalNotification {
 		using AndroidJavaClass notificationManager = new AndroidJavaClass (fullClassName);
 		// The delay is passed in milliseconds. The message is sent twice, and the colour is packed
 		// as 0xRRGGBB, for example (255,128,0) → 16744448.
-		notificationManager.CallStatic ("SetNotification", id, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, (int)bgColor.r * 65536 + (int)bgColor.g * 256 + (int)bgColor.b, (int)executeMode, mainActivityClassName);
+		notificationManager.CallStatic ("SetNotification", id, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bgColor.r * 65536 + bgColor.g * 256 + bgColor.b, (int)executeMode, mainActivityClassName);
 	}
 
 	public static void CancelAllNotifications()

@@ -59,8 +59,7 @@ public class MechPhysics : MonoBehaviour
 	//------------------------------------------------------------------------------------------------------------------
 	private void FixedUpdate()
     {
-		float yAxis = 0;
-		yAxis = Move.Direction.y;
+		float yAxis = Move.Direction.y;
         // Dead zone: input of 0.05 or less counts as idle, so the wheels are braked.
         if(Mathf.Abs(yAxis) > 0.05f)
         {
@@ -99,8 +98,7 @@ public class MechPhysics : MonoBehaviour
 
         // Shifts the pivot sideways with the turn input so the mech turns around an off-centre
         // point.
-        Vector3 rotatePos = new Vector3(Move.Direction.x * _maxAxisOffset, 0, 0);
-        RotatePoint.transform.localPosition = rotatePos;
+        RotatePoint.transform.localPosition = new Vector3(Move.Direction.x * _maxAxisOffset, 0, 0);
 		Rigidbody.transform.RotateAround(RotatePoint.transform.position, _rotateAxis, Move.Direction.x * _MAXROTATESPEED);
 
 		HeadRotate();

@@ -21,10 +21,10 @@ public class PlayerInfo
 		None
 	}
 
-	public static float Get(Param key, bool firstTime = false) { string k = key.ToString();  return Get(k, firstTime); }
+	public static float Get(Param key, bool firstTime = false) { return Get(key.ToString(), firstTime); }
 
-	public static int GetWeaponAmmo(Constants.Weapons key, bool firstTime = false) { string k = "ammo_" + key.ToString();  return (int)Get(k, firstTime); }
-	public static void SetWeaponAmmo(Constants.Weapons key, int val) { string k = "ammo_" + key.ToString();  PlayerPrefs.SetFloat(k, val); }
+	public static int GetWeaponAmmo(Constants.Weapons key, bool firstTime = false) { return (int)Get("ammo_" + key.ToString(), firstTime); }
+	public static void SetWeaponAmmo(Constants.Weapons key, int val) { PlayerPrefs.SetFloat("ammo_" + key.ToString(), val); }
 
 	/// <summary>
 	/// firstTime switches the missing-key default from 0 to -1, which tells "never saved" apart
@@ -32,10 +32,10 @@ public class PlayerInfo
 	/// </summary>
 	public static float Get(string k, bool firstTime = false) { if (firstTime) return PlayerPrefs.GetFloat (k, -1); return PlayerPrefs.GetFloat(k, 0); }
 	public static void Set(string key, float value) { PlayerPrefs.SetFloat(key, value); }
-	public static void Set(Param key, float value) { string k = key.ToString();  PlayerPrefs.SetFloat(k, value); }
+	public static void Set(Param key, float value) { PlayerPrefs.SetFloat(key.ToString(), value); }
 
-	public static void Add(Param key, float value) { string k = key.ToString();  Set(key, Get(k) + value); }
-	public static void Deduct(Param key, float value) { string k = key.ToString();  Set(key, Get(k) - value); }
+	public static void Add(Param key, float value) { Set(key, Get(key) + value); }
+	public static void Deduct(Param key, float value) { Set(key, Get(key) - value); }
 
 	private static DroneInfo di;
 	public static DroneInfo GetDroneInfo(bool isTutorial = false)

@@ -103,7 +103,7 @@ public class ShootingEnemyController : MonoBehaviour {
             return null;
         }
 
-        return result.gameObject;
+        return result;
     }
 
     private void Shot( GameObject target )

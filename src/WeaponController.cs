@@ -184,10 +184,10 @@ public class WeaponController : MonoBehaviour {
 
     void ShotEffect(GameObject effectObject, Transform shotTransform) {
         // Disabling and re-enabling the object restarts the flash effect at the new muzzle.
-        effectObject.gameObject.SetActive(false);
+        effectObject.SetActive(false);
         effectObject.transform.position = shotTransform.position;
         effectObject.transform.eulerAngles = shotTransform.eulerAngles;
-        effectObject.gameObject.SetActive(true);
+        effectObject.SetActive(true);
     }
 
     public void OnFireUpSpec(Constants.Weapons weapon) {

@@ -112,7 +112,7 @@ public class WindowsManager : BaseManager {
 					// Each mission's state is logged under its scene name when the fuel runs out.
 					Dictionary<string, object> eventValues = new Dictionary<string, object>();
 					for (int i = 0; i < MissionList.GetCount(); i++) {
-						eventValues.Add(Constants.missionScenes[i].ToString(), MissionList.GetState(i).ToString());
+						eventValues.Add(Constants.missionScenes[i], MissionList.GetState(i).ToString());
 					}
 					Analytics.LogEvent("fuel_end", eventValues);
 					EndFuelWindow.Show();
@@ -164,7 +164,7 @@ public class WindowsManager : BaseManager {
 			} else {
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				for (int i = 0; i < MissionList.GetCount(); i++) {
-					eventValues.Add(Constants.missionScenes[i].ToString(), MissionList.GetState(i).ToString());
+					eventValues.Add(Constants.missionScenes[i], MissionList.GetState(i).ToString());
 				}
 				Analytics.LogEvent("fuel_end", eventValues);
 				EndFuelWindow.Show();

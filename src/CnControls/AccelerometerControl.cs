@@ -34,9 +34,7 @@ namespace CnControls {
         //in accordance with the calibration data.
 
         Vector3 getAccelerometer(Vector3 accelerator) {
-            Vector3 accel = calibrationQuaternion * accelerator;
-
-            return accel;
+            return calibrationQuaternion * accelerator;
         }
 
         void OnEnable() {
