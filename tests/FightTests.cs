@@ -49,7 +49,7 @@ public class FightTests
     static int Active(string prefix) => Engine.Objects.Count(go => go != null && go.activeInHierarchy && go.name.StartsWith(prefix));
 
     [Fact]
-    public void J17_MissionStartsWithTheDroneCameraHudAndLabels()
+    public void MissionStartsWithTheDroneCameraHudAndLabels()
     {
         TestHost.Start();
         PlayerPrefs.SetInt("tutor", 6);
@@ -79,7 +79,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J20_MachineGunHitsTheEnemyTreesAndGroundAndExplosiveStreamSpendsAmmo()
+    public void MachineGunHitsTheEnemyTreesAndGroundAndExplosiveStreamSpendsAmmo()
     {
         Fight(1, (W.Explosive, 30));
         var jeep = Obj("Jeep").GetComponent<VechicleController>();
@@ -129,7 +129,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J21_SpecialWeaponsSpendAmmoAndShareTheCooldown()
+    public void SpecialWeaponsSpendAmmoAndShareTheCooldown()
     {
         Fight(4, (W.RocketSimple, 3), (W.RocketAuto, 2), (W.Shotgun, 2), (W.Bomb, 2), (W.Electromagnet, 1), (W.AirSupport, 1));
         var ammo = Ui.GetAmmo();
@@ -193,7 +193,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J24_EnemiesDriveStopNearTheDroneAndShootIt()
+    public void EnemiesDriveStopNearTheDroneAndShootIt()
     {
         Fight(0);
         var truck = Obj("Truck");
@@ -230,7 +230,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J25_KillsPayWithKillTextAndPickupsWork()
+    public void KillsPayWithKillTextAndPickupsWork()
     {
         Fight(4);
         Obj("Tower").SetActive(false);
@@ -261,7 +261,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J26_AllTargetsDestroyedWinsPaysSavesAndUnlocks()
+    public void AllTargetsDestroyedWinsPaysSavesAndUnlocks()
     {
         Fight(2, (W.RocketSimple, 5));
         float money = PlayerInfo.Get(PlayerInfo.Param.Money);
@@ -291,7 +291,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J27_DestroyedDroneFailsAndRestoreRestartsWithMoreHealth()
+    public void DestroyedDroneFailsAndRestoreRestartsWithMoreHealth()
     {
         Fight(0);
         World.DroneHit(1000f);
@@ -310,7 +310,7 @@ public class FightTests
     }
 
     [Fact]
-    public void J27_CrashFriendLostZoneAndLeavingTheAreaFail()
+    public void CrashFriendLostZoneAndLeavingTheAreaFail()
     {
         Fight(0);
         Drone.transform.rotation = Quaternion.Euler(90, 0, 0);

@@ -30,7 +30,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J18_TiltFlightIsCalibratedTurnsTheDroneAndShowsSpeedAltitudeAndCabin()
+    public void TiltFlightIsCalibratedTurnsTheDroneAndShowsSpeedAltitudeAndCabin()
     {
         TestHost.Start();
         PlayerPrefs.SetInt("tutor", 5);
@@ -60,7 +60,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J19_ChangeCamCyclesViewsAndTheBottomViewPicksBombs()
+    public void ChangeCamCyclesViewsAndTheBottomViewPicksBombs()
     {
         Fight((W.RocketSimple, 3), (W.Bomb, 5));
         var cam = WorldManager.instance.droneCamera;
@@ -95,7 +95,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J22_SwipeSwitchesToTheNextOrPreviousOwnedWeaponAndTheInventoryFades()
+    public void SwipeSwitchesToTheNextOrPreviousOwnedWeaponAndTheInventoryFades()
     {
         Fight((W.RocketSimple, 3), (W.Shotgun, 7), (W.Bomb, 5));
         var group = Ui.FightInventoryPanel.GetComponent<CanvasGroup>();
@@ -118,7 +118,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J23_EmptySpecialWeaponOffersARefillForMedals()
+    public void EmptySpecialWeaponOffersARefillForMedals()
     {
         Fight((W.RocketSimple, 1));
         TestHost.Run("down SpecialButton");
@@ -163,7 +163,7 @@ public class HudTests
     }
 
     [Fact]
-    public void J28_PauseAndMissionInfoPauseTheFightUntilClosed()
+    public void PauseAndMissionInfoPauseTheFightUntilClosed()
     {
         Fight();
         string screen = TestHost.Run("down PauseButton");

@@ -22,7 +22,7 @@ public class MechTests
     }
 
     [Fact]
-    public void J29_MechDrivesTurnsAimsAndFires()
+    public void MechDrivesTurnsAimsAndFires()
     {
         Mission(5);
         Assert.Same(Mech.GetComponent<MechController>(), WorldManager.instance.GetDrone());
@@ -66,7 +66,7 @@ public class MechTests
     }
 
     [Fact]
-    public void J29_GunPitchStopsAtTheHeadLimit()
+    public void GunPitchStopsAtTheHeadLimit()
     {
         Mission(5);
         Run("down AimPad 0 80");
@@ -75,7 +75,7 @@ public class MechTests
     }
 
     [Fact]
-    public void J30_FightTutorialHintsArrowSpecialShotAndSkip()
+    public void FightTutorialHintsArrowSpecialShotAndSkip()
     {
         Mission(0);
         Assert.True(WorldManager.isTutorial);
@@ -108,7 +108,7 @@ public class MechTests
     }
 
     [Fact]
-    public void J30_MenuTutorialLeadsIntoTheFightTutorialUntilSkipped()
+    public void MenuTutorialLeadsIntoTheFightTutorialUntilSkipped()
     {
         TestHost.Start();
         foreach (var button in new[] { "GameController.StartGame", "GameController.ShowStage 0", "GameController.Next", "StageWeaponController.Buy 0", "GameController.Next", "StageMissionController.Choose 0", "GameController.Next" })
@@ -134,7 +134,7 @@ public class MechTests
     }
 
     [Fact]
-    public void J31_EagleFliesItsWaypointsAndRotatorsTurn()
+    public void EagleFliesItsWaypointsAndRotatorsTurn()
     {
         Mission(1);
         var eagle = TestHost.Find("Eagle").transform;

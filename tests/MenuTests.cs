@@ -20,7 +20,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J1_FirstLaunchDefaultsAdsOnceAndMusic()
+    public void FirstLaunchDefaultsAdsOnceAndMusic()
     {
         TestHost.Start();
         Assert.Equal(1000, Get(P.Money));
@@ -40,7 +40,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_StartGameShowsMissionStageAndStoryComicOnce()
+    public void StartGameShowsMissionStageAndStoryComicOnce()
     {
         TestHost.Start();
         var screen = Run("call GameController.StartGame");
@@ -59,7 +59,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_StagesTabsHeadersBackAndEscape()
+    public void StagesTabsHeadersBackAndEscape()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_HangarMoneyMedalsMaxAndNoMoney()
+    public void HangarMoneyMedalsMaxAndNoMoney()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -126,7 +126,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_WeaponPackAndInventory()
+    public void WeaponPackAndInventory()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -143,7 +143,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_UnlockChainLockedChoiceAndOutOfFuel()
+    public void UnlockChainLockedChoiceAndOutOfFuel()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -178,7 +178,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_FuelRefillsAMinuteAndOfflineMinutes()
+    public void FuelRefillsAMinuteAndOfflineMinutes()
     {
         TestHost.Start();
         PlayerInfo.Set(P.CurrentFuel, 100);
@@ -205,7 +205,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J9_DailyGiftChain()
+    public void DailyGiftChain()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -240,7 +240,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J12_RateWindowPaysAndOpensTheStore()
+    public void RateWindowPaysAndOpensTheStore()
     {
         TestHost.Start();
         Run("call GameController.StartGame");
@@ -256,14 +256,14 @@ public class MenuTests
     }
 
     [Fact]
-    public void J13_MoreGamesOpensThePublisherPage()
+    public void MoreGamesOpensThePublisherPage()
     {
         TestHost.Start();
         Assert.Contains("[url] market://search?q=pub:CyteTix", Run("call GameController.MoreGames"));
     }
 
     [Fact]
-    public void J14_TutorialStepsEndAtFiveAndResetOnBack()
+    public void TutorialStepsEndAtFiveAndResetOnBack()
     {
         TestHost.Start();
         Assert.Equal("^ PlayButton", TestHost.Text("TutorialPointer"));
@@ -299,7 +299,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J15_AdsNotInTutorialAfterFightAndBothAnalytics()
+    public void AdsNotInTutorialAfterFightAndBothAnalytics()
     {
         TestHost.Start();
         Run("wait 0.02");
@@ -319,7 +319,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J16_NotificationsReachThePlugin()
+    public void NotificationsReachThePlugin()
     {
         TestHost.Start();
         LocalNotification.SendNotification(1, 120, "Title", "Text", new Color32(255, 128, 0, 255));

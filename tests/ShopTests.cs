@@ -11,7 +11,7 @@ public class ShopTests
     static float Balance(P param) => PlayerInfo.Get(param);
 
     [Fact]
-    public void J8_ShopPagesVideoPaysPaidRowCreditsNothing()
+    public void ShopPagesVideoPaysPaidRowCreditsNothing()
     {
         TestHost.Start();
         var screen = TestHost.Run("call GameController.ShowShopMoney");
@@ -79,7 +79,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J10_ACardPartPickedUpInAFightShowsInCardsAndAnOpenedCardRaisesSpeed()
+    public void ACardPartPickedUpInAFightShowsInCardsAndAnOpenedCardRaisesSpeed()
     {
         TestHost.Start();
         float speed = PlayerInfo.GetDroneInfo().speed;
@@ -106,7 +106,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J11_InverseIsStoredAndReadByTheTiltControl()
+    public void InverseIsStoredAndReadByTheTiltControl()
     {
         TestHost.Start();
         TestHost.Run("call GameController.ShowSettings");
