@@ -115,7 +115,7 @@ using CnControls;
 
         void AutoLevel()
         {
-            // Assigned here and not read in the code shown.
+            // Assigned here and read nowhere.
             BankedTurnAmount = Mathf.Sin(RollAngle);
             if (RollInput == 0f)
             {

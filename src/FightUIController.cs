@@ -341,13 +341,13 @@ public class FightUIController : IFightUI {
         // previous weapon to restore when leaving it.
         if (WorldManager.instance.droneCamera.GetCurrentCam() == DroneCameraController.CamType.Bottom) {
             if (initAmmoCount[(int) Constants.Weapons.Bomb] > 0) {
-                oldW = choosenWeapon;
+                previousWeapon = choosenWeapon;
                 SetWeapon(Constants.Weapons.Bomb);
             }
         } else {
-            if (oldW != Constants.Weapons.None) {
-                SetWeapon(oldW);
-                oldW = Constants.Weapons.None;
+            if (previousWeapon != Constants.Weapons.None) {
+                SetWeapon(previousWeapon);
+                previousWeapon = Constants.Weapons.None;
             }
         }
 
@@ -507,7 +507,7 @@ public class FightUIController : IFightUI {
         SwitchWeaponReal(back);
     }
     private Vector2 CENTER_SCREEN;
-    private Constants.Weapons oldW = Constants.Weapons.None;
+    private Constants.Weapons previousWeapon = Constants.Weapons.None;
     /// <summary>
     /// Refreshes mission texts each physics step. Unlike SetDrone, an empty string leaves the old
     /// text as is.

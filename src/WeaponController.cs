@@ -65,7 +65,7 @@ public class WeaponController : MonoBehaviour {
             return bombsTransform[bombFireIndex];
         } }
 
-    public Transform startPoint { get {
+    public Transform gunPoint { get {
             gunFireIndex++;
             if (gunFireIndex == gunTransform.Length)
                 gunFireIndex = 0;
@@ -83,7 +83,7 @@ public class WeaponController : MonoBehaviour {
             // steps.
             if (lastShot < (Time.time - WorldManager.instance.GetDrone().GetShotSpeed())) {
                 lastShot = Time.time;
-                Transform gun = startPoint;
+                Transform gun = gunPoint;
                 // Explosive rounds cost ammo on every shot; plain machine-gun fire costs none.
                 if (startFireExpl) {
                     WorldManager.instance.ShotBullet(gun.position, _drone.GetForward(), 25, 9, true, true, false, false, 300);
@@ -163,7 +163,7 @@ public class WeaponController : MonoBehaviour {
                     break;
                 }
             case Constants.Weapons.Electromagnet: {
-                    Transform launcher = startPoint;
+                    Transform launcher = gunPoint;
                     WorldManager.instance.MakeEMP(launcher.position);
                     WorldManager.instance.fightUI.SpendAmmo(weapon, 1);
                     ShotEffect(GunEffect, launcher);
