@@ -257,9 +257,7 @@ public class DroneCameraController : IDroneCamera
 				}
 			}
 
-			if(autoTarget!=null)
-			{
-			}else if(null != autoTargetLabel)
+			if(autoTarget == null && null != autoTargetLabel)
 			{
 				autoTargetLabel.SetActive(false);
 			}
@@ -285,10 +283,6 @@ public class DroneCameraController : IDroneCamera
 			_drone = drone;
 			_autoTargetRange = PlayerInfo.GetDroneInfo().fuel;
 		}	
-		else
-		{
-			drone = null;
-		}
 		SetMainCam();
 	}
 	
