@@ -23,8 +23,6 @@ public static class AdData {
     static void AdInit() {
         #if UNITY_ANDROID
         BannerInterstInit();
-#endif
-        #if UNITY_ANDROID
         // Amplitude
         Amplitude amplitude = Amplitude.Instance;
         amplitude.logging = true;

@@ -50,7 +50,7 @@ public class Constants
 	public static Window defaultWindow = Window.Start;
 	public static Stage defaultStage = Stage.Hangar;
 
-	public static bool fistStart = true;
+	public static bool firstStart = true;
 
 	public static int fuelToStart = 10;
 

@@ -76,8 +76,8 @@ public class GameController : MonoBehaviour
 
         SoundManager.Play("menu_music", true, true);        
         // The startup ad is only shown on the first menu start in this process.
-        if (Constants.fistStart) {
-			Constants.fistStart = false;
+        if (Constants.firstStart) {
+			Constants.firstStart = false;
 			WazzStartAdCor = WazzStartAd(1.0f);
 			StartCoroutine(WazzStartAdCor);
 		}
